@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Script.Module.PersionalPanel.UI.Item
+{
+    /// <summary>
+    /// Empty class.
+    /// </summary>
+    class Item
+    {
+    }
+}

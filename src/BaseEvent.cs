@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Base event: a type string plus an optional payload that can be replaced through Target.
+/// </summary>
+public class BaseEvent
+{
+    protected string _type;
+    private object _ovetObj;
+    public BaseEvent(string type, object evtObj = null)
+    {
+        _type = type;
+        _ovetObj = evtObj;
+    }
+
+    public static string BASE_EVENT = "baseEvent";
+    public object Target 
+    {
+        get { return _ovetObj; }
+        set { _ovetObj = value; }
+    }
+    public string Type
+    {
+        get { return _type; }
+    }
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PowerAndBombView
+{
+
+    List<GameObject> _lstPower;
+    List<GameObject> _lstBomb;
+    Transform _figureTransform;
+    public PowerAndBombView()
+    {
+
+    }
+
+
+
+    /// <summary>
+    /// The lookup paths are fixed: three power sprites under PowerItem and ten bomb sprites under
+    /// NumberItem.
+    /// </summary>
+    public void SetTransform(Transform tf)
+    {
+        _figureTransform = tf;
+        _lstBomb = new List<GameObject>();
+        _lstPower = new List<GameObject>();
+        int i = 1;
+        for (i = 1; i <= 3; i++)
+        {
+            string name = "PowerItem/Sprite_Power" + i;
+            GameObject fd = _figureTransform.Find(name).gameObject;
+            if (fd == null)
+            {
+                Debuger.LogWarning("[PowerAndBombView.SetTransform() => 找不到PowerItem]");
+                continue;
+            }
+            _lstPower.Add(fd);
+        }
+
+        for (i = 1; i <= 10; i++)
+        {
+            string name2 = "NumberItem/Sprite_Bomb" + i;
+            GameObject fd2 = _figureTransform.Find(name2).gameObject;
+            if (fd2 == null)
+            {
+                Debuger.LogWarning("[PowerAndBombView.SetTransform() => 找不到BombItem]");
+                continue;
+            }
+            _lstBomb.Add(fd2);
+        }
+
+        EventDispatcher.Instance.AddEventListener(BattleEvent.Hero_BombNum_Change, OnHeroBombChange);
+        EventDispatcher.Instance.AddEventListener(BattleEvent.Hero_PowerNum_Change, OnHeroPowerChange);
+        EventDispatcher.Instance.AddEventListener(BattleEvent.Hero_PowerAndBombNum_Reset, OnResetHeroPowerAndBomb);
+        // Draws the current counts right after subscribing, so the view is correct before any
+        // change event arrives.
+        OnResetHeroPowerAndBomb(null);
+    }
+
+
+
+
+    /// <summary>
+    /// Item i is shown only while i is below the count. With a count of 4, items 0 to 3 are on and
+    /// the rest are off. A count above the list size simply shows every item.
+    /// </summary>
+    void OnHeroBombChange(BaseEvent evt)
+    {
+        uint bombNum = Singleton<BattleDataModel>.Instance.m_HeroBombNum;
+        for (int i = 0; i < _lstBomb.Count; i++)
+        {
+            _lstBomb[i].SetActive(i < bombNum);
+        }
+    }
+    void OnHeroPowerChange(BaseEvent evt)
+    {
+        uint powerNum = Singleton<BattleDataModel>.Instance.m_HeroPowerNum;
+        for (int i = 0; i < _lstPower.Count; i++)
+        {
+            _lstPower[i].SetActive(i < powerNum);
+        }
+    }
+
+    /// <summary>
+    /// Refreshes the bomb row and the power row together, using the same rule as the two single-row
+    /// handlers.
+    /// </summary>
+    void OnResetHeroPowerAndBomb(BaseEvent evt)
+    {
+        int i = 0;
+        uint bombNum = Singleton<BattleDataModel>.Instance.m_HeroBombNum;
+        uint powerNum = Singleton<BattleDataModel>.Instance.m_HeroPowerNum;
+        for (i = 0; i < _lstBomb.Count; i++)
+        {
+            _lstBomb[i].SetActive(i < bombNum);
+        }
+        for (i = 0; i < _lstPower.Count; i++)
+        {
+            _lstPower[i].SetActive(i < powerNum);
+        }
+    }
+
+
+}
