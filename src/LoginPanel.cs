@@ -204,7 +204,7 @@ public class LoginPanel : Pop_LoginPanel
         //战斗模式设为无
         Singleton<BattleDataModel>.Instance.m_intBattleMode = BattleType.NONE;
         NetManager.instance.Disconnect(true);
-        NetworkUpdater.instance.curModel = CommunicationModel.NONE;
+        NetworkUpdater.instance.curModel = BattleType.NONE;
 
     }
 

@@ -62,7 +62,7 @@ public class NoticeDataMgr : Singleton<NoticeDataMgr>
     {
         if (NoticeLevel > 0 && NoticeUrl.Length > 0)
         {
-            Driver.Instance.StartCoroutine(LoadingNotice(false, () =>
+            MainEntry.Instance.StartCoroutine(LoadingNotice(false, () =>
             {
                 string md5 = null;
                 NoticText = string.Empty;

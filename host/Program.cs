@@ -1,0 +1,121 @@
+// 宿主示例: 代替 Unity 引擎的部分 —— 搭启动场景, 挂 MainEntry, 每秒约30帧, 把输入的命令交给游戏, 打印屏幕
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    static readonly BlockingCollection<string> _commands = new BlockingCollection<string>();
+
+    public static int Main(string[] args)
+    {
+        string script = null;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            switch (args[i])
+            {
+                case "--prefs": EngineHost.DataFolder = args[i + 1]; break;
+                case "--resources": EngineHost.ResourceFolder = args[i + 1]; break;
+                case "--script": script = args[i + 1]; break;
+                default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+            }
+        }
+        Directory.CreateDirectory(EngineHost.DataFolder);
+
+        BuildBootScene();
+        Thread reader = new Thread(() =>
+        {
+            TextReader input = script != null ? new StreamReader(script) : Console.In;
+            string line;
+            while ((line = input.ReadLine()) != null)
+                _commands.Add(line);
+            _commands.Add("quit");
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        double waitUntil = 0;
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!EngineHost.QuitRequested)
+        {
+            long frameStart = clock.ElapsedMilliseconds;
+            if (clock.Elapsed.TotalSeconds >= waitUntil && _commands.TryTake(out string line))
+            {
+                string[] part = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                if (part.Length > 0 && !part[0].StartsWith("#"))
+                {
+                    Console.WriteLine("> " + line.Trim());
+                    if (part[0] == "quit")
+                        break;
+                    waitUntil = clock.Elapsed.TotalSeconds + Run(part);
+                }
+            }
+            EngineHost.RunFrame();
+            int rest = 33 - (int)(clock.ElapsedMilliseconds - frameStart);
+            if (rest > 0)
+                Thread.Sleep(rest);
+        }
+        EngineHost.Quit();
+        return 0;
+    }
+
+    // 执行一条命令, 返回之后要等待的秒数
+    static double Run(string[] part)
+    {
+        string arg = part.Length > 1 ? part[1] : null;
+        switch (part[0])
+        {
+            case "screen":
+                Console.WriteLine(ScreenText.Describe());
+                return 0;
+            case "wait":
+                return double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+            case "click":
+            case "type":
+                GameObject go = GameObject.Find(arg);
+                if (go == null)
+                {
+                    Console.WriteLine("not found: " + arg);
+                    return 0;
+                }
+                if (part[0] == "click")
+                    UICamera.HostClick(go);
+                else
+                    UICamera.HostType(go, part.Length > 2 ? part[2] : string.Empty);
+                return 0.1;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                int frames = part.Length > 2 ? int.Parse(part[2]) : 1;
+                EngineHost.PressKey(key);
+                for (int i = 0; i < frames; i++)
+                {
+                    EngineHost.RunFrame();
+                    Thread.Sleep(33);
+                }
+                EngineHost.ReleaseKey(key);
+                return 0;
+            default:
+                Console.WriteLine("unknown command: " + part[0]);
+                return 0;
+        }
+    }
+
+    // 代替启动场景: 游戏按名字找的对象与启动脚本
+    static void BuildBootScene()
+    {
+        GameObject uiRoot = new GameObject("UI Root");
+        GameObject uiCamera = new GameObject("Camera");
+        uiCamera.transform.parent = uiRoot.transform;
+        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<UICamera>();
+        new GameObject("ExplodePoolParent").transform.parent = uiRoot.transform;
+        new GameObject("GameOnly");
+        GameObject mainCamera = new GameObject("Main Camera");
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        new GameObject("MainEntry").AddComponent<MainEntry>();
+    }
+}

@@ -1,0 +1,27 @@
+// 服务器替身内存中的一个账号
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public ulong Id;
+        public string Name;                 // 账号名
+        public string Password;             // 客户端发来的 md5, 游客为空
+        public string Nick = string.Empty;  // 最近一次登录组队/房间用的玩家名
+        public uint Icon;
+        public uint Money;
+        public string Sign = string.Empty;
+        public string Tel = string.Empty;   // 绑定的手机号
+        public string CodeTel, Code;        // 最近一次发出的短信验证码及其手机号
+        public bool TelVerified;            // 已用发往绑定手机的验证码验证过
+        public uint PlayNum, FirstNum, KillNum, DeadNum, Scores;
+        public DateTime TeamRoomEnd;        // 所在组队房间的结束时间, 断线后可重回
+        public readonly HashSet<ulong> Follows = new HashSet<ulong>();
+        public readonly HashSet<ulong> Stars = new HashSet<ulong>();
+        public readonly HashSet<ulong> Bans = new HashSet<ulong>();
+        public readonly Dictionary<ulong, uint> Enemies = new Dictionary<ulong, uint>();  // 杀过我的人 -> 次数
+        public readonly Dictionary<string, int> Seen = new Dictionary<string, int>();     // 各列表上次查看时的人数
+    }
+}

@@ -1,0 +1,11 @@
+// /login 发出的进房凭证, 房间服务器凭 key 认人
+namespace GameServer
+{
+    public class RoomTicket
+    {
+        public Account Account;
+        public string Name;
+        public int Model;
+        public ulong Oid;
+    }
+}

@@ -1,0 +1,153 @@
+// 游戏服务器的替身: 登录/HTTP, 组队与房间服务器, 状态只在内存里
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+
+namespace GameServer
+{
+    public class Server
+    {
+        public readonly ServerOptions Options;
+        public Action<string> Log = s => { };
+        public int HttpPort { get; private set; }
+        public int TeamPort { get; private set; }
+        public int RoomPort { get; private set; }
+
+        // 所有状态都由 Lock 保护
+        public readonly object Lock = new object();
+        public readonly Dictionary<ulong, Account> Accounts = new Dictionary<ulong, Account>();
+        public readonly Dictionary<string, Account> Sessions = new Dictionary<string, Account>();
+        public readonly Dictionary<string, Account> TeamKeys = new Dictionary<string, Account>();
+        public readonly Dictionary<string, RoomTicket> RoomKeys = new Dictionary<string, RoomTicket>();
+        public readonly Dictionary<ulong, TcpConn> TeamOnline = new Dictionary<ulong, TcpConn>();
+        public DateTime TeamOpenAt;
+        private ulong nextId = 10001;
+
+        private readonly List<TcpListener> listeners = new List<TcpListener>();
+        private readonly HashSet<TcpClient> clients = new HashSet<TcpClient>();
+        private UdpClient udp;
+        private readonly HttpFront http;
+        private readonly TeamServer team;
+
+        public Server(ServerOptions options)
+        {
+            Options = options ?? new ServerOptions();
+            http = new HttpFront(this);
+            team = new TeamServer(this);
+        }
+
+        public void Start()
+        {
+            TeamOpenAt = DateTime.Now.AddSeconds(Options.TeamOpenDelay);
+            HttpPort = Listen(Options.HttpPort, http.Serve);
+            TeamPort = Listen(Options.TeamPort, c => new TcpConn(c, Log).Run(team.OnMsg, team.OnClose));
+            RoomPort = Listen(Options.RoomPort, c => new TcpConn(c, Log).Run((conn, id, body) => Log("房间消息未处理: " + id), null));
+            udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, RoomPort));
+        }
+
+        public void Stop()
+        {
+            lock (clients)
+            {
+                foreach (var l in listeners)
+                {
+                    l.Stop();
+                }
+                foreach (var c in clients)
+                {
+                    c.Close();
+                }
+                clients.Clear();
+            }
+            if (udp != null)
+            {
+                udp.Close();
+            }
+        }
+
+        private int Listen(int port, Action<TcpClient> serve)
+        {
+            var l = new TcpListener(IPAddress.Loopback, port);
+            l.Start();
+            listeners.Add(l);
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    TcpClient c;
+                    try
+                    {
+                        c = await l.AcceptTcpClientAsync();
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+                    lock (clients)
+                    {
+                        clients.Add(c);
+                    }
+                    _ = Task.Run(() =>
+                    {
+                        try
+                        {
+                            serve(c);
+                        }
+                        finally
+                        {
+                            c.Close();
+                            lock (clients)
+                            {
+                                clients.Remove(c);
+                            }
+                        }
+                    });
+                }
+            });
+            return ((IPEndPoint)l.LocalEndpoint).Port;
+        }
+
+        // name 为空时是游客账号, 账号名取它的 Id
+        public Account NewAccount(string name, string password)
+        {
+            ulong id = nextId++;
+            if (name == null)
+            {
+                name = id.ToString();
+                while (FindAccount(name) != null)
+                {
+                    name = "_" + name;
+                }
+            }
+            var acc = new Account { Id = id, Name = name, Password = password };
+            Accounts[id] = acc;
+            return acc;
+        }
+
+        public Account FindAccount(string name)
+        {
+            foreach (var a in Accounts.Values)
+            {
+                if (a.Name == name)
+                {
+                    return a;
+                }
+            }
+            return null;
+        }
+
+        public Account GetAccount(ulong id)
+        {
+            Account a;
+            Accounts.TryGetValue(id, out a);
+            return a;
+        }
+
+        public static string NewKey()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// 替身: NGUI 的 TweenScale —— 本地缩放从 from 到 to
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        transform.localScale = from * (1f - factor) + to * factor;
+    }
+}

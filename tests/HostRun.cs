@@ -1,0 +1,68 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using GameServer;
+
+// 测试用: 在本进程内起服务器替身 (空闲端口), 把宿主程序作为单独进程运行一段命令脚本, 取其输出
+public sealed class HostRun : IDisposable
+{
+    public readonly Server Server;
+    readonly string _dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+    readonly string _resources;
+
+    public HostRun(ServerOptions options = null)
+    {
+        options = options ?? new ServerOptions();
+        options.HttpPort = options.TeamPort = options.RoomPort = 0;
+        Server = new Server(options);
+        Server.Start();
+        // 资源目录的副本, 登录地址指向本次的 HTTP 端口
+        _resources = Path.Combine(_dir, "Resources");
+        string source = Path.Combine(AppContext.BaseDirectory, "Resources");
+        foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(_resources, Path.GetRelativePath(source, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.WriteAllText(target, File.ReadAllText(file).Replace("127.0.0.1:18001", "127.0.0.1:" + Server.HttpPort));
+        }
+    }
+
+    // 以名为 player 的存档目录运行脚本 (每行一条宿主命令), 返回宿主的标准输出
+    public string Play(string player, params string[] commands)
+    {
+        string script = Path.Combine(_dir, player + "-" + Guid.NewGuid().ToString("N") + ".txt");
+        File.WriteAllLines(script, commands.Concat(new[] { "quit" }));
+        var info = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--prefs", Path.Combine(_dir, player),
+            "--resources", _resources, "--script", script })
+            info.ArgumentList.Add(a);
+        using (Process p = Process.Start(info))
+        {
+            var err = p.StandardError.ReadToEndAsync();
+            string output = p.StandardOutput.ReadToEndAsync().Result;
+            if (!p.WaitForExit(120000))
+                p.Kill(true);
+            return output;
+        }
+    }
+
+    // 输出里最后一次 screen 中某项的值
+    public static string Item(string output, string name)
+    {
+        MatchCollection m = Regex.Matches(output, "^  " + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline);
+        return m.Count > 0 ? m[m.Count - 1].Groups[1].Value : null;
+    }
+
+    public void Dispose()
+    {
+        Server.Stop();
+        try { Directory.Delete(_dir, true); } catch (IOException) { }
+    }
+}
