@@ -75,7 +75,7 @@ public static class Program
                 return double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
             case "click":
             case "type":
-                GameObject go = GameObject.Find(arg);
+                GameObject go = Locate(arg);
                 if (go == null)
                 {
                     Console.WriteLine("not found: " + arg);
@@ -101,6 +101,35 @@ public static class Program
                 Console.WriteLine("unknown command: " + part[0]);
                 return 0;
         }
+    }
+
+    // 按名字找激活的物体, 可写 "面板/按钮" 限定所在面板 (名字可省去 "(Clone)"); 同名时取最后打开的一个
+    static GameObject Locate(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject found = null;
+        GameObject root = GameObject.Find("UI Root");
+        if (root != null)
+            found = Search(root.transform, names, 0);
+        return found ?? GameObject.Find(path);
+    }
+
+    static GameObject Search(Transform t, string[] names, int matched)
+    {
+        GameObject found = null;
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            if (!child.gameObject.activeSelf)
+                continue;
+            bool hit = child.name == names[matched] || child.name == names[matched] + "(Clone)";
+            if (hit && matched == names.Length - 1)
+                found = child.gameObject;
+            GameObject deeper = Search(child, names, hit && matched < names.Length - 1 ? matched + 1 : matched);
+            if (deeper != null)
+                found = deeper;
+        }
+        return found;
     }
 
     // 代替启动场景: 游戏按名字找的对象与启动脚本

@@ -63,7 +63,7 @@ public class RegisterACountPanel : UIbase
 
     private void OnRegisterBack(BaseEvent evt)
     {
-        if (_registerAccount == null)
+        if (_registerAccount == null || _registerAccount != LocalDataManager.PlayerAccount)
         {
             return;
         }

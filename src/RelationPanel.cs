@@ -27,10 +27,10 @@ public class RelationPanel : UIbase
     {
         base.Init();
         _dictTab = new Dictionary<RelationTabType, Tab>();
-        AddTab(RelationTabType.Attent, "Button_Attent");
-        AddTab(RelationTabType.Fans, "Button_Fans");
-        AddTab(RelationTabType.Enemy, "Button_Enemy");
-        AddTab(RelationTabType.Black, "Button_Black");
+        AddTab(RelationTabType.Attent, "Button_Attent", "关注");
+        AddTab(RelationTabType.Fans, "Button_Fans", "粉丝");
+        AddTab(RelationTabType.Enemy, "Button_Enemy", "仇人");
+        AddTab(RelationTabType.Black, "Button_Black", "黑名单");
 
         _itemContainer = _OPLogicBase.GetComponent<UIGrid>("Grid_RankList");
         _itemPrefab = _OPLogicBase.GetGameObject("UI_RecordRankItem");
@@ -49,10 +49,13 @@ public class RelationPanel : UIbase
         UIEventListener.Get(_OPLogicBase.GetGameObject("Button_OFF")).onClick = OnClose;
     }
 
-    private void AddTab(RelationTabType type, string objName)
+    private void AddTab(RelationTabType type, string objName, string tabName)
     {
         Tab tab = new Tab(type);
         tab.SetDisplayObject(_OPLogicBase.GetGameObject(objName));
+        OPLogicBase tabLogic = new OPLogicBase();
+        tabLogic.SetPanelRoot(tab.DisplayObject);
+        tabLogic.GetComponent<UILabel>("Label_TabName").text = tabName;
         tab.m_callBack = OnChangeTab;
         //点页签按钮本身也切换
         UIEventListener.Get(tab.DisplayObject).onClick = go =>

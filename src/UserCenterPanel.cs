@@ -103,7 +103,7 @@ public class UserCenterPanel : UIbase
             go.SetActive(true);
             OPLogicBase logic = new OPLogicBase();
             logic.SetPanelRoot(go);
-            logic.GetComponent<UILabel>("Label_Name").text = account;
+            logic.GetComponent<UILabel>("Label_Name").text = isCur ? account + "（当前）" : account;
             logic.GetGameObject("Selected").SetActive(isCur);
             logic.GetGameObject("UnSeleted").SetActive(!isCur);
             UIEventListener.Get(go).onClick = obj => OnSwitchAccount(account, password, isCur);
