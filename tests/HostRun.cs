@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using GameServer;
 
 // 测试用: 在本进程内起服务器替身 (空闲端口), 把宿主程序作为单独进程运行一段命令脚本, 取其输出
@@ -51,6 +52,12 @@ public sealed class HostRun : IDisposable
                 p.Kill(true);
             return output;
         }
+    }
+
+    // 同时运行的第二个玩家
+    public Task<string> Start(string player, params string[] commands)
+    {
+        return Task.Run(() => Play(player, commands));
     }
 
     // 输出里最后一次 screen 中某项的值

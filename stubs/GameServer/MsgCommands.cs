@@ -5,7 +5,7 @@ using usercmd;
 
 namespace GameServer
 {
-    public class MsgCommands
+    public partial class MsgCommands
     {
         private readonly Server server;
 
