@@ -1,8 +1,10 @@
 // 宿主示例: 代替 Unity 引擎的部分 —— 搭启动场景, 挂 MainEntry, 每秒约30帧, 把输入的命令交给游戏, 打印屏幕
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -103,20 +105,27 @@ public static class Program
         }
     }
 
-    // 按名字找激活的物体, 可写 "面板/按钮" 限定所在面板 (名字可省去 "(Clone)"); 同名时取最后打开的一个
+    // 按名字找激活的物体, 可写 "面板/按钮" 限定所在面板 (名字可省去 "(Clone)"); 同名时取最后打开的一个, 或用 "名字[n]" 取第 n 个
     static GameObject Locate(string path)
     {
-        string[] names = path.Split('/');
-        GameObject found = null;
+        int n = 0;
+        Match m = Regex.Match(path, @"^(.*)\[(\d+)\]$");
+        if (m.Success)
+        {
+            path = m.Groups[1].Value;
+            n = int.Parse(m.Groups[2].Value);
+        }
+        List<GameObject> found = new List<GameObject>();
         GameObject root = GameObject.Find("UI Root");
         if (root != null)
-            found = Search(root.transform, names, 0);
-        return found ?? GameObject.Find(path);
+            Search(root.transform, path.Split('/'), 0, found);
+        if (found.Count == 0)
+            return n <= 1 ? GameObject.Find(path) : null;
+        return n == 0 ? found[found.Count - 1] : n <= found.Count ? found[n - 1] : null;
     }
 
-    static GameObject Search(Transform t, string[] names, int matched)
+    static void Search(Transform t, string[] names, int matched, List<GameObject> found)
     {
-        GameObject found = null;
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);
@@ -124,12 +133,9 @@ public static class Program
                 continue;
             bool hit = child.name == names[matched] || child.name == names[matched] + "(Clone)";
             if (hit && matched == names.Length - 1)
-                found = child.gameObject;
-            GameObject deeper = Search(child, names, hit && matched < names.Length - 1 ? matched + 1 : matched);
-            if (deeper != null)
-                found = deeper;
+                found.Add(child.gameObject);
+            Search(child, names, hit && matched < names.Length - 1 ? matched + 1 : matched, found);
         }
-        return found;
     }
 
     // 代替启动场景: 游戏按名字找的对象与启动脚本

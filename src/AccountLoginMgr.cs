@@ -22,7 +22,8 @@ public class AccountLoginMgr : Singleton<AccountLoginMgr>
             UIEventListener.Get(logic.GetGameObject("Button_LoginSure")).onClick = OnLogin;
             UIEventListener.Get(logic.GetGameObject("Sprite_FuzzyBG")).onClick = OnClose;
         }
-        _accountInput.value = LocalDataManager.PlayerAccount;
+        //填上刚才登录失败的账号
+        _accountInput.value = NetworkUpdater.LogoAccount.Length > 0 ? NetworkUpdater.LogoAccount : LocalDataManager.PlayerAccount;
         _passwordInput.value = string.Empty;
         Singleton<UIManager>.Instance.AddChild(_loginObj);
     }

@@ -99,6 +99,7 @@ public class LoginPanel : Pop_LoginPanel
               {
                   return;
               }
+              LocalDataManager.PlayerName = playerName;
               Singleton<TeamDataModel>.Instance.ReqCreateTeam();
           };
 
@@ -247,6 +248,7 @@ public class LoginPanel : Pop_LoginPanel
         {
             return;
         }
+        LocalDataManager.PlayerName = Input_account.value;
         Singleton<UIManager>.Instance.ShowUI(GamePanelResName.SkillReady, SkillReadyOpenType.Login);
     }
 

@@ -116,7 +116,7 @@ public class SkillReadyPanel : UIbase
     public override void CloseUI()
     {
         base.CloseUI();
-        EventDispatcher.Instance.AddEventListener(PersionalDataEvent.USER_CHANGE_CARRER, OnRoleInfoChange);
+        EventDispatcher.Instance.RemoveEventListener(PersionalDataEvent.USER_CHANGE_CARRER, OnRoleInfoChange);
     }
 
     /// <summary>

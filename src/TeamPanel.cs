@@ -258,6 +258,7 @@ internal class TeamMemberItem : UIBaseView
 
         if(StrUtil.CheckInputPlayerName(name))
         {
+            LocalDataManager.PlayerName = name;
             Singleton<TeamDataModel>.Instance.ReqChangeName(name);
         }
     }

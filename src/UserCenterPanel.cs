@@ -16,6 +16,7 @@ public class UserCenterPanel : UIbase
     private List<GameObject> _lstAccountItem;
     //等待切换结果的账号
     private string _switchAccount;
+    private string _switchPassword;
 
     public override void Init()
     {
@@ -120,6 +121,7 @@ public class UserCenterPanel : UIbase
             return;
         }
         _switchAccount = account;
+        _switchPassword = password;
         NetworkUpdater.instance.HttpReqLogo(Singleton<PlayerHandle>.Instance.OnRecordIDAndAccountLogo, account, password);
     }
 
@@ -127,16 +129,19 @@ public class UserCenterPanel : UIbase
     {
         if (_switchAccount != null && _switchAccount == LocalDataManager.PlayerAccount)
         {
+            //空密码(游客)登录时 PlayerHandle 不换密码, 这里记下该账号自己的密码
+            LocalDataManager.PlayerPassword = _switchPassword;
+            LocalDataManager.AddAccount(LocalDataManager.ID.ToString(), _switchAccount, _switchPassword);
             Singleton<PopMessageItemMgr>.Instance.ShowMsg("已切换到账号" + _switchAccount);
         }
         _switchAccount = null;
         Refresh();
     }
 
+    //改账号名后列表里的名字也要变
     private void OnDetailInfoChange(BaseEvent evt)
     {
-        _accountLabel.text = LocalDataManager.PlayerAccount;
-        RefreshHead();
+        Refresh();
     }
 
     private void OnChangeHead(GameObject go)

@@ -63,8 +63,21 @@ public sealed class HostRun : IDisposable
     // 输出里最后一次 screen 中某项的值
     public static string Item(string output, string name)
     {
-        MatchCollection m = Regex.Matches(output, "^  " + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline);
-        return m.Count > 0 ? m[m.Count - 1].Groups[1].Value : null;
+        string[] all = Items(output, name);
+        return all.Length > 0 ? all[all.Length - 1] : null;
+    }
+
+    // 某项的所有值, 按出现顺序
+    public static string[] Items(string output, string name)
+    {
+        return Regex.Matches(output, "^  " + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+    }
+
+    // 输出里第 n 次 (从 0 起) screen 打印的内容
+    public static string Screen(string output, int n)
+    {
+        string[] parts = output.Split("> screen\n");
+        return parts[n + 1].Split("\n> ")[0];
     }
 
     public void Dispose()
