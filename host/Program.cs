@@ -73,6 +73,9 @@ public static class Program
             case "screen":
                 Console.WriteLine(ScreenText.Describe());
                 return 0;
+            case "units":
+                Console.WriteLine(Units(arg ?? "PlayerRoot"));
+                return 0;
             case "wait":
                 return double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
             case "click":
@@ -103,6 +106,22 @@ public static class Program
                 Console.WriteLine("unknown command: " + part[0]);
                 return 0;
         }
+    }
+
+    // 战场上一个根 (PlayerRoot, NpcRoot, FixedNpcRoot, OtherRoot) 下激活的单位: 名字与所在位置 (x, z)
+    static string Units(string rootName)
+    {
+        GameObject root = GameObject.Find("GameOnly/SceneParent/" + rootName);
+        if (root == null)
+            return "(no " + rootName + ")";
+        System.Text.StringBuilder sb = new System.Text.StringBuilder("[" + rootName + "]");
+        for (int i = 0; i < root.transform.childCount; i++)
+        {
+            Transform unit = root.transform.GetChild(i);
+            if (unit.gameObject.activeSelf)
+                sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "\n  {0}: {1:0.0}, {2:0.0}", unit.name, unit.position.x, unit.position.z);
+        }
+        return sb.ToString();
     }
 
     // 按名字找激活的物体, 可写 "面板/按钮" 限定所在面板 (名字可省去 "(Clone)"); 同名时取最后打开的一个, 或用 "名字[n]" 取第 n 个

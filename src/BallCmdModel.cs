@@ -354,8 +354,8 @@ public class BallCmdModel : Singleton<BallCmdModel>
 
     public void OnClientHeartBeat(ClientHeartBeat msg)
     {
-        // Uses the send and receive timestamps stored elsewhere; the message contents are not
-        // read.
+        // The message contents are not read; the round trip is the time since the send.
+        m_flRecHeartTime = DateTime.Now;
         m_pingTime = m_flRecHeartTime.Subtract(m_sendDataTime).TotalMilliseconds;
         EventDispatcher.Instance.DispatchEvent(new BattleEvent(BattleEvent.Ping_Change));
     }

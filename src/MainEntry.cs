@@ -28,6 +28,7 @@ public class MainEntry : MonoBehaviour
         LocalDataManager.Init();
         Singleton<GameStageMachine>.Instance.Init();
         Singleton<GameStageMachine>.Instance.ChangeStage(GameStageMachine.StageType.Login);
+        Singleton<NoticeDataMgr>.Instance.NoticeSetUp();
     }
 
     void Update()

@@ -285,10 +285,14 @@ public class NetworkUpdater : MonoBehaviour {
                 {
                     yield return new WaitForEndOfFrame();
                     LoginAC.Invoke();
-                    break;
+                    yield break;
                 }
                 time -= Time.deltaTime;
             }
+        }
+        if (FailAC != null)
+        {
+            FailAC.Invoke();
         }
     }
 

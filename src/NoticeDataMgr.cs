@@ -13,7 +13,7 @@ public class NoticeDataMgr : Singleton<NoticeDataMgr>
             // Appends the milliseconds since 1970 (local clock) as a query string so each request
             // has a new URL and caches along the way don't return a stale file.
             string ts = (DateTime.Now - DateTime.Parse("1970-1-1")).TotalMilliseconds.ToString();
-            return _noticeUrl + "?" + ts;
+            return _noticeUrl.Length > 0 ? _noticeUrl + "?" + ts : string.Empty;
         }
     }
 

@@ -213,7 +213,7 @@ public class NpcMgr : Singleton<NpcMgr>
         {
             if (MathInterface.Instance.IsInRangeCircle(hero.m_circle, one.m_circle, radius))
             {
-                if (MathInterface.Instance.IsInAngleForward(angle, hero.transform.forward, hero.position, one.m_circle))
+                if (MathInterface.Instance.IsInAngleForward(angle, hero.forward, hero.position, one.m_circle))
                 {
                     NpcList.Add(one);
                 }

@@ -204,7 +204,7 @@ public class Player : Fighter
         BHTreeMgr.ChangeSelectorByType(BHTreeSelectorType.Idle);
 
         //播放复活特效
-        Singleton<EffectManager>.Instance.Add(this.transform, "pop_fuhuo", EffectType.Non, 2.0f);
+        Singleton<EffectManager>.Instance.Add(this.transform, "pop_fuhuo", EffectType.Time, 2.0f);
     }
 
     public override bool IsSameTeamWithHero()

@@ -126,6 +126,9 @@ public class SceneMgr : Singleton<SceneMgr>
         Singleton<NpcMgr>.Instance.Clear();
         Singleton<SceneUtils>.Instance.ClearSceneData();
         Singleton<BombMgr>.Instance.Clear();
+        foreach (Prop prop in _dictProp.Values)
+            prop.Dispose();
+        _dictProp.Clear();
         BulletMgr.Instance.Destroy();
         SoundManager.instance.PlayBack(SoundType.None);
         Singleton<GameUnitResPool>.Instance.ClearAllUnitRes();

@@ -113,17 +113,17 @@ public class UILoopScrollView : MonoBehaviour
 			//Item数据更新
 			for (int i = _lstNoteItem.Count - 1; i >= 0; i--)
 			{
-                // Rows now past the end of the data are dropped; the rest shift one message back
-                // so the view closes the gap.
+                // Rows now past the end of the data are dropped; rows from the deleted one on take the message
+                // now at their index, so the view closes the gap.
                 if (_lstNoteItem[i].m_dataIndex >= _lstAllMsg.Count)
 				{
-					PutNoteItemToPool(_lstNoteItem[_lstNoteItem.Count - 1]);
+					PutNoteItemToPool(_lstNoteItem[i]);
 					_lstNoteItem.RemoveAt(i);
 				}
-                else if (_lstNoteItem[i].m_dataIndex > 0)
+                else if (_lstNoteItem[i].m_dataIndex >= index)
 				{
-					//更新公告Item数据(_dataIndex>0的Item才需要移位)
-					usercmd.RecentMessage data = _lstAllMsg[_lstNoteItem[i].m_dataIndex - 1];
+					//更新公告Item数据(被删位置及其后的Item才需要移位)
+					usercmd.RecentMessage data = _lstAllMsg[_lstNoteItem[i].m_dataIndex];
                     _lstNoteItem[i].SetInfo(data, _lstTopMsg.Contains(data));
 				}
 			}

@@ -1,6 +1,7 @@
 // 服务器替身内存中的一个账号
 using System;
 using System.Collections.Generic;
+using usercmd;
 
 namespace GameServer
 {
@@ -23,5 +24,9 @@ namespace GameServer
         public readonly HashSet<ulong> Bans = new HashSet<ulong>();
         public readonly Dictionary<ulong, uint> Enemies = new Dictionary<ulong, uint>();  // 杀过我的人 -> 次数
         public readonly Dictionary<string, int> Seen = new Dictionary<string, int>();     // 各列表上次查看时的人数
+        public readonly Dictionary<ulong, DateTime> FollowTime = new Dictionary<ulong, DateTime>();  // 关注的人 -> 关注时间
+        public readonly Dictionary<ulong, string> Remarks = new Dictionary<ulong, string>();         // 我给别人的备注名
+        public readonly List<RetMatchList.MatchData> Matches = new List<RetMatchList.MatchData>();   // 比赛记录, 每局结束时追加 (Time 为 Unix 秒)
+        public readonly List<Note> Notes = new List<Note>();                                          // 我的留言板, 新的在后
     }
 }

@@ -28,8 +28,32 @@ namespace GameServer
             {
                 case 1: return Login(q);
                 case 13: return DetailInfo(q);
+                case 14: return MatchList(q);
                 case 17: return SetIcon(q);
+                case 18: return NeedMe(q, AddStar);
+                case 19: return NeedMe(q, Follow);
+                case 20: return NeedMe(q, UnFollow);
+                case 21: return FollowList(q, false);
+                case 73: return FollowList(q, true);
+                case 22: return FansList(q);
+                case 23: return EnemyList(q);
                 case 28: return RelationStat(q);
+                case 31: return KillRank(q);
+                case 32: return FansRank(q);
+                case 101: return NeedMe(q, AddBan);
+                case 102: return BanList(q);
+                case 103: return NeedMe(q, DelBan);
+                case 109: return NeedMe(q, SetRemark);
+                case 163: return NeedMe(q, (a, r) => BanVoice(a, r, true));
+                case 164: return NeedMe(q, (a, r) => BanVoice(a, r, false));
+                case 86: return OlderNotes(q);
+                case 93: return NewerNotes(q);
+                case 94: return new RetGetTopMessages();   // 客户端没有置顶留言的指令, 置顶列表总为空
+                case 87: return NeedMe(q, LeaveNote);
+                case 88: return NeedMe(q, ReplyNote);
+                case 89: return NeedMe(q, DeleteNote);
+                case 90: return NeedMe(q, StarNote);
+                case 91: return NeedMe(q, UnStarNote);
                 case 39: return TeamAddr(q);
                 case 42: return new ReqCheckTeam { OpenTime = (uint)Math.Max(0, Math.Ceiling((server.TeamOpenAt - DateTime.Now).TotalSeconds)) };
                 case 155: return Err(TelOwner(q.S("tel")) != null ? 41u : 0u);
@@ -89,24 +113,6 @@ namespace GameServer
             return new RetLoginMsg { Id = acc.Id, Account = acc.Name };
         }
 
-        private object DetailInfo(HttpRequest q)
-        {
-            var acc = server.GetAccount(q.U("u"));
-            if (acc == null)
-            {
-                return Err(11);
-            }
-            var me = q.Caller;
-            return new RetDetailInfo
-            {
-                Id = acc.Id, Account = acc.Name, Password = me == acc ? acc.Password : string.Empty, Icon = acc.Icon,
-                Money = acc.Money, Sign = acc.Sign, PlayNum = acc.PlayNum, FirstNum = acc.FirstNum, KillNum = acc.KillNum,
-                DeadNum = acc.DeadNum, Scores = acc.Scores, CanModify = me == acc, IsFollow = me != null && me.Follows.Contains(acc.Id),
-                FollowNum = (uint)acc.Follows.Count, FansNum = (uint)Fans(acc), StarNum = (uint)acc.Stars.Count,
-                BanListNum = (uint)acc.Bans.Count, IsBanList = me != null && me.Bans.Contains(acc.Id),
-            };
-        }
-
         private object SetIcon(HttpRequest q)
         {
             var acc = server.GetAccount(q.U("u"));
@@ -116,24 +122,6 @@ namespace GameServer
             }
             acc.Icon = (uint)q.L("i");
             return Err(0);
-        }
-
-        // 各关系人数, 以及上次查看列表后新增的人数
-        private object RelationStat(HttpRequest q)
-        {
-            var acc = server.GetAccount(q.U("u"));
-            if (acc == null)
-            {
-                return Err(11);
-            }
-            int follow = acc.Follows.Count, fans = Fans(acc), black = acc.Enemies.Count, star = acc.Stars.Count, bans = acc.Bans.Count;
-            return new RetRelationStat
-            {
-                FollowNum = (uint)follow, FollowAddNum = Added(acc, "follow", follow), FansNum = (uint)fans, FansAddNum = Added(acc, "fans", fans),
-                BlackNum = (uint)black, BlackAddNum = Added(acc, "black", black), StarNum = (uint)star, StarAddNum = Added(acc, "star", star),
-                BansNum = (uint)bans, BansAddNum = Added(acc, "bans", bans),
-                FriendNum = (uint)acc.Follows.Count(id => server.GetAccount(id) != null && server.GetAccount(id).Follows.Contains(acc.Id)),
-            };
         }
 
         private object TeamAddr(HttpRequest q)
@@ -241,19 +229,7 @@ namespace GameServer
             }
             string key = Server.NewKey();
             server.RoomKeys[key] = new RoomTicket { Account = acc, Name = q.S("u"), Model = (int)q.L("model"), Oid = (ulong)q.L("oid") };
-            return "{\"Err\":0,\"Address\":\"127.0.0.1:" + server.RoomPort + "\",\"Key\":\"" + key + "\"}";
-        }
-
-        private int Fans(Account acc)
-        {
-            return server.Accounts.Values.Count(a => a.Follows.Contains(acc.Id));
-        }
-
-        private static uint Added(Account acc, string list, int count)
-        {
-            int seen;
-            acc.Seen.TryGetValue(list, out seen);
-            return (uint)Math.Max(0, count - seen);
+            return "{\"Err\":0,\"Address\":\"" + server.RoomServer.Address() + "\",\"Key\":\"" + key + "\"}";
         }
     }
 }

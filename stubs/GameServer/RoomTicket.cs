@@ -7,5 +7,6 @@ namespace GameServer
         public string Name;
         public int Model;
         public ulong Oid;
+        public Room Room;       // 进哪个房间, 空时进开放的房间
     }
 }

@@ -27,24 +27,24 @@ namespace GameServer
 
         private readonly List<TcpListener> listeners = new List<TcpListener>();
         private readonly HashSet<TcpClient> clients = new HashSet<TcpClient>();
-        private UdpClient udp;
         private readonly HttpFront http;
         private readonly TeamServer team;
+        public readonly RoomServer RoomServer;
 
         public Server(ServerOptions options)
         {
             Options = options ?? new ServerOptions();
             http = new HttpFront(this);
             team = new TeamServer(this);
+            RoomServer = new RoomServer(this);
         }
 
         public void Start()
         {
             TeamOpenAt = DateTime.Now.AddSeconds(Options.TeamOpenDelay);
-            HttpPort = Listen(Options.HttpPort, http.Serve);
-            TeamPort = Listen(Options.TeamPort, c => new TcpConn(c, Log).Run(team.OnMsg, team.OnClose));
-            RoomPort = Listen(Options.RoomPort, c => new TcpConn(c, Log).Run((conn, id, body) => Log("房间消息未处理: " + id), null));
-            udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, RoomPort));
+            HttpPort = PortOf(Listen(Options.HttpPort, http.Serve));
+            TeamPort = PortOf(Listen(Options.TeamPort, c => new TcpConn(c, Log).Run(team.OnMsg, team.OnClose)));
+            RoomPort = RoomServer.Start(Options.RoomPort);
         }
 
         public void Stop()
@@ -61,13 +61,10 @@ namespace GameServer
                 }
                 clients.Clear();
             }
-            if (udp != null)
-            {
-                udp.Close();
-            }
+            RoomServer.Stop();
         }
 
-        private int Listen(int port, Action<TcpClient> serve)
+        public TcpListener Listen(int port, Action<TcpClient> serve)
         {
             var l = new TcpListener(IPAddress.Loopback, port);
             l.Start();
@@ -106,6 +103,11 @@ namespace GameServer
                     });
                 }
             });
+            return l;
+        }
+
+        public static int PortOf(TcpListener l)
+        {
             return ((IPEndPoint)l.LocalEndpoint).Port;
         }
 

@@ -54,6 +54,19 @@ namespace GameServer
             server.TeamOnline[acc.Id] = conn;
             conn.Send(1, new RetTeamLogin { RemTime = (uint)Math.Max(0, Math.Ceiling((acc.TeamRoomEnd - DateTime.Now).TotalSeconds)) });
             server.Log("组队登录: " + acc.Name + " " + acc.Nick);
+            SendNotice(conn);
+        }
+
+        // ---- 滚动公告 (issue 14): 启动后 ScrollNotice 秒内登录的人收到公告与剩余秒数 ----
+        private readonly DateTime started = DateTime.Now;
+
+        private void SendNotice(TcpConn conn)
+        {
+            double left = (started.AddSeconds(server.Options.ScrollNotice) - DateTime.Now).TotalSeconds;
+            if (left > 0)
+            {
+                conn.Send(12, new RetSendNotice { LastTm = (uint)Math.Ceiling(left) });
+            }
         }
     }
 }
