@@ -76,6 +76,9 @@ public static class Program
             case "units":
                 Console.WriteLine(Units(arg ?? "PlayerRoot"));
                 return 0;
+            case "sounds":
+                Console.WriteLine(Sounds());
+                return 0;
             case "wait":
                 return double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
             case "click":
@@ -121,6 +124,18 @@ public static class Program
             if (unit.gameObject.activeSelf)
                 sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "\n  {0}: {1:0.0}, {2:0.0}", unit.name, unit.position.x, unit.position.z);
         }
+        return sb.ToString();
+    }
+
+    // 代替扬声器: SoundManager 各个声源的片段, 正在放的加 (playing)
+    static string Sounds()
+    {
+        GameObject root = GameObject.Find("SoundParent");
+        if (root == null)
+            return "(no SoundParent)";
+        System.Text.StringBuilder sb = new System.Text.StringBuilder("[SoundParent]");
+        foreach (AudioSource s in root.GetComponentsInChildren<AudioSource>(true))
+            sb.AppendFormat("\n  {0}: {1}{2}", s.gameObject.name, s.clip == null ? "-" : s.clip.name, s.isPlaying ? " (playing)" : "");
         return sb.ToString();
     }
 

@@ -13,10 +13,13 @@ public sealed class HostRun : IDisposable
     readonly string _dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
     readonly string _resources;
 
-    public HostRun(ServerOptions options = null)
+    // notices: 服务器发布公告文件 (否则没有公告, 启动时不弹公告)
+    public HostRun(ServerOptions options = null, bool notices = false)
     {
         options = options ?? new ServerOptions();
         options.HttpPort = options.TeamPort = options.RoomPort = 0;
+        if (!notices)
+            options.NoticeDir = Path.Combine(_dir, "no-notice");
         Server = new Server(options);
         Server.Start();
         // 资源目录的副本, 登录地址指向本次的 HTTP 端口

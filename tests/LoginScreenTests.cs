@@ -36,7 +36,7 @@ public class LoginScreenTests
     {
         using (HostRun run = new HostRun())
         {
-            string o = run.Play("p1", "wait 1", "type Input_account ", "click Button_Land", "wait 1", "screen",
+            string o = run.Play("p1", "wait 1", "type Input_account ", "click Pop_LoginPanel/Button_Land", "wait 1", "screen",
                 "type Input_account 小明", "click Pop_LoginPanel/Button_Land", "wait 0.3", "screen",
                 "click Pop_SkillReady/Button_Land", "wait 1");
             string refused = HostRun.Screen(o, 0), ready = HostRun.Screen(o, 1);

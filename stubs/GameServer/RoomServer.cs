@@ -128,7 +128,7 @@ namespace GameServer
                 conn.Close();
                 return;
             }
-            var p = new RoomPlayer { Conn = conn, Account = t.Account, Name = msg.name ?? t.Name, Carrer = msg.carrer, Conv = nextConv++ };
+            var p = new RoomPlayer { Conn = conn, Account = t.Account, Name = msg.name ?? t.Name, Carrer = msg.carrer, Team = t.Team, Conv = nextConv++ };
             conns[conn] = p;
             t.Account.Nick = p.Name;
             Room room = t.Room ?? OpenRoom();

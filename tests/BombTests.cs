@@ -1,0 +1,168 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using GameServer;
+using Xunit;
+
+// 炸弹, 爆炸, 箱子, 道具, 推箱子, 死亡与复活 (issue 10). 地图 1: 格子(x,z) 在世界 (1+x, 13-z); 出生点 (1,1) (13,1) (7,6)...
+public class BombTests
+{
+    static string[] Enter(params string[] more)
+    {
+        return new[] { "wait 2", "click Pop_LoginPanel/Button_Land", "click Button_Land" }.Concat(more).ToArray();
+    }
+
+    // 先开好房间, 在玩家进来前改它 (出生点, 箱子)
+    static Room OpenRoom(HostRun run, Action<Room> change)
+    {
+        lock (run.Server.Lock)
+        {
+            Room r = run.Server.RoomServer.OpenRoom();
+            change(r);
+            return r;
+        }
+    }
+
+    // 等到有 n 个玩家载入了场景, 按进房顺序
+    static async Task<RoomPlayer[]> Loaded(HostRun run, int n)
+    {
+        for (int i = 0; ; i++)
+        {
+            lock (run.Server.Lock)
+            {
+                RoomPlayer[] ps = run.Server.RoomServer.Rooms.SelectMany(r => r.Players.Values).Where(p => p.Loaded).OrderBy(p => p.Id).ToArray();
+                if (ps.Length >= n || i == 600)
+                    return ps;
+            }
+            await Task.Delay(50);
+        }
+    }
+
+    static string[] Units(string output, string root)
+    {
+        return output.Split("> units " + root + "\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+    }
+
+    // 1. 空格放炸弹: 炸弹出现, 炸弹数减一; 没炸弹时再按不放; 躲开爆炸后炸弹数回来
+    [Fact]
+    public async Task BombUsesOneAndComesBackAfterExplosion()
+    {
+        using (HostRun run = new HostRun())
+        {
+            Task<string> a = run.Start("p1", Enter("wait 3", "key Space", "key Space", "wait 0.3", "screen", "units OtherRoot", "key S 25", "wait 3", "screen"));
+            RoomPlayer hero = (await Loaded(run, 1))[0];
+            string[] screens = (await a).Split("> screen");
+            Assert.Equal("bomb_number_0", HostRun.Item(screens[1], "Sprite_Number (sprite)"));
+            Assert.Single(Regex.Matches(screens[1], "New Game Object: 2.0, 12.0"));
+            Assert.Equal("bomb_number_1", HostRun.Item(screens[2], "Sprite_Number (sprite)"));
+            Assert.Equal((0u, 1u), (hero.DeadNum, hero.BombNum));
+        }
+    }
+
+    // 2. 炸弹放在格子(3,1): 爆炸片沿十字各走一格, 上面是墙不走; 右边(4,1)和下面(3,2)的箱子炸掉, 可能留下道具
+    [Fact]
+    public void ExplosionCrossStopsAtWallAndBreaksBoxes()
+    {
+        using (HostRun run = new HostRun())
+        {
+            Room room = OpenRoom(run, r => { });
+            string o = run.Play("p1", Enter(new[] { "wait 3", "key D 30", "key Space", "key A 20", "wait 2" }
+                .Concat(Enumerable.Repeat(new[] { "wait 0.1", "units OtherRoot" }, 10).SelectMany(c => c))
+                .Concat(new[] { "units NpcRoot" }).ToArray()));
+            string[] others = Units(o, "OtherRoot");
+            Assert.Contains(others, u => new[] { "3.0, 12.0", "4.0, 12.0", "5.0, 12.0", "4.0, 11.0" }.All(u.Contains));
+            Assert.DoesNotContain(others, u => u.Contains("4.0, 13.0") || u.Contains("2.0, 12.0") || u.Contains("6.0, 12.0"));
+            string boxes = Units(o, "NpcRoot")[0];
+            Assert.DoesNotContain("  19: ", boxes);
+            Assert.DoesNotContain("  33: ", boxes);
+            Assert.Contains("  21: 7.0, 12.0", boxes);
+            lock (run.Server.Lock)
+            {
+                // 爆炸片消失后剩下的就是道具: 与服务器上这两格的道具一致
+                int drops = room.Items.Values.Count(i => i.cellz == 1 && i.cellx == 4 || i.cellz == 2 && i.cellx == 3);
+                Assert.Equal(drops, Regex.Matches(others.Last(), "5.0, 12.0|4.0, 11.0").Count);
+                Assert.Equal(2 + drops, room.Items.Count);
+            }
+        }
+    }
+
+    // 3. 从中间出生点(7,6)往上走到(7,3)吃炸弹+1, 往下走到(7,9)吃威力+1
+    [Fact]
+    public async Task WalkingOntoPickUpsEatsThem()
+    {
+        using (HostRun run = new HostRun())
+        {
+            Room room = OpenRoom(run, r => r.Map.Spawns.RemoveRange(0, 2));
+            Task<string> a = run.Start("p1", Enter("wait 3", "key W 40", "wait 0.3", "screen", "key S 80", "wait 0.3", "units OtherRoot"));
+            RoomPlayer hero = (await Loaded(run, 1))[0];
+            string o = await a;
+            Assert.Equal("bomb_number_2", HostRun.Item(o, "Sprite_Number (sprite)"));
+            Assert.Equal("bomb1_number_2", HostRun.Item(o, "Number (sprite)"));
+            Assert.Equal("", Units(o, "OtherRoot")[0].Trim('\n').Replace("[OtherRoot]", ""));
+            Assert.Equal((2u, 2u), (hero.BombNum, hero.PowerNum));
+            Assert.Empty(room.Items);
+        }
+    }
+
+    // 4. F 推右边的箱子(4,1)到(5,1), 后进来的玩家那里也动了; 再推, 后面(6,1)有箱子, 不动
+    [Fact]
+    public async Task PushMovesBoxOneFreeCell()
+    {
+        using (HostRun run = new HostRun())
+        {
+            Task<string> p1 = run.Start("p1", Enter("wait 7", "key D 30", "key F", "wait 0.5", "units NpcRoot", "key D 20", "key F", "wait 0.5", "units NpcRoot"));
+            await Loaded(run, 1);
+            Task<string> b = run.Start("p2", Enter("wait 6", "units NpcRoot"));
+            string a = await p1;
+            string[] pushed = Units(a, "NpcRoot");
+            Assert.Contains("  19: 6.0, 12.0", pushed[0]);
+            Assert.Contains("  19: 6.0, 12.0", pushed[1]);
+            Assert.Contains("  21: 7.0, 12.0", pushed[1]);
+            Assert.Contains("  19: 6.0, 12.0", Units(await b, "NpcRoot")[0]);
+        }
+    }
+
+    // 5. p1 在出生点放炸弹往下躲开, 后进来站在旁边格子(2,1)的 p2 被炸死: p2 的死亡界面, p1 的击杀提示, 账号上记下仇人
+    [Fact]
+    public async Task BlastKillsPlayerAndTellsKiller()
+    {
+        using (HostRun run = new HostRun())
+        {
+            OpenRoom(run, r => r.Map.Spawns.Insert(1, new[] { 2, 1 }));
+            Task<string> a = run.Start("p1", Enter("wait 6", "key Space", "key S 25", "wait 2.5", "screen"));
+            await Loaded(run, 1);
+            Task<string> b = run.Start("p2", Enter("wait 11", "screen"));
+            RoomPlayer[] ps = await Loaded(run, 2);
+            string killer = await a, victim = await b;
+            Assert.Equal("您成功击杀了" + ps[1].Name, HostRun.Item(killer, "Label_Pop"));
+            Assert.Equal("[a0bdff]你被[-][cbdef7][u]" + ps[0].Name + "[/u][-][a0bdff]炸死了!", HostRun.Item(victim, "Label_KillMessage"));
+            Assert.Equal("1", HostRun.Item(victim, "Label_Died"));
+            Assert.Equal("0", HostRun.Item(victim, "Label_kill"));
+            Assert.Matches("^00:0[0-9]$", HostRun.Item(victim, "Label_Survival"));
+            Assert.Equal(1u, ps[1].Account.Enemies[ps[0].Account.Id]);
+            Assert.Equal(1u, ps[0].KillNum);
+        }
+    }
+
+    // 6. 炸死自己; "继续游戏" 在服务器给的出生点复活, 能再放炸弹; 再被炸死后 "返回" 回到登录界面, 上一局的道具不留在场景里
+    [Fact]
+    public async Task RelifeThenReturnToLogin()
+    {
+        using (HostRun run = new HostRun())
+        {
+            Task<string> a = run.Start("p1", Enter("wait 3", "key Space", "wait 7.6", "click Button_PlayOn", "wait 0.5", "units PlayerRoot",
+                "key Space", "wait 0.3", "screen", "wait 7.4", "click Button_Return", "wait 1", "screen", "units OtherRoot"));
+            RoomPlayer hero = (await Loaded(run, 1))[0];
+            string o = await a;
+            string[] screens = o.Split("> screen");
+            Assert.Contains(string.Format("  {0}: {1:0.0}, {2:0.0}", hero.Name, hero.X / 100.0, hero.Z / 100.0), Units(o, "PlayerRoot")[0]);
+            Assert.Equal("bomb_number_0", HostRun.Item(screens[1], "Sprite_Number (sprite)"));
+            Assert.DoesNotContain("Pop_HeroDeadPanel", screens[1]);
+            Assert.Contains("[Pop_LoginPanel(Clone)]", screens[2]);
+            Assert.DoesNotContain("Pop_BattlePanel", screens[2]);
+            Assert.Equal("[OtherRoot]", Units(o, "OtherRoot")[0].Trim('\n'));
+            Assert.Equal(2u, hero.DeadNum);
+        }
+    }
+}
