@@ -147,7 +147,7 @@ public class BattleDataModel : Singleton<BattleDataModel>
             this.m_HeroBombNum = bombNum;
             EventDispatcher.Instance.DispatchEvent(new BattleEvent(BattleEvent.Hero_BombNum_Change));
         }
-        if (this.m_HeroPowerNum != powerNum)
+        if (powerNum > 0 && this.m_HeroPowerNum != powerNum)
         {
             if (powerNum > 3)
             {

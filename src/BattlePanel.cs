@@ -212,8 +212,8 @@ class WatchPlayerExitLogicView : UIBaseView
             TimerHeap.DelTimer(_timerID);
         }
         // Any timer left from an earlier Show is deleted first, so only one countdown ever runs.
-        // The first tick comes one second after the label shows 3.
-        _timerID = TimerHeap.AddTimer(1000, 1000, OnExitTimeUpdate);
+        // The first tick comes at once and shows 3.
+        _timerID = TimerHeap.AddTimer(0, 1000, OnExitTimeUpdate);
 
         // Seconds shown before spectators are sent back to the login screen.
         _exitTime = 3;
@@ -562,7 +562,7 @@ public class BombAndPowerView : UIBaseView
         ShowPowerNum(powerNum);
 
         // Uses the power count as a 1-based slot index: a count of 3 targets the third slot. A
-        // count of 0, or one above the number of slots found, would index outside the list.
+        // count above the number of slots found would index outside the list.
         Singleton<EffectManager>.Instance.Add(_lstPower[(int)Singleton<BattleDataModel>.Instance.m_HeroPowerNum - 1].transform, "pop_boll_plus3", EffectType.Time, 0.8f);
 
         GameObject powerItemObj = _lstPower[(int)powerNum - 1];

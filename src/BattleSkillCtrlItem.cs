@@ -42,7 +42,7 @@ public class BattleSkillCtrlItem : UIBaseView
     void OnSkillStartCD(BaseEvent e)
     {
         var bt = e as BattleEvent;
-        if (bt == null)
+        if (bt == null || Singleton<BattleDataModel>.Instance.m_intBattleMode == BattleType.WATCHING)
         {
             return;
         }
@@ -79,12 +79,10 @@ public class BattleSkillCtrlItem : UIBaseView
 
          _disableObj = _opLogicBase.GetGameObject("GameObj_Disable");
 
-         // Spectators never register for cooldown or shortcut events, so their buttons stay inert.
-         if (Singleton<BattleDataModel>.Instance.m_intBattleMode != BattleType.WATCHING)
-         {
-             EventDispatcher.Instance.AddEventListener(BattleEvent.Start_Skill_CD, OnSkillStartCD);
-             EventDispatcher.Instance.AddEventListener(BattleEvent.ShortCut_CastSkill, OnShutCutCastSkill);
-         }
+         // Registered once for the session, whatever the first battle's mode; while watching the
+         // cooldown handler skips the events, so the spectator's buttons stay inert.
+         EventDispatcher.Instance.AddEventListener(BattleEvent.Start_Skill_CD, OnSkillStartCD);
+         EventDispatcher.Instance.AddEventListener(BattleEvent.ShortCut_CastSkill, OnShutCutCastSkill);
 
     }
 

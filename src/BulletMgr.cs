@@ -109,9 +109,9 @@ public class BulletMgr
 
     public void Destroy()
     {
-        // Only the list is cleared. The lookup dictionary and the GameObjects are left as they
-        // are.
+        // The list and the lookup dictionary are cleared. The GameObjects are left as they are.
         _lstBullets.Clear();
+        _dicBullets.Clear();
     }
 
     //为测试

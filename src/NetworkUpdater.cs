@@ -851,7 +851,7 @@ public class NetworkUpdater : MonoBehaviour {
     public static void OnBulletDestroy(usercmd.MsgObjEndMove msg) {
         var b = BulletMgr.Instance.GetBullet( msg.ObjId, (BulletType)msg.ObjType );
         if (b != null) {
-            b.m_kTargetPos = new Vector3( msg.Realposx , 0f, msg.Realposz);
+            b.m_kTargetPos = new Vector3( msg.Realposx / 100f, 0f, msg.Realposz / 100f );
         }
         BulletMgr.Instance.OnDestroyBullet( msg.ObjId, (BulletType)msg.ObjType, msg.Realposx / 100f, msg.Realposz / 100f );
     }

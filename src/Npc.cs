@@ -68,9 +68,15 @@ public class Npc:FixedNpc
         base.Update();
         if(_warnFrameTick != null && _warnFrameTick.Enabled)
             _warnFrameTick.Update();
+        // While thrown, the unit follows its bullet and stays where the bullet lands.
+        if (m_bindBullet != null)
+        {
+            UpdateBindBullet();
+            _moveTargetPosition = position;
+        }
         // Eases toward the target each frame; at 25 times deltaTime, a frame of 0.04 seconds or
         // more lands right on the target.
-        if (m_blCanExplode && !object.Equals(position, _moveTargetPosition))
+        else if (m_blCanExplode && !object.Equals(position, _moveTargetPosition))
         {
             position = Vector3.Lerp(position, _moveTargetPosition, 25 * Time.deltaTime);
         }

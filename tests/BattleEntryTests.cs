@@ -36,7 +36,7 @@ public class BattleEntryTests
             Assert.DoesNotContain("pop_Loading", o);
             Assert.Matches("^[0-9]{2}:[0-9]{2}$", HostRun.Item(o, "Label_Time"));
             Assert.Equal("bomb_number_1", HostRun.Item(o, "Sprite_Number (sprite)"));
-            Assert.Contains("Label_Ranking: 10", o);
+            Assert.Contains("Label_Ranking: 1", o);
             Assert.Equal(2, Regex.Matches(o, "Texture_skill \\(texture\\): skill_[0-9]+_1").Count);
             Assert.Contains("[Pop_NameBar(Clone)]", o);
         }

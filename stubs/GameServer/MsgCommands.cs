@@ -37,6 +37,7 @@ namespace GameServer
                 case 73: return FollowList(q, true);
                 case 22: return FansList(q);
                 case 23: return EnemyList(q);
+                case 30: return NeedMe(q, CheckFollows);
                 case 28: return RelationStat(q);
                 case 31: return KillRank(q);
                 case 32: return FansRank(q);
@@ -227,8 +228,13 @@ namespace GameServer
             {
                 return "{\"Err\":" + err + "}";
             }
+            var t = new RoomTicket { Account = acc, Name = q.S("u"), Model = (int)q.L("model"), Oid = q.U("oid") };
+            if ((t.Model == 1 || t.Model == 2) && (t.Room = Room.Of(server, t.Oid)) == null)
+            {
+                return "{\"Err\":14}";
+            }
             string key = Server.NewKey();
-            server.RoomKeys[key] = new RoomTicket { Account = acc, Name = q.S("u"), Model = (int)q.L("model"), Oid = (ulong)q.L("oid") };
+            server.RoomKeys[key] = t;
             return "{\"Err\":0,\"Address\":\"" + server.RoomServer.Address() + "\",\"Key\":\"" + key + "\"}";
         }
     }

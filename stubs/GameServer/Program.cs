@@ -16,7 +16,7 @@ namespace GameServer
             catch (Exception e)
             {
                 Console.Error.WriteLine(e.Message);
-                Console.Error.WriteLine("用法: GameServer [--http 18001] [--team 18002] [--room 18003] [--team-open 秒] [--notice 目录] [--scroll-notice 秒]");
+                Console.Error.WriteLine("用法: GameServer [--http 18001] [--team 18002] [--room 18003] [--team-open 秒] [--notice 目录] [--scroll-notice 秒] [--room-time 秒]");
                 return 2;
             }
             var server = new Server(opts);

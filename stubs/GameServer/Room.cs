@@ -34,6 +34,7 @@ namespace GameServer
                 uint id = NewId();
                 Items[id] = new MsgSceneItem { id = id, templateid = (uint)p[0], cellx = p[1], cellz = p[2] };
             }
+            After(1000, Top);
         }
 
         // 玩家, 箱子, 道具, 炸弹共用一套 id
@@ -44,6 +45,11 @@ namespace GameServer
 
         public void OnMsg(RoomPlayer p, int id, byte[] body)
         {
+            if (p.Watched != null)
+            {
+                WatcherMsg(p, id);
+                return;
+            }
             switch (id)
             {
                 case 6: Move(p, TcpConn.Parse<MsgMove>(body)); Eat(p); break;
@@ -52,6 +58,7 @@ namespace GameServer
                 case 13: BombAdd(p, TcpConn.Parse<ReqBombAdd>(body)); break;
                 case 26: Push(p, TcpConn.Parse<MsgSceneObjPush>(body)); break;
                 case 32: LoadScene(p, TcpConn.Parse<MsgLoadScene>(body)); break;
+                case 34: CastSkill(p, TcpConn.Parse<MsgSkillCastReq>(body)); break;
                 case 47: ToSpeak(p); break;
                 default: Server.Log("房间消息未处理: " + id); break;
             }
@@ -60,12 +67,13 @@ namespace GameServer
         public void Send(RoomPlayer p, int id, object msg)
         {
             p.Conn.Send(id, msg);
+            ToWatchers(p, id, msg);
         }
 
         // 发给场景已载入的玩家
         public void SendAll(int id, object msg, RoomPlayer except = null)
         {
-            foreach (RoomPlayer p in Players.Values)
+            foreach (RoomPlayer p in Receivers)
             {
                 if (p.Loaded && p != except)
                 {
@@ -103,7 +111,7 @@ namespace GameServer
             {
                 return;
             }
-            foreach (RoomPlayer p in Players.Values)
+            foreach (RoomPlayer p in Receivers)
             {
                 var sync = new FrameMsgSync();
                 foreach (var f in frame)
@@ -154,6 +162,7 @@ namespace GameServer
 
         public void Leave(RoomPlayer p)
         {
+            Watchers.Remove(p);
             if (Players.Remove(p.Id) && p.Loaded)
             {
                 SendAll(4, new MsgRemovePlayer { id = p.Id });

@@ -132,7 +132,14 @@ namespace GameServer
             conns[conn] = p;
             t.Account.Nick = p.Name;
             Room room = t.Room ?? OpenRoom();
-            room.Enter(p);
+            if (t.Model == 2)
+            {
+                room.Watch(p, t.Oid);
+            }
+            else
+            {
+                room.Enter(p);
+            }
             conn.Send(1, new MsgLoginResult { ok = true, Address = "127.0.0.1:" + server.RoomPort, conv = p.Conv, MapId = room.Map.Id });
             server.Log("房间登录: " + t.Account.Name + " " + p.Name + " id " + p.Id);
         }

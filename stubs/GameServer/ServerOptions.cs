@@ -8,6 +8,7 @@ namespace GameServer
         public int RoomPort = 18003;
         public int TeamOpenDelay = 0;      // 组队服务器在启动多少秒后开放
         public string NoticeDir = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Notice");  // /notice/ 下的公告文件
+        public int RoomTime = 300;         // 个人房间一局的秒数
         public int ScrollNotice = 0;       // 启动后这么多秒内登录组队服务器的人收到滚动公告 (0: 不发)
 
         public static ServerOptions Parse(string[] args)
@@ -24,6 +25,7 @@ namespace GameServer
                     case "--team-open": o.TeamOpenDelay = int.Parse(v); break;
                     case "--notice": o.NoticeDir = v; break;
                     case "--scroll-notice": o.ScrollNotice = int.Parse(v); break;
+                    case "--room-time": o.RoomTime = int.Parse(v); break;
                     default: throw new System.ArgumentException("未知参数: " + args[i]);
                 }
             }

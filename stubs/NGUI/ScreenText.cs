@@ -5,7 +5,7 @@ using UnityEngine;
 public static class ScreenText
 {
     // 每个激活的面板一行 "[面板名]", 其下按层级顺序每项一行:
-    //   标签名: 文字 / 输入框名 (input): 文字 / 图片名 (sprite|texture): 图名 / 下拉框名 (popup: 项1|项2): 选中项
+    //   标签名: 文字 / 输入框名 (input): 文字 / 图片名 (sprite|texture): 图名 / 没填满的图片名 (fill): 填充比例 / 下拉框名 (popup: 项1|项2): 选中项
     public static string Describe()
     {
         StringBuilder sb = new StringBuilder();
@@ -51,6 +51,8 @@ public static class ScreenText
             Line(sb, t.name + " (input)", input.value);
         foreach (UISprite sprite in t.GetComponents<UISprite>())
             if (!string.IsNullOrEmpty(sprite.spriteName)) Line(sb, t.name + " (sprite)", sprite.spriteName);
+        foreach (UISprite sprite in t.GetComponents<UISprite>())
+            if (sprite.fillAmount < 1) Line(sb, t.name + " (fill)", sprite.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         foreach (UITexture tex in t.GetComponents<UITexture>())
             if (tex.mainTexture != null) Line(sb, t.name + " (texture)", tex.mainTexture.name);
         foreach (UIPopupList pop in t.GetComponents<UIPopupList>())

@@ -93,6 +93,7 @@ namespace UnityEngine
                 {
                     if (!t.m_go.UnderPlaceholder) return null;
                     next = new GameObject(part, false) { m_placeholder = true }.transform;
+                    if (part.EndsWith("Disable")) next.gameObject.SetActive(false);  // 禁用遮罩 (GameObj_Disable 等) 在预设里开始是隐藏的
                     next.SetParent(t, false);
                 }
                 t = next;
