@@ -73,7 +73,7 @@ public class LoginScreenTests
     {
         using (HostRun run = new HostRun())
         {
-            string o = run.Play("p1", "wait 1", "click Pop_LoginPanel/Button_Land", "wait 0.3", "click Button_roles", "wait 0.3", "screen",
+            string o = run.Play("p1", "wait 2", "click Pop_LoginPanel/Button_Land", "wait 0.3", "click Button_roles", "wait 0.3", "screen",
                 "click Grid_Role/RoleCarrerItem[1]", "wait 0.3", "screen",
                 "click Button_roles", "wait 0.3", "click Grid_Role/RoleCarrerItem[2]", "wait 0.3", "screen");
             Assert.Equal(new[] { "101", "201", "301", "401", "501" }, HostRun.Items(HostRun.Screen(o, 0), "Texture_Icon (texture)"));
@@ -89,7 +89,7 @@ public class LoginScreenTests
     {
         using (HostRun run = new HostRun())
         {
-            string o = run.Play("p1", "wait 1", "click Pop_LoginPanel/Button_Land", "wait 0.3",
+            string o = run.Play("p1", "wait 2", "click Pop_LoginPanel/Button_Land", "wait 0.3",
                 "click Button_Skill02", "wait 0.3", "click Grid_RankList/UI_SkillItem", "screen",
                 "click Sprite_FuzzyBG", "wait 0.3", "screen",
                 "click Button_Skill01", "wait 0.3", "click Grid_RankList/UI_SkillItem", "screen");
@@ -107,7 +107,7 @@ public class LoginScreenTests
     {
         using (HostRun run = new HostRun())
         {
-            string o = run.Play("p1", "wait 1", "click Button_UserInfo", "wait 0.3", "screen",
+            string o = run.Play("p1", "wait 2", "click Button_UserInfo", "wait 0.3", "screen",
                 "click Button_ChangeHead", "wait 0.3", "click Grid_Role/RoleCarrerItem", "wait 0.5", "screen",
                 "click Button_Register", "type Input_Account alice", "type Input_Password abc123", "type Input_SurePassword abc123",
                 "click Button_RegisterSure", "wait 1", "click 10001", "wait 1", "screen");
@@ -133,7 +133,7 @@ public class LoginScreenTests
         {
             string[] register = { "click Button_Register", "wait 0.3", "type Input_Account alice", "type Input_Password abc123",
                 "type Input_SurePassword abc123", "click Button_RegisterSure", "wait 1", "screen" };
-            string o = run.Play("p1", new[] { "wait 1", "click Button_UserInfo" }.Concat(register).Concat(register).ToArray());
+            string o = run.Play("p1", new[] { "wait 2", "click Button_UserInfo" }.Concat(register).Concat(register).ToArray());
             Assert.Equal("alice", HostRun.Items(HostRun.Screen(o, 0), "Label_Name")[0]);
             Assert.Equal("注册成功", HostRun.Item(HostRun.Screen(o, 0), "Label_Pop"));
             Assert.DoesNotContain("[Pop_RegistrationPanel", HostRun.Screen(o, 0));
@@ -173,7 +173,7 @@ public class LoginScreenTests
     {
         using (HostRun run = new HostRun())
         {
-            string[] open = { "wait 1", "click Button_UserInfo", "wait 0.2" };
+            string[] open = { "wait 2", "click Button_UserInfo", "wait 0.2" };
             string o = run.Play("p1", open.Concat(new[] { "click Button_BindTel", "wait 0.3", "type Input_Tel 13800000001",
                 "click Button_GetBindCode", "wait 0.5", "screen" }).ToArray());
             Assert.Equal("未绑定手机", HostRun.Item(o, "Label_CurTel"));
