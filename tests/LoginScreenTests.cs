@@ -175,7 +175,7 @@ public class LoginScreenTests
         {
             string[] open = { "wait 2", "click Button_UserInfo", "wait 0.2" };
             string o = run.Play("p1", open.Concat(new[] { "click Button_BindTel", "wait 0.3", "type Input_Tel 13800000001",
-                "click Button_GetBindCode", "wait 0.5", "screen" }).ToArray());
+                "click Button_GetBindCode", "wait 1", "screen" }).ToArray());
             Assert.Equal("未绑定手机", HostRun.Item(o, "Label_CurTel"));
             Assert.Equal("验证码已发送", HostRun.Item(o, "Label_Pop"));
             Account acc = Find(run, "10001");

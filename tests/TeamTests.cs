@@ -127,7 +127,7 @@ public class TeamTests
         using (HostRun run = new HostRun())
         {
             Task<string> b = run.Start("p2", "wait 7", "click Button_Ok", "wait 12", "screen", "wait 4");
-            Task<string> a = run.Start("p1", Lead(Invite.Concat(new[] { "wait 4", "click Pop_TeamPanel/Button_Land", "wait 9", "click arrow(Clone)", "screen" }).ToArray()));
+            Task<string> a = run.Start("p1", Lead(Invite.Concat(new[] { "wait 4", "click Pop_TeamPanel/Button_Land", "wait 9", "click arrow(Clone)", "screen", "wait 4" }).ToArray()));
             Friends(run, 2);
             string ao = await a, bo = await b;
             foreach (string s in new[] { HostRun.Screen(ao, 0), HostRun.Screen(bo, 0) })
