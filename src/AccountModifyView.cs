@@ -111,24 +111,6 @@ public class AccountModifyView : UIBaseView
         }
     }
 
-    //统一处理只有错误码的回复: 成功执行onOk, 失败提示
-    private Action<RetErrorMsg> CheckBack(Action onOk)
-    {
-        return err =>
-        {
-            if (err == null)
-            {
-                return;
-            }
-            if (err.RetCode != 0)
-            {
-                NetworkUpdater.ErrCodeTips(err.RetCode, err);
-                return;
-            }
-            onOk();
-        };
-    }
-
     private bool CheckEmpty(string value, string tips)
     {
         if (string.IsNullOrEmpty(value))
@@ -157,7 +139,7 @@ public class AccountModifyView : UIBaseView
                 Singleton<PopMessageItemMgr>.Instance.ShowMsg("原密码错误");
                 return;
             }
-            CheckBack(() =>
+            NetworkUpdater.CheckBack(() =>
             {
                 LocalDataManager.PlayerPassword = newMd5;
                 LocalDataManager.AddAccount(LocalDataManager.ID.ToString(), LocalDataManager.PlayerAccount, newMd5);
@@ -175,9 +157,9 @@ public class AccountModifyView : UIBaseView
         {
             return;
         }
-        NetworkUpdater.instance.HttpAccoptCheckBindTel(CheckBack(() =>
+        NetworkUpdater.instance.HttpAccoptCheckBindTel(NetworkUpdater.CheckBack(() =>
         {
-            NetworkUpdater.instance.HttpAccoptAskBindCode(CheckBack(() =>
+            NetworkUpdater.instance.HttpAccoptAskBindCode(NetworkUpdater.CheckBack(() =>
             {
                 Singleton<PopMessageItemMgr>.Instance.ShowMsg("验证码已发送");
             }), tel);
@@ -192,7 +174,7 @@ public class AccountModifyView : UIBaseView
         {
             return;
         }
-        NetworkUpdater.instance.HttpAccoptBindTel(CheckBack(() =>
+        NetworkUpdater.instance.HttpAccoptBindTel(NetworkUpdater.CheckBack(() =>
         {
             Singleton<PopMessageItemMgr>.Instance.ShowMsg("手机绑定成功");
             OnClose(null);
@@ -201,7 +183,7 @@ public class AccountModifyView : UIBaseView
 
     private void OnGetTelCode(GameObject go)
     {
-        NetworkUpdater.instance.HttpAccoptAskTelCode(CheckBack(() =>
+        NetworkUpdater.instance.HttpAccoptAskTelCode(NetworkUpdater.CheckBack(() =>
         {
             Singleton<PopMessageItemMgr>.Instance.ShowMsg("验证码已发送");
         }));
@@ -214,7 +196,7 @@ public class AccountModifyView : UIBaseView
         {
             return;
         }
-        NetworkUpdater.instance.HttpAccoptSubmitTelCode(CheckBack(() =>
+        NetworkUpdater.instance.HttpAccoptSubmitTelCode(NetworkUpdater.CheckBack(() =>
         {
             ShowStep(STEP_NEWACCOUNT);
         }), NetworkUpdater.GetDeviceInfo(), code);
@@ -246,7 +228,7 @@ public class AccountModifyView : UIBaseView
                 Singleton<PopMessageItemMgr>.Instance.ShowMsg("账号名已存在");
                 return;
             }
-            NetworkUpdater.instance.AccoptChangeAccount(CheckBack(() =>
+            NetworkUpdater.instance.AccoptChangeAccount(NetworkUpdater.CheckBack(() =>
             {
                 LocalDataManager.PlayerAccount = name;
                 LocalDataManager.AddAccount(LocalDataManager.ID.ToString(), name, LocalDataManager.PlayerPassword);

@@ -302,6 +302,24 @@ public class NetworkUpdater : MonoBehaviour {
         instance.ConnectUDP(ip, port, conv);
     }
 
+    //统一处理只有错误码的回复: 成功执行onOk, 失败提示
+    public static Action<usercmd.RetErrorMsg> CheckBack(Action onOk)
+    {
+        return err =>
+        {
+            if (err == null)
+            {
+                return;
+            }
+            if (err.RetCode != 0)
+            {
+                ErrCodeTips(err.RetCode, err);
+                return;
+            }
+            onOk();
+        };
+    }
+
     public static void ErrCodeTips(uint err, usercmd.RetErrorMsg  msg = null)
     {
         Singleton<LoadingMgr>.Instance.CloseLoading();

@@ -108,17 +108,8 @@ public class NoteItem : UIBaseView
         {
             return;
         }
-        Action<RetErrorMsg> callBack = err =>
+        Action<RetErrorMsg> callBack = NetworkUpdater.CheckBack(() =>
         {
-            if (err == null)
-            {
-                return;
-            }
-            if (err.RetCode != 0)
-            {
-                NetworkUpdater.ErrCodeTips(err.RetCode, err);
-                return;
-            }
             if (msg.IsStar)
             {
                 msg.IsStar = false;
@@ -133,7 +124,7 @@ public class NoteItem : UIBaseView
             {
                 RefreshLike();
             }
-        };
+        });
         if (msg.IsStar)
         {
             NetworkUpdater.instance.RetDelMsgStar(callBack, msg.Mid);

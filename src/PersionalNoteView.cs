@@ -184,17 +184,8 @@ public class PersionalNoteView : UIBaseView
         }
 
         bool isReply = _replyMsg != null;
-        Action<RetErrorMsg> sendBack = err =>
+        Action<RetErrorMsg> sendBack = NetworkUpdater.CheckBack(() =>
         {
-            if (err == null)
-            {
-                return;
-            }
-            if (err.RetCode != 0)
-            {
-                NetworkUpdater.ErrCodeTips(err.RetCode, err);
-                return;
-            }
             Singleton<PopMessageItemMgr>.Instance.ShowMsg(isReply ? "回复成功" : "留言成功");
             _noteInput.value = string.Empty;
             SetReplyMsg(null);
@@ -206,7 +197,7 @@ public class PersionalNoteView : UIBaseView
             {
                 CheckNewNotes();
             }
-        };
+        });
         if (isReply)
         {
             NetworkUpdater.instance.RetReplayMessage(sendBack, _replyMsg.Mid, content);
@@ -246,21 +237,12 @@ public class PersionalNoteView : UIBaseView
             return;
         }
         RecentMessage delMsg = noteEvt.m_msgData;
-        Action<RetErrorMsg> delBack = err =>
+        Action<RetErrorMsg> delBack = NetworkUpdater.CheckBack(() =>
         {
-            if (err == null)
-            {
-                return;
-            }
-            if (err.RetCode != 0)
-            {
-                NetworkUpdater.ErrCodeTips(err.RetCode, err);
-                return;
-            }
             Singleton<PopMessageItemMgr>.Instance.ShowMsg("删除成功");
             _loopScrollView.DelMsg(delMsg);
             _noDataObj.SetActive(_loopScrollView.NormalMsgCount == 0);
-        };
+        });
         Action<bool> sureBack = value =>
         {
             if (value)

@@ -42,14 +42,8 @@ public class RegisterACountPanel : UIbase
     {
         string account = StrUtil.TrimAll(_accountInput.value);
         string password = _passwordInput.value;
-        if (account.Length == 0)
+        if (!StrUtil.CheckInputAccount(account, password))
         {
-            Singleton<PopMessageItemMgr>.Instance.ShowMsg("请输入账号");
-            return;
-        }
-        if (password.Length == 0)
-        {
-            Singleton<PopMessageItemMgr>.Instance.ShowMsg("请输入密码");
             return;
         }
         if (password != _surePasswordInput.value)

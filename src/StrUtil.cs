@@ -3,7 +3,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// 字符串工具: 随机名字, 名字检查, 长度(汉字算2), 去空白, 颜色串
+/// 字符串工具: 随机名字, 名字与账号检查, 长度(汉字算2), 去空白, 颜色串
 /// </summary>
 public static class StrUtil
 {
@@ -31,6 +31,22 @@ public static class StrUtil
             msg = "名字太长";
         else if (!unsafeconfig.CheckTextSafe(name))
             msg = LanguageManager.GetLanguage("246");
+        if (msg == null)
+            return true;
+        Singleton<PopMessageItemMgr>.Instance.ShowMsg(msg);
+        return false;
+    }
+
+    /// <summary>
+    /// 检查输入的账号和密码都不为空, 否则弹出提示并返回 false
+    /// </summary>
+    public static bool CheckInputAccount(string account, string password)
+    {
+        string msg = null;
+        if (account.Length == 0)
+            msg = "请输入账号";
+        else if (password.Length == 0)
+            msg = "请输入密码";
         if (msg == null)
             return true;
         Singleton<PopMessageItemMgr>.Instance.ShowMsg(msg);

@@ -17,6 +17,8 @@ public static class TimerHeap
 
     private static uint _nextId = 1;
     private static Dictionary<uint, TimerData> _dictTimer = new Dictionary<uint, TimerData>();
+    //每帧复用的到期列表
+    private static List<TimerData> _lstDue = new List<TimerData>();
 
     private static double NowMs
     {
@@ -42,7 +44,8 @@ public static class TimerHeap
     public static void Tick()
     {
         double now = NowMs;
-        List<TimerData> lstDue = new List<TimerData>();
+        List<TimerData> lstDue = _lstDue;
+        lstDue.Clear();
         foreach (TimerData timer in _dictTimer.Values)
         {
             if (timer.m_nextMs <= now)

@@ -45,17 +45,8 @@ public class UserInfoModel : Singleton<UserInfoModel>
     /// </summary>
     public void ReqSetIcon(int icon)
     {
-        Action<RetErrorMsg> callBack = (RetErrorMsg err) =>
+        Action<RetErrorMsg> callBack = NetworkUpdater.CheckBack(() =>
         {
-            if (err == null)
-            {
-                return;
-            }
-            if (err.RetCode != 0)
-            {
-                NetworkUpdater.ErrCodeTips(err.RetCode, err);
-                return;
-            }
             LocalDataManager.UserIcon = icon;
             if (m_retDetailInfo == null)
             {
@@ -64,7 +55,7 @@ public class UserInfoModel : Singleton<UserInfoModel>
             }
             m_retDetailInfo.Icon = (uint)icon;
             EventDispatcher.Instance.DispatchEvent(new PersionalDataEvent(PersionalDataEvent.USER_DETAIL_INFO_CHANGE));
-        };
+        });
         NetworkUpdater.instance.HttpReqSetIcon(callBack, icon);
     }
 }
