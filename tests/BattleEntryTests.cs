@@ -8,17 +8,6 @@ using Xunit;
 // 进入战斗与移动, 心跳, 断线, 房间连不上 (issue 9)
 public class BattleEntryTests
 {
-    // 登录界面 "开始游戏", 技能准备界面 "进入游戏", 再接 more
-    static string[] Enter(params string[] more)
-    {
-        return new[] { "wait 2", "click Pop_LoginPanel/Button_Land", "click Button_Land" }.Concat(more).ToArray();
-    }
-
-    static string LastScreen(string output)
-    {
-        return output.Substring(output.LastIndexOf("> screen"));
-    }
-
     static RoomPlayer[] Players(HostRun run)
     {
         lock (run.Server.Lock)
@@ -31,7 +20,7 @@ public class BattleEntryTests
     {
         using (HostRun run = new HostRun())
         {
-            string o = LastScreen(run.Play("p1", Enter("wait 2", "screen")));
+            string o = HostRun.LastScreen(run.Play("p1", HostRun.Enter("wait 2", "screen")));
             Assert.Contains("[Pop_BattlePanel(Clone)]", o);
             Assert.DoesNotContain("pop_Loading", o);
             Assert.Matches("^[0-9]{2}:[0-9]{2}$", HostRun.Item(o, "Label_Time"));
@@ -48,8 +37,8 @@ public class BattleEntryTests
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> a = run.Start("p1", Enter("wait 2", "key D 30", "wait 1", "screen", "wait 5"));
-            string b = run.Play("p2", new[] { "wait 2" }.Concat(Enter("wait 4", "units")).ToArray());
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 2", "key D 30", "wait 1", "screen", "wait 5"));
+            string b = run.Play("p2", new[] { "wait 2" }.Concat(HostRun.Enter("wait 4", "units")).ToArray());
             RoomPlayer hero = Players(run).OrderBy(p => p.Id).First();
             // 出生点格子(1,1) = 世界(2,12); 格子(4,1)的箱子从 x=4.5 起; 另一个玩家那里看到英雄停在箱子前
             Assert.InRange(hero.X, 350, 450);
@@ -67,8 +56,8 @@ public class BattleEntryTests
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> b = run.Start("p2", new[] { "wait 1" }.Concat(Enter("wait 5")).ToArray());
-            string a = run.Play("p1", Enter("wait 4", "screen", "wait 4", "screen"));
+            Task<string> b = run.Start("p2", new[] { "wait 1" }.Concat(HostRun.Enter("wait 5")).ToArray());
+            string a = run.Play("p1", HostRun.Enter("wait 4", "screen", "wait 4", "screen"));
             string[] screens = a.Split("> screen");
             Assert.Equal(2, Regex.Matches(screens[1], "Pop_NameBar").Count);
             Assert.Single(Regex.Matches(screens[2], "Pop_NameBar"));
@@ -82,7 +71,7 @@ public class BattleEntryTests
     {
         using (HostRun run = new HostRun())
         {
-            string ping = HostRun.Item(run.Play("p1", Enter("wait 4", "screen")), "Label_Ping");
+            string ping = HostRun.Item(run.Play("p1", HostRun.Enter("wait 4", "screen")), "Label_Ping");
             Assert.Matches("^[0-9]+ms$", ping);
             Assert.InRange(int.Parse(ping.Replace("ms", "")), 0, 500);
         }
@@ -94,7 +83,7 @@ public class BattleEntryTests
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> a = run.Start("p1", Enter("wait 4", "screen", "click Button_Ok", "wait 1", "screen"));
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 4", "screen", "click Button_Ok", "wait 1", "screen"));
             for (int i = 0; i < 200 && Players(run).Length == 0; i++)
                 await Task.Delay(50);
             run.Server.RoomServer.Stop();
@@ -114,7 +103,7 @@ public class BattleEntryTests
         using (HostRun run = new HostRun())
         {
             run.Server.RoomServer.FailConnects = 1;
-            string[] screens = run.Play("p1", Enter("wait 2", "screen", "wait 5", "screen")).Split("> screen");
+            string[] screens = run.Play("p1", HostRun.Enter("wait 2", "screen", "wait 5", "screen")).Split("> screen");
             Assert.Equal("正在连接房间", HostRun.Item(screens[1], "Label_Des"));
             Assert.Contains("[Pop_BattlePanel(Clone)]", screens[2]);
             Assert.DoesNotContain("pop_Loading", screens[2]);

@@ -8,11 +8,6 @@ using Xunit;
 // 炸弹, 爆炸, 箱子, 道具, 推箱子, 死亡与复活 (issue 10). 地图 1: 格子(x,z) 在世界 (1+x, 13-z); 出生点 (1,1) (13,1) (7,6)...
 public class BombTests
 {
-    static string[] Enter(params string[] more)
-    {
-        return new[] { "wait 2", "click Pop_LoginPanel/Button_Land", "click Button_Land" }.Concat(more).ToArray();
-    }
-
     // 先开好房间, 在玩家进来前改它 (出生点, 箱子)
     static Room OpenRoom(HostRun run, Action<Room> change)
     {
@@ -21,21 +16,6 @@ public class BombTests
             Room r = run.Server.RoomServer.OpenRoom();
             change(r);
             return r;
-        }
-    }
-
-    // 等到有 n 个玩家载入了场景, 按进房顺序
-    static async Task<RoomPlayer[]> Loaded(HostRun run, int n)
-    {
-        for (int i = 0; ; i++)
-        {
-            lock (run.Server.Lock)
-            {
-                RoomPlayer[] ps = run.Server.RoomServer.Rooms.SelectMany(r => r.Players.Values).Where(p => p.Loaded).OrderBy(p => p.Id).ToArray();
-                if (ps.Length >= n || i == 600)
-                    return ps;
-            }
-            await Task.Delay(50);
         }
     }
 
@@ -50,8 +30,8 @@ public class BombTests
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> a = run.Start("p1", Enter("wait 3", "key Space", "key Space", "wait 0.3", "screen", "units OtherRoot", "key S 25", "wait 3", "screen"));
-            RoomPlayer hero = (await Loaded(run, 1))[0];
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 3", "key Space", "key Space", "wait 0.3", "screen", "units OtherRoot", "key S 25", "wait 3", "screen"));
+            RoomPlayer hero = (await run.Loaded(1))[0];
             string[] screens = (await a).Split("> screen");
             Assert.Equal("bomb_number_0", HostRun.Item(screens[1], "Sprite_Number (sprite)"));
             Assert.Single(Regex.Matches(screens[1], "New Game Object: 2.0, 12.0"));
@@ -67,7 +47,7 @@ public class BombTests
         using (HostRun run = new HostRun())
         {
             Room room = OpenRoom(run, r => { });
-            string o = run.Play("p1", Enter(new[] { "wait 3", "key D 30", "key Space", "key A 20", "wait 2" }
+            string o = run.Play("p1", HostRun.Enter(new[] { "wait 3", "key D 30", "key Space", "key A 20", "wait 2" }
                 .Concat(Enumerable.Repeat(new[] { "wait 0.1", "units OtherRoot" }, 10).SelectMany(c => c))
                 .Concat(new[] { "units NpcRoot" }).ToArray()));
             string[] others = Units(o, "OtherRoot");
@@ -94,8 +74,8 @@ public class BombTests
         using (HostRun run = new HostRun())
         {
             Room room = OpenRoom(run, r => r.Map.Spawns.RemoveRange(0, 2));
-            Task<string> a = run.Start("p1", Enter("wait 3", "key W 40", "wait 0.3", "screen", "key S 80", "wait 0.3", "units OtherRoot"));
-            RoomPlayer hero = (await Loaded(run, 1))[0];
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 3", "key W 40", "wait 0.3", "screen", "key S 80", "wait 0.3", "units OtherRoot"));
+            RoomPlayer hero = (await run.Loaded(1))[0];
             string o = await a;
             Assert.Equal("bomb_number_2", HostRun.Item(o, "Sprite_Number (sprite)"));
             Assert.Equal("bomb1_number_2", HostRun.Item(o, "Number (sprite)"));
@@ -111,9 +91,9 @@ public class BombTests
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> p1 = run.Start("p1", Enter("wait 7", "key D 30", "key F", "wait 0.5", "units NpcRoot", "key D 20", "key F", "wait 0.5", "units NpcRoot"));
-            await Loaded(run, 1);
-            Task<string> b = run.Start("p2", Enter("wait 6", "units NpcRoot"));
+            Task<string> p1 = run.Start("p1", HostRun.Enter("wait 7", "key D 30", "key F", "wait 0.5", "units NpcRoot", "key D 20", "key F", "wait 0.5", "units NpcRoot"));
+            await run.Loaded(1);
+            Task<string> b = run.Start("p2", HostRun.Enter("wait 6", "units NpcRoot"));
             string a = await p1;
             string[] pushed = Units(a, "NpcRoot");
             Assert.Contains("  19: 6.0, 12.0", pushed[0]);
@@ -130,10 +110,10 @@ public class BombTests
         using (HostRun run = new HostRun())
         {
             OpenRoom(run, r => r.Map.Spawns.Insert(1, new[] { 2, 1 }));
-            Task<string> a = run.Start("p1", Enter("wait 6", "key Space", "key S 25", "wait 2.5", "screen"));
-            await Loaded(run, 1);
-            Task<string> b = run.Start("p2", Enter("wait 11", "screen"));
-            RoomPlayer[] ps = await Loaded(run, 2);
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 6", "key Space", "key S 25", "wait 2.5", "screen"));
+            await run.Loaded(1);
+            Task<string> b = run.Start("p2", HostRun.Enter("wait 11", "screen"));
+            RoomPlayer[] ps = await run.Loaded(2);
             string killer = await a, victim = await b;
             Assert.Equal("您成功击杀了" + ps[1].Name, HostRun.Item(killer, "Label_Pop"));
             Assert.Equal("[a0bdff]你被[-][cbdef7][u]" + ps[0].Name + "[/u][-][a0bdff]炸死了!", HostRun.Item(victim, "Label_KillMessage"));
@@ -151,9 +131,9 @@ public class BombTests
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> a = run.Start("p1", Enter("wait 3", "key Space", "wait 7.6", "click Button_PlayOn", "wait 0.5", "units PlayerRoot",
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 3", "key Space", "wait 7.6", "click Button_PlayOn", "wait 0.5", "units PlayerRoot",
                 "key Space", "wait 0.3", "screen", "wait 7.4", "click Button_Return", "wait 1", "screen", "units OtherRoot"));
-            RoomPlayer hero = (await Loaded(run, 1))[0];
+            RoomPlayer hero = (await run.Loaded(1))[0];
             string o = await a;
             string[] screens = o.Split("> screen");
             Assert.Contains(string.Format("  {0}: {1:0.0}, {2:0.0}", hero.Name, hero.X / 100.0, hero.Z / 100.0), Units(o, "PlayerRoot")[0]);

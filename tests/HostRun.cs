@@ -63,6 +63,38 @@ public sealed class HostRun : IDisposable
         return Task.Run(() => Play(player, commands));
     }
 
+    // 登录界面 "开始游戏", 技能准备界面 "进入游戏", 再接 more
+    public static string[] Enter(params string[] more)
+    {
+        return new[] { "wait 2", "click Pop_LoginPanel/Button_Land", "click Button_Land" }.Concat(more).ToArray();
+    }
+
+    // 等到有 n 个玩家载入了场景, 按进房顺序
+    public async Task<RoomPlayer[]> Loaded(int n)
+    {
+        for (int i = 0; ; i++, await Task.Delay(50))
+        {
+            lock (Server.Lock)
+            {
+                RoomPlayer[] ps = Server.RoomServer.Rooms.SelectMany(r => r.Players.Values).Where(p => p.Loaded).OrderBy(p => p.Id).ToArray();
+                if (ps.Length >= n || i == 600)
+                    return ps;
+            }
+        }
+    }
+
+    public Account Find(string name)
+    {
+        lock (Server.Lock)
+            return Server.FindAccount(name);
+    }
+
+    // 输出里最后一次 screen 打印的内容 (没有 screen 时为全部输出)
+    public static string LastScreen(string output)
+    {
+        return output.Substring(Math.Max(0, output.LastIndexOf("> screen")));
+    }
+
     // 输出里最后一次 screen 中某项的值
     public static string Item(string output, string name)
     {

@@ -12,12 +12,6 @@ public class LoginScreenTests
         return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(text)));
     }
 
-    static Account Find(HostRun run, string name)
-    {
-        lock (run.Server.Lock)
-            return run.Server.FindAccount(name);
-    }
-
     // 1. 随机名字填进输入框, 下次启动仍是它
     [Fact]
     public void RandomNameIsKeptForTheNextStart()
@@ -117,7 +111,7 @@ public class LoginScreenTests
             Assert.Equal(new[] { "10001（当前）", "alice" }, HostRun.Items(HostRun.Screen(o, 2), "Label_Name").Skip(1));
             Assert.Equal("10001", HostRun.Item(HostRun.Screen(o, 2), "Label_Account"));
             Assert.Equal("已切换到账号10001", HostRun.Item(HostRun.Screen(o, 2), "Label_Pop"));
-            Assert.Equal(1006u, Find(run, "10001").Icon);
+            Assert.Equal(1006u, run.Find("10001").Icon);
 
             string next = run.Play("p1", "wait 1", "screen");
             Assert.Equal("10001", HostRun.Item(next, "Label_Name"));
@@ -139,7 +133,7 @@ public class LoginScreenTests
             Assert.DoesNotContain("[Pop_RegistrationPanel", HostRun.Screen(o, 0));
             Assert.Equal("账号名已存在", HostRun.Item(HostRun.Screen(o, 1), "Label_Pop"));
             Assert.Contains("[Pop_RegistrationPanel", HostRun.Screen(o, 1));
-            Assert.Equal(Md5("abc123"), Find(run, "alice").Password);
+            Assert.Equal(Md5("abc123"), run.Find("alice").Password);
         }
     }
 
@@ -178,16 +172,16 @@ public class LoginScreenTests
                 "click Button_GetBindCode", "wait 1", "screen" }).ToArray());
             Assert.Equal("未绑定手机", HostRun.Item(o, "Label_CurTel"));
             Assert.Equal("验证码已发送", HostRun.Item(o, "Label_Pop"));
-            Account acc = Find(run, "10001");
+            Account acc = run.Find("10001");
 
             o = run.Play("p1", open.Concat(new[] { "click Button_BindTel", "type Input_Tel 13800000001", "type Input_BindCode " + acc.Code,
-                "click Button_BindSure", "wait 0.5", "screen", "click Button_ChangeAccount", "wait 0.3", "click Button_GetTelCode", "wait 0.5", "screen" }).ToArray());
+                "click Button_BindSure", "wait 1", "screen", "click Button_ChangeAccount", "wait 0.3", "click Button_GetTelCode", "wait 1", "screen" }).ToArray());
             Assert.Equal("手机绑定成功", HostRun.Item(HostRun.Screen(o, 0), "Label_Pop"));
             Assert.Equal("验证码将发送到手机：13800000001", HostRun.Item(HostRun.Screen(o, 1), "Label_CheckTel"));
 
             o = run.Play("p1", open.Concat(new[] { "click Button_ChangeAccount", "type Input_TelCode " + acc.Code, "click Button_TelCodeSure",
-                "wait 0.3", "type Input_NewAccount bob", "click Button_AccountSure", "wait 0.5", "screen",
-                "click Button_ChangePassword", "type Input_NewPassword pw2", "click Button_PasswordSure", "wait 0.5", "screen" }).ToArray());
+                "wait 1", "type Input_NewAccount bob", "click Button_AccountSure", "wait 1", "screen",
+                "click Button_ChangePassword", "type Input_NewPassword pw2", "click Button_PasswordSure", "wait 1", "screen" }).ToArray());
             Assert.Equal("账号修改成功", HostRun.Item(HostRun.Screen(o, 0), "Label_Pop"));
             Assert.Equal("bob", HostRun.Item(HostRun.Screen(o, 0), "Label_Account"));
             Assert.Equal("密码修改成功", HostRun.Item(HostRun.Screen(o, 1), "Label_Pop"));

@@ -17,20 +17,6 @@ public class SkillMatchTests
         return new[] { "wait 2", "click Pop_LoginPanel/Button_Land" }.Concat(pick).Concat(new[] { "click Button_Land" }).Concat(more).ToArray();
     }
 
-    // 等到有 n 个玩家载入了场景, 按进房顺序
-    static async Task<RoomPlayer[]> Loaded(HostRun run, int n)
-    {
-        for (int i = 0; ; i++, await Task.Delay(50))
-        {
-            lock (run.Server.Lock)
-            {
-                RoomPlayer[] ps = run.Server.RoomServer.Rooms.SelectMany(r => r.Players.Values).Where(p => p.Loaded).OrderBy(p => p.Id).ToArray();
-                if (ps.Length >= n || i == 600)
-                    return ps;
-            }
-        }
-    }
-
     static string[] Screens(string output)
     {
         return output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
@@ -71,7 +57,7 @@ public class SkillMatchTests
             lock (run.Server.Lock)
                 run.Server.RoomServer.OpenRoom().Map.Spawns.Insert(1, new[] { 3, 1 });
             Task<string> a = run.Start("p1", Enter(1002, 1001, new[] { "wait 9" }.Concat(Enumerable.Repeat(new[] { "key J", "wait 0.5" }, 8).SelectMany(c => c)).Concat(new[] { "wait 8" }).ToArray()));
-            RoomPlayer p1 = (await Loaded(run, 1))[0];
+            RoomPlayer p1 = (await run.Loaded(1))[0];
             Task<string> b = run.Start("p2", Enter(1003, 1004, "wait 3", "key A 3", "key K", "wait 1", "key J", "wait 0.3", "screen", "wait 5", "screen", "wait 6", "screen"));
             // p1 身上的禁锢 (buff 4) 最后还在的时刻, 隐身 (buff 2) 开始的时刻
             DateTime detained = default(DateTime), stealth = default(DateTime);
@@ -100,7 +86,7 @@ public class SkillMatchTests
         using (HostRun run = new HostRun())
         {
             Task<string> a = run.Start("p1", Enter(1002, 1006, "wait 3", "key S 3", "key Space", "key K", "wait 0.1", "units OtherRoot", "wait 0.8", "units OtherRoot"));
-            await Loaded(run, 1);
+            await run.Loaded(1);
             string[] units = (await a).Split("> units OtherRoot\n").Skip(1).Select(x => x.Split("\n> ")[0]).ToArray();
             Assert.Matches("New Game Object: 2.0, 1[01].[1-9]", units[0]);
             Assert.Contains("New Game Object: 2.0, 10.0", units[1]);
@@ -119,9 +105,9 @@ public class SkillMatchTests
         using (HostRun run = new HostRun(new ServerOptions { RoomTime = 60 }))
         {
             Task<string> a = run.Start("p1", Enter(0, 0, "wait 7", "screen", "wait 2", "screen"));
-            await Loaded(run, 1);
+            await run.Loaded(1);
             Task<string> b = run.Start("p2", Enter(0, 0, "wait 6"));
-            RoomPlayer[] ps = await Loaded(run, 2);
+            RoomPlayer[] ps = await run.Loaded(2);
             lock (run.Server.Lock)
                 ps[1].KillNum = 2;
             string[] s = Screens(await a);
@@ -143,9 +129,9 @@ public class SkillMatchTests
         using (HostRun run = new HostRun(new ServerOptions { RoomTime = 8 }))
         {
             Task<string> a = run.Start("p1", Enter(0, 0, "wait 9", "screen", "click Button_guanzhu", "wait 0.5", "screen", "click Button_OneMore", "wait 1", "screen"));
-            RoomPlayer p1 = (await Loaded(run, 1))[0];
+            RoomPlayer p1 = (await run.Loaded(1))[0];
             Task<string> b = run.Start("p2", Enter(0, 0, "wait 7", "click Button_guanzhu"));
-            RoomPlayer p2 = (await Loaded(run, 2))[1];
+            RoomPlayer p2 = (await run.Loaded(2))[1];
             lock (run.Server.Lock)
             {
                 p1.KillNum = 2;
@@ -182,7 +168,7 @@ public class SkillMatchTests
         using (HostRun run = new HostRun())
         {
             Task<string> a = run.Start("p1", Enter(0, 0, "wait 25"));
-            RoomPlayer p1 = (await Loaded(run, 1))[0];
+            RoomPlayer p1 = (await run.Loaded(1))[0];
             string name = p1.Account.Name;
             string[] watch = { "wait 3", "click Button_Nexus", "wait 1", "click Button_AddFriend", "type Input_Account " + name, "click Button_Land",
                 "wait 1", "click " + name, "wait 1", "click Button_Match", "wait 3", "screen" };

@@ -7,15 +7,10 @@ using Xunit;
 // 个人主页, 留言板, 关系与排行榜 (issue 13)
 public class SocialTests
 {
-    static string LastScreen(string output)
-    {
-        return output.Substring(Math.Max(0, output.LastIndexOf("> screen")));
-    }
-
     // 最后一次 screen 里某项的全部值, 按出现顺序
     static string[] All(string output, string name)
     {
-        return Regex.Matches(LastScreen(output), "^  " + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline)
+        return Regex.Matches(HostRun.LastScreen(output), "^  " + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline)
             .Select(m => m.Groups[1].Value).ToArray();
     }
 
@@ -35,12 +30,6 @@ public class SocialTests
     {
         lock (run.Server.Lock)
             return run.Server.NewAccount(name, string.Empty);
-    }
-
-    static Account Find(HostRun run, string name)
-    {
-        lock (run.Server.Lock)
-            return run.Server.FindAccount(name);
     }
 
     static void Follow(HostRun run, Account from, Account to)
@@ -65,7 +54,7 @@ public class SocialTests
             Assert.Equal("0粉丝", HostRun.Item(o, "Label_FamsNum"));
             Assert.Matches("^100[1-6]_2$", HostRun.Item(o, "Texture_Head (texture)"));
 
-            Account acc = Find(run, me), fan = NewAccount(run, "粉丝甲");
+            Account acc = run.Find(me), fan = NewAccount(run, "粉丝甲");
             Follow(run, fan, acc);
             lock (run.Server.Lock)
             {
@@ -84,7 +73,7 @@ public class SocialTests
             Assert.Equal(new[] { "1", "2" }, All(o, "Label_Ranking"));
             Assert.Equal(new[] { "4", "5" }, All(o, "Label_Kill"));
             Assert.Equal(new[] { "--", "120" }, All(o, "Label_Token"));
-            Assert.DoesNotContain("Label_gold", LastScreen(o));
+            Assert.DoesNotContain("Label_gold", HostRun.LastScreen(o));
         }
     }
 
@@ -171,7 +160,7 @@ public class SocialTests
             Assert.Equal(new[] { "用户名不存在", "关注成功", "已关注" }, s.Select(x => HostRun.Item(x, "Label_Pop")));
             Assert.Equal("对手", All(s[2], "Label_Name").Last());
 
-            Account acc = Find(run, me), other = Find(run, "对手"), fan = NewAccount(run, "粉丝乙");
+            Account acc = run.Find(me), other = run.Find("对手"), fan = NewAccount(run, "粉丝乙");
             Follow(run, other, acc);
             Follow(run, fan, acc);
             lock (run.Server.Lock)
@@ -208,7 +197,7 @@ public class SocialTests
             Assert.DoesNotContain("not found", o);
             Assert.Empty(All(o, "Label_Ranking"));
 
-            Account acc = Find(run, me), top = NewAccount(run, "猛将");
+            Account acc = run.Find(me), top = NewAccount(run, "猛将");
             Follow(run, acc, top);
             lock (run.Server.Lock)
             {

@@ -10,32 +10,11 @@ using Xunit;
 // 语音, 公告, 音效与关注提示 (issue 14)
 public class VoiceNoticeTests
 {
-    // 登录界面 "开始游戏", 技能准备界面 "进入游戏", 再接 more
-    static string[] Enter(params string[] more)
-    {
-        return new[] { "wait 2", "click Pop_LoginPanel/Button_Land", "click Button_Land" }.Concat(more).ToArray();
-    }
-
     // 下发的公告文件里第 id 条 (屏幕上的换行也写作 \n)
     static string NoticeText(int id)
     {
         XDocument xml = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Notice", "Chinese.xml"));
         return xml.Root.Elements("item").Single(e => (string)e.Attribute("Id") == id.ToString()).Attribute("Text").Value;
-    }
-
-    static async Task<RoomPlayer[]> Loaded(HostRun run)
-    {
-        for (int i = 0; i < 300; i++)
-        {
-            lock (run.Server.Lock)
-            {
-                RoomPlayer[] all = run.Server.RoomServer.Rooms.SelectMany(r => r.Players.Values).Where(p => p.Loaded).ToArray();
-                if (all.Length > 0)
-                    return all;
-            }
-            await Task.Delay(50);
-        }
-        throw new TimeoutException();
     }
 
     // 1. 申请说话: 批准后麦克风面板倒数说话时间, 显示花费 (本局免费的一次已用过); 语音关闭时提示 1746, 不申请
@@ -47,14 +26,14 @@ public class VoiceNoticeTests
             string off = Path.Combine(Path.GetTempPath(), "voiceoff-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(off, "p"));
             File.WriteAllText(Path.Combine(off, "p", "PlayerPrefs.json"), "{\"TalkON\":\"i:0\"}");
-            Task<string> a = run.Start("p1", Enter("wait 3", "click Button_Mic", "wait 1", "screen"));
-            RoomPlayer p = (await Loaded(run))[0];
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 3", "click Button_Mic", "wait 1", "screen"));
+            RoomPlayer p = (await run.Loaded(1))[0];
             lock (run.Server.Lock)
             {
                 p.Room.Speaked.Add(p.Account.Id);
                 p.Account.Money = 15;
             }
-            string b = run.Play(Path.Combine(off, "p"), Enter("wait 2.5", "click Button_Mic", "wait 0.5", "screen"));
+            string b = run.Play(Path.Combine(off, "p"), HostRun.Enter("wait 2.5", "click Button_Mic", "wait 0.5", "screen"));
             string o = await a;
             Directory.Delete(off, true);
             string left = HostRun.Item(o, "Label_MicTime");
@@ -75,8 +54,8 @@ public class VoiceNoticeTests
         {
             ConcurrentQueue<string> log = new ConcurrentQueue<string>();
             run.Server.Log = log.Enqueue;
-            Task<string> a = run.Start("p1", Enter("wait 4", "click Button_Mic", "wait 1"));
-            string[] s = run.Play("p2", new[] { "wait 1" }.Concat(Enter("wait 4", "screen", "click Attention", "click NotMicBtn", "wait 0.5",
+            Task<string> a = run.Start("p1", HostRun.Enter("wait 4", "click Button_Mic", "wait 1"));
+            string[] s = run.Play("p2", new[] { "wait 1" }.Concat(HostRun.Enter("wait 4", "screen", "click Attention", "click NotMicBtn", "wait 0.5",
                 "screen", "click NotMicBtn", "wait 0.5", "screen", "wait 6", "screen")).ToArray()).Split("> screen");
             await a;
             string name = HostRun.Item(s[1], "Label_MicingName");
@@ -160,7 +139,7 @@ public class VoiceNoticeTests
             // 出生在中间 (7,6), 往上 (7,3) 有炸弹+1
             lock (run.Server.Lock)
                 run.Server.RoomServer.OpenRoom().Map.Spawns.RemoveRange(0, 2);
-            string[] s = run.Play("p1", Enter("wait 3", "sounds", "key W 40", "wait 0.3", "sounds", "key Space", "wait 0.3", "sounds",
+            string[] s = run.Play("p1", HostRun.Enter("wait 3", "sounds", "key W 40", "wait 0.3", "sounds", "key Space", "wait 0.3", "sounds",
                 "wait 3.3", "sounds", "wait 4", "click Button_Return", "wait 0.5", "sounds")).Split("> sounds");
             Assert.Equal("BG (playing)", HostRun.Item(s[1], "SourceBackGround"));
             Assert.Equal("buff (playing)", HostRun.Item(s[2], "DeadthSource"));
