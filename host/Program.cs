@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
@@ -111,10 +112,12 @@ public static class Program
         }
     }
 
-    // 战场上一个根 (PlayerRoot, NpcRoot, FixedNpcRoot, OtherRoot) 下激活的单位: 名字与所在位置 (x, z)
+    // 这一场 (最新的 SceneParent, 每场战斗新建一个) 一个根 (PlayerRoot, NpcRoot, FixedNpcRoot, OtherRoot) 下激活的单位: 名字与所在位置 (x, z)
     static string Units(string rootName)
     {
-        GameObject root = GameObject.Find("GameOnly/SceneParent/" + rootName);
+        GameObject gameOnly = GameObject.Find("GameOnly");
+        Transform scene = gameOnly == null ? null : gameOnly.transform.Cast<Transform>().LastOrDefault(t => t.name == "SceneParent");
+        Transform root = scene == null ? null : scene.Find(rootName);
         if (root == null)
             return "(no " + rootName + ")";
         System.Text.StringBuilder sb = new System.Text.StringBuilder("[" + rootName + "]");

@@ -257,8 +257,10 @@ public class MicView : MonoBehaviour
             {
                 _micSprite.gameObject.SetActive(false);
             }
-            // Called every frame with no null check on the hero, unlike Mic.
-            Singleton<PlayerMgr>.Instance.m_hero.ShowSpeakStatu(true);
+            if (Singleton<PlayerMgr>.Instance.m_hero != null)
+            {
+                Singleton<PlayerMgr>.Instance.m_hero.ShowSpeakStatu(true);
+            }
         }
         else
         {
@@ -289,7 +291,10 @@ public class MicView : MonoBehaviour
                 _sliderLabel.gameObject.SetActive(false);
             }
             _blIsTalking = false;
-            Singleton<PlayerMgr>.Instance.m_hero.ShowSpeakStatu(false);
+            if (Singleton<PlayerMgr>.Instance.m_hero != null)
+            {
+                Singleton<PlayerMgr>.Instance.m_hero.ShowSpeakStatu(false);
+            }
         }
 
         // Speaker details are filled in only on the frame the info panel first becomes active, so

@@ -40,19 +40,23 @@ public class BombTests
         }
     }
 
-    // 2. 炸弹放在格子(3,1): 爆炸片沿十字各走一格, 上面是墙不走; 右边(4,1)和下面(3,2)的箱子炸掉, 可能留下道具
+    // 2. 威力 2 的炸弹放在格子(3,1): 爆炸片沿十字走, 上面是墙不走, 左边走两格; 右边(4,1)和下面(3,2)的箱子炸掉, 爆炸停在箱子上, 可能留下道具
     [Fact]
-    public void ExplosionCrossStopsAtWallAndBreaksBoxes()
+    public async Task ExplosionCrossStopsAtWallAndBreaksBoxes()
     {
         using (HostRun run = new HostRun())
         {
             Room room = OpenRoom(run, r => { });
-            string o = run.Play("p1", HostRun.Enter(new[] { "wait 3", "key D 30", "key Space", "key A 20", "wait 2" }
-                .Concat(Enumerable.Repeat(new[] { "wait 0.1", "units OtherRoot" }, 10).SelectMany(c => c))
+            Task<string> a = run.Start("p1", HostRun.Enter(new[] { "wait 3", "key D 30", "key Space", "key A 20", "key S 20", "wait 1" }
+                .Concat(Enumerable.Repeat(new[] { "wait 0.1", "units OtherRoot" }, 20).SelectMany(c => c))
                 .Concat(new[] { "units NpcRoot" }).ToArray()));
+            RoomPlayer hero = (await run.Loaded(1))[0];
+            lock (run.Server.Lock)
+                hero.PowerNum = 2;
+            string o = await a;
             string[] others = Units(o, "OtherRoot");
-            Assert.Contains(others, u => new[] { "3.0, 12.0", "4.0, 12.0", "5.0, 12.0", "4.0, 11.0" }.All(u.Contains));
-            Assert.DoesNotContain(others, u => u.Contains("4.0, 13.0") || u.Contains("2.0, 12.0") || u.Contains("6.0, 12.0"));
+            Assert.Contains(others, u => new[] { "2.0, 12.0", "3.0, 12.0", "4.0, 12.0", "5.0, 12.0", "4.0, 11.0" }.All(u.Contains));
+            Assert.DoesNotContain(others, u => u.Contains("4.0, 13.0") || u.Contains("6.0, 12.0") || u.Contains("4.0, 10.0"));
             string boxes = Units(o, "NpcRoot")[0];
             Assert.DoesNotContain("  19: ", boxes);
             Assert.DoesNotContain("  33: ", boxes);
@@ -62,7 +66,6 @@ public class BombTests
                 // 爆炸片消失后剩下的就是道具: 与服务器上这两格的道具一致
                 int drops = room.Items.Values.Count(i => i.cellz == 1 && i.cellx == 4 || i.cellz == 2 && i.cellx == 3);
                 Assert.Equal(drops, Regex.Matches(others.Last(), "5.0, 12.0|4.0, 11.0").Count);
-                Assert.Equal(2 + drops, room.Items.Count);
             }
         }
     }
@@ -125,14 +128,15 @@ public class BombTests
         }
     }
 
-    // 6. 炸死自己; "继续游戏" 在服务器给的出生点复活, 能再放炸弹; 再被炸死后 "返回" 回到登录界面, 上一局的道具不留在场景里
+    // 6. 炸死自己; "继续游戏" 在服务器给的出生点复活, 能再放炸弹; 再被炸死后 "返回" 回到登录界面, 上一局的道具不留在场景里; 再进一局, units 列出这一局的玩家
     [Fact]
     public async Task RelifeThenReturnToLogin()
     {
         using (HostRun run = new HostRun())
         {
             Task<string> a = run.Start("p1", HostRun.Enter("wait 3", "key Space", "wait 7.6", "click Button_PlayOn", "wait 0.5", "units PlayerRoot",
-                "key Space", "wait 0.3", "screen", "wait 7.4", "click Button_Return", "wait 1", "screen", "units OtherRoot"));
+                "key Space", "wait 0.3", "screen", "wait 7.4", "click Button_Return", "wait 1", "screen", "units OtherRoot",
+                "click Pop_LoginPanel/Button_Land", "click Button_Land", "wait 3", "units PlayerRoot"));
             RoomPlayer hero = (await run.Loaded(1))[0];
             string o = await a;
             string[] screens = o.Split("> screen");
@@ -142,6 +146,7 @@ public class BombTests
             Assert.Contains("[Pop_LoginPanel(Clone)]", screens[2]);
             Assert.DoesNotContain("Pop_BattlePanel", screens[2]);
             Assert.Equal("[OtherRoot]", Units(o, "OtherRoot")[0].Trim('\n'));
+            Assert.Contains("  " + hero.Name + ": ", Units(o, "PlayerRoot")[1]);
             Assert.Equal(2u, hero.DeadNum);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -12,6 +13,8 @@ public sealed class HostRun : IDisposable
     public readonly Server Server;
     readonly string _dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
     readonly string _resources;
+    // 各宿主的标准错误里, 引擎替身记下的异常 (Debug.LogException) 一行一条
+    public readonly ConcurrentQueue<string> Exceptions = new ConcurrentQueue<string>();
 
     // notices: 服务器发布公告文件 (否则没有公告, 启动时不弹公告)
     public HostRun(ServerOptions options = null, bool notices = false)
@@ -53,6 +56,8 @@ public sealed class HostRun : IDisposable
             string output = p.StandardOutput.ReadToEndAsync().Result;
             if (!p.WaitForExit(120000))
                 p.Kill(true);
+            foreach (string line in err.Result.Split('\n').Where(l => l.StartsWith("[Exception]")))
+                Exceptions.Enqueue(player + " " + line);
             return output;
         }
     }

@@ -200,6 +200,7 @@ public class SkillMatchTests
             Assert.InRange(cd.Length, 8, 13);
             Assert.Contains("[Pop_LoginPanel(Clone)]", cs[cs.Length - 2]);
             Assert.Equal("玩家不在游戏", HostRun.Item(cs.Last(), "Label_Pop"));
+            Assert.Empty(run.Exceptions);
         }
     }
 }

@@ -99,12 +99,6 @@ namespace GameServer
             acc.Seen[list] = count;
         }
 
-        // 玩家状态: 1 在线 (已登录组队服务器), 0 离线
-        private uint State(ulong id)
-        {
-            return server.TeamOnline.ContainsKey(id) ? 1u : 0u;
-        }
-
         private object AddStar(Account me, HttpRequest q)
         {
             var acc = server.GetAccount(q.U("u"));
@@ -163,7 +157,7 @@ namespace GameServer
 
         private RelationUser ToRelationUser(Account a)
         {
-            return new RelationUser { Id = a.Id, Account = a.Name, Icon = a.Icon, State = State(a.Id), Msg = string.Empty };
+            return new RelationUser { Id = a.Id, Account = a.Name, Icon = a.Icon, State = server.State(a), Msg = string.Empty };
         }
 
         // 关注列表或好友 (互相关注) 列表, 最近关注的在前
@@ -202,7 +196,7 @@ namespace GameServer
             var ret = new RetFansList();
             ret.players.AddRange(Page(fans.Select((a, i) => new RetFansList.FanUser
             {
-                Id = a.Id, Account = a.Name, Icon = a.Icon, State = State(a.Id), IsNew = i < added ? 1u : 0u,
+                Id = a.Id, Account = a.Name, Icon = a.Icon, State = server.State(a), IsNew = i < added ? 1u : 0u,
             }), q));
             SeenAll(acc, "fans", fans.Count);
             return ret;
@@ -222,7 +216,7 @@ namespace GameServer
                 var a = server.GetAccount(kv.Key);
                 if (a != null)
                 {
-                    ret.players.Add(new RetBlackList.BlackUser { Id = a.Id, Account = a.Name, Icon = a.Icon, BeKillNum = kv.Value, State = State(a.Id) });
+                    ret.players.Add(new RetBlackList.BlackUser { Id = a.Id, Account = a.Name, Icon = a.Icon, BeKillNum = kv.Value, State = server.State(a) });
                 }
             }
             SeenAll(acc, "black", acc.Enemies.Count);

@@ -14,6 +14,8 @@ namespace GameServer
         private static readonly List<XmlElement> propCfg = Table("PropConfig");
         // 炸弹 id -> 放的人, 放时他死过的次数 (死后放的炸弹才还给他), 炸开的格数
         private readonly Dictionary<uint, (RoomPlayer Owner, uint Life, uint Power)> fuses = new Dictionary<uint, (RoomPlayer, uint, uint)>();
+        // 客户端的爆炸每 0.05 秒往前走一格 (BombMgr 的 splitTime)
+        private const int SplitMs = 50;
 
         // 服务器程序旁 Xml/<表名>.xml 的每条 <item> (含只给服务器用的属性)
         public static List<XmlElement> Table(string name)
@@ -75,7 +77,9 @@ namespace GameServer
                     MsgSceneObj box = BoxAt(x0 + d[0] * i, z0 + d[1] * i);
                     if (box != null)
                     {
-                        KillBox(box);
+                        // 箱子马上不算了; 炸掉的消息等客户端的爆炸走到它 (再多一格的时间) 之后才发, 爆炸才停在箱子上
+                        Boxes.Remove(box.id);
+                        After(SplitMs * (i + 2), () => KillBox(box));
                         break;
                     }
                 }
@@ -96,7 +100,6 @@ namespace GameServer
         // 箱子炸掉后按 PropConfig 的 DropRate (百分比) 掉一个道具
         private void KillBox(MsgSceneObj box)
         {
-            Boxes.Remove(box.id);
             SendAll(16, new MsgKillCellObj { Id = box.id });
             int roll = Random.Shared.Next(100);
             XmlElement prop = propCfg.FirstOrDefault(e => (roll -= Attr(e, "DropRate")) < 0);

@@ -1,6 +1,7 @@
 // 游戏服务器的替身: 登录/HTTP, 组队与房间服务器, 状态只在内存里
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -145,6 +146,20 @@ namespace GameServer
             Account a;
             Accounts.TryGetValue(id, out a);
             return a;
+        }
+
+        // 关系列表与组队好友列表共用的玩家状态 (PlayerGameState): 2 房间里的玩家, 4 观战, 1 在线 (已登录组队服务器), 0 离线
+        public uint State(Account a)
+        {
+            if (RoomServer.Rooms.Exists(r => r.Players.Values.Any(p => p.Account == a)))
+            {
+                return 2;
+            }
+            if (RoomServer.Rooms.Exists(r => r.Watchers.Any(p => p.Account == a)))
+            {
+                return 4;
+            }
+            return TeamOnline.ContainsKey(a.Id) ? 1u : 0u;
         }
 
         public static string NewKey()

@@ -196,18 +196,15 @@ namespace GameServer
             Send(acc, 2, ret);
         }
 
-        // PlayerGameState: 3 已被邀请, 2 游戏中, 5 队伍中, 1 在线
+        // PlayerGameState: 3 已被邀请, 再按 Server.State (2 游戏中, 4 观战), 5 队伍中, 1 在线
         private uint State(Account f)
         {
             if (invites.ContainsKey(f.Id))
             {
                 return 3;
             }
-            if (server.RoomServer.Rooms.Exists(r => r.Players.Values.Any(p => p.Account == f)))
-            {
-                return 2;
-            }
-            return TeamOf(f) != null ? 5u : 1u;
+            uint state = server.State(f);
+            return state == 1 && TeamOf(f) != null ? 5u : state;
         }
 
         // 队员也可邀请, 邀请都以队长的名义发出
