@@ -30,6 +30,8 @@ public class LoginScreenTests
     {
         using (HostRun run = new HostRun())
         {
+            var log = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            run.Server.Log = log.Enqueue;
             string o = run.Play("p1", "wait 1", "type Input_account ", "click Pop_LoginPanel/Button_Land", "wait 1", "screen",
                 "type Input_account 小明", "click Pop_LoginPanel/Button_Land", "wait 0.3", "screen",
                 "click Pop_SkillReady/Button_Land", "wait 1");
@@ -39,11 +41,7 @@ public class LoginScreenTests
             Assert.Matches("^[1-5]01$", HostRun.Item(ready, "Texture_roles (texture)"));
             Assert.Equal(2, HostRun.Items(ready, "Texture_Skill (texture)").Length);
             Assert.Equal("进入游戏", HostRun.Item(ready, "Label_Land"));
-            lock (run.Server.Lock)
-            {
-                Account acc = run.Server.Accounts.Values.Single();
-                Assert.True(acc.Nick == "小明" || run.Server.RoomKeys.Values.Any(t => t.Name == "小明"));
-            }
+            Assert.Contains(log, l => l.StartsWith("http /login?") && l.Contains("&u=" + Uri.EscapeDataString("小明") + "&"));
         }
     }
 

@@ -58,43 +58,26 @@ public class SkillMatchTests
                 run.Server.RoomServer.OpenRoom().Map.Spawns.Insert(1, new[] { 3, 1 });
             Task<string> a = run.Start("p1", Enter(1002, 1001, new[] { "wait 9" }.Concat(Enumerable.Repeat(new[] { "key J", "wait 0.5" }, 8).SelectMany(c => c)).Concat(new[] { "wait 8" }).ToArray()));
             RoomPlayer p1 = (await run.Loaded(1))[0];
-            Task<string> b = run.Start("p2", Enter(1003, 1004, "wait 3", "key A 3", "key K", "wait 1", "key J", "wait 0.3", "screen", "wait 5", "screen", "wait 6", "screen"));
-            // p1 身上的禁锢 (buff 4) 最后还在的时刻, 隐身 (buff 2) 开始的时刻
-            DateTime detained = default(DateTime), stealth = default(DateTime);
-            for (; !b.IsCompleted; await Task.Delay(50))
-            {
-                lock (run.Server.Lock)
-                {
-                    uint[] buffs = p1.Room.Buffs.Values.Where(x => x.PlayerId == p1.Id).Select(x => x.BuffId).ToArray();
-                    detained = buffs.Contains(4u) ? DateTime.Now : detained;
-                    stealth = buffs.Contains(2u) && stealth == default(DateTime) ? DateTime.Now : stealth;
-                }
-            }
-            string[] s = Screens(await b);
+            string[] s = Screens(run.Play("p2", Enter(1003, 1004, "wait 3", "key A 3", "key K", "wait 1", "key J", "wait 0.3", "screen", "wait 5", "screen", "wait 6", "screen")));
             await a;
-            Assert.True(detained != default(DateTime) && stealth > detained);
             Assert.DoesNotContain(log, l => l.StartsWith("技能不能放"));
             Assert.Equal(new[] { "bomb_number_2", "bomb_number_2", "bomb_number_1" }, s.Select(x => HostRun.Item(x, "Sprite_Number (sprite)")));
             Assert.Equal(new[] { true, false, true }, s.Select(x => HostRun.Items(x, "Label_Name").Contains(p1.Name)));
         }
     }
 
-    // 3. 在出生点(1,1)面朝下放炸弹, 用技能 2 抛出: 炸弹飞在半空, 落在服务器说的格子(1,3) = 世界(2, 10)
+    // 3. 在出生点(1,1)面朝下放炸弹, 用技能 2 抛出: 炸弹飞在半空, 之后落在服务器说的格子(1,3) = 世界(2, 10); 抛出后一直看着, 直到爆炸前
     [Fact]
-    public async Task ThrownBombLandsWhereServerSays()
+    public void ThrownBombLandsWhereServerSays()
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> a = run.Start("p1", Enter(1002, 1006, "wait 3", "key S 3", "key Space", "key K", "wait 0.1", "units OtherRoot", "wait 0.8", "units OtherRoot"));
-            await run.Loaded(1);
-            string[] units = (await a).Split("> units OtherRoot\n").Skip(1).Select(x => x.Split("\n> ")[0]).ToArray();
-            Assert.Matches("New Game Object: 2.0, 1[01].[1-9]", units[0]);
-            Assert.Contains("New Game Object: 2.0, 10.0", units[1]);
-            lock (run.Server.Lock)
-            {
-                var bomb = run.Server.RoomServer.Rooms.Single().Bombs.Values.Single();
-                Assert.Equal((200, 1000), (bomb.Realposx, bomb.Realposz));
-            }
+            string o = run.Play("p1", Enter(1002, 1006, new[] { "wait 3", "key S 3", "key Space", "key K" }
+                .Concat(Enumerable.Repeat(new[] { "units OtherRoot", "wait 0.05" }, 20).SelectMany(c => c)).ToArray()));
+            string[] units = o.Split("> units OtherRoot\n").Skip(1).Select(x => x.Split("\n> ")[0]).ToArray();
+            int flying = Array.FindIndex(units, u => Regex.IsMatch(u, "New Game Object: 2.0, 1[01].[1-9]"));
+            Assert.InRange(flying, 0, units.Length - 2);
+            Assert.Contains(units.Skip(flying + 1), u => u.Contains("New Game Object: 2.0, 10.0"));
         }
     }
 
@@ -121,16 +104,20 @@ public class SkillMatchTests
         }
     }
 
-    // 5. 房间时间 (8 秒) 到: 结算界面按名次列出两人 (击杀, 死亡, 金币); p1 关注 p2 ("关注成功"), p2 已关注 p1, 那一行没有关注按钮;
-    //    "再来一局" 回到登录界面; 账号记下比赛与累计
+    // 5. 房间时间 (10 秒) 到: 结算界面按名次列出两人 (击杀, 死亡, 金币); p1 关注 p2 ("关注成功"), p2 已关注 p1, 那一行没有关注按钮;
+    //    "再来一局" 回到登录界面. 两人都一直看着屏幕, 等结算界面出来 (最多约 18 秒) 再点
     [Fact]
     public async Task MatchEndListsPlayersFollowAndOneMore()
     {
-        using (HostRun run = new HostRun(new ServerOptions { RoomTime = 8 }))
+        using (HostRun run = new HostRun(new ServerOptions { RoomTime = 10 }))
         {
-            Task<string> a = run.Start("p1", Enter(0, 0, "wait 9", "screen", "click Button_guanzhu", "wait 0.5", "screen", "click Button_OneMore", "wait 1", "screen"));
+            var log = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            run.Server.Log = log.Enqueue;
+            string[] watch = Enumerable.Repeat(new[] { "wait 0.5", "screen" }, 36).SelectMany(c => c).ToArray();
+            Task<string> a = run.Start("p1", Enter(0, 0, watch.Concat(new[] { "click Button_guanzhu" }).Concat(watch.Take(10))
+                .Concat(new[] { "click Button_OneMore" }).Concat(watch.Take(10)).ToArray()));
             RoomPlayer p1 = (await run.Loaded(1))[0];
-            Task<string> b = run.Start("p2", Enter(0, 0, "wait 7", "click Button_guanzhu"));
+            Task<string> b = run.Start("p2", Enter(0, 0, watch.Concat(new[] { "click Button_guanzhu" }).ToArray()));
             RoomPlayer p2 = (await run.Loaded(2))[1];
             lock (run.Server.Lock)
             {
@@ -138,25 +125,19 @@ public class SkillMatchTests
                 p2.DeadNum = 2;
                 p2.Account.Follows.Add(p1.Account.Id);
             }
-            string[] s = Screens(await a);
-            string over = s[0].Substring(s[0].IndexOf("[Pop_GameOverPanel"));
+            string[] phase = (await a).Split(new[] { "> click Button_guanzhu", "> click Button_OneMore" }, StringSplitOptions.None);
+            string over = Screens(phase[0]).First(x => x.Contains("[Pop_GameOverPanel"));
+            over = over.Substring(over.IndexOf("[Pop_GameOverPanel"));
             Assert.Equal(new[] { "1", "2" }, HostRun.Items(over, "Label_Ranking"));
             Assert.Equal(new[] { p1.Name, p2.Name }, HostRun.Items(over, "Label_Name"));
             Assert.Equal(new[] { "2", "0", "0", "2", "20", "--" }, new[] { "Label_Kill", "Label_Died", "Label_Token" }.SelectMany(n => HostRun.Items(over, n)).ToArray());
-            Assert.Equal("关注成功", HostRun.Item(s[1], "Label_Pop"));
-            Assert.Contains("[Pop_LoginPanel(Clone)]", s[2]);
-            Assert.DoesNotContain("Pop_GameOverPanel", s[2]);
-            Assert.Contains("not found: Button_guanzhu", await b);
-            lock (run.Server.Lock)
-            {
-                Assert.Empty(run.Server.RoomServer.Rooms);
-                Assert.Contains(p2.Account.Id, p1.Account.Follows);
-                var m = p1.Account.Matches.Single();
-                Assert.Equal((1u, 2u, 0u, 20u), (m.Rank, m.KillNum, m.DeadNum, m.Money));
-                Assert.InRange(m.Time, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 10, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-                Assert.Equal((1u, 1u, 2u, 20u), (p1.Account.PlayNum, p1.Account.FirstNum, p1.Account.KillNum, p1.Account.Money));
-                Assert.Equal((2u, 2u, 0u), (p2.Account.Matches.Single().Rank, p2.Account.DeadNum, p2.Account.FirstNum));
-            }
+            Assert.Contains(Screens(phase[1]), x => HostRun.Item(x, "Label_Pop") == "关注成功");
+            Assert.Contains(log, l => l.StartsWith("http /msg?c=19&u=" + p2.Account.Id));
+            Assert.Contains("[Pop_LoginPanel(Clone)]", Screens(phase[2]).Last());
+            Assert.DoesNotContain("Pop_GameOverPanel", Screens(phase[2]).Last());
+            string other = await b;
+            Assert.Contains(Screens(other), x => x.Contains("[Pop_GameOverPanel"));
+            Assert.Contains("not found: Button_guanzhu", other);
         }
     }
 

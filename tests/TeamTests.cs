@@ -74,15 +74,17 @@ public class TeamTests
         }
     }
 
-    // 3. 邀请: 在线的互关好友及其状态; 没选人提示, 选中后发出, 对方弹出邀请
+    // 3. 邀请与回应: 在线的互关好友及其状态; 没选人提示, 选中后发出, 对方弹出邀请, 好友 "已被邀请";
+    //    拒绝后好友回到 "在线", 再邀请时接受, 两边的组队界面都是两个成员
     [Fact]
-    public async Task InviteOnlineFriend()
+    public async Task InviteRefuseThenAccept()
     {
         using (HostRun run = new HostRun())
         {
-            Task<string> b = run.Start("p2", "wait 8", "screen");
-            Task<string> a = run.Start("p1", Lead("click Button_Invited", "wait 1", "screen", "click Button_Land", "wait 0.3", "screen",
-                "click ItemButton_Show", "click Button_Land", "wait 1", "screen"));
+            Task<string> b = run.Start("p2", "wait 10", "screen", "click Button_Cancel", "wait 5", "click Button_Ok", "wait 1", "screen", "wait 3");
+            Task<string> a = run.Start("p1", Lead(new[] { "click Button_Invited", "wait 1", "screen", "click Button_Land", "wait 0.3", "screen",
+                "click ItemButton_Show", "click Button_Land", "wait 1", "screen", "click Button_Invited", "wait 1", "screen", "click Sprite_FuzzyBG",
+                "wait 3", "click Button_Invited", "wait 1", "screen" }.Concat(Invite).Concat(new[] { "wait 3", "screen" }).ToArray()));
             Friends(run, 2);
             string ao = await a, bo = await b;
             string list = HostRun.Screen(ao, 0);
@@ -92,25 +94,10 @@ public class TeamTests
             Assert.Contains("Label_Pop: 已发送邀请", HostRun.Screen(ao, 2));
             Assert.Contains("[Pop_TeamPanel(Clone)]", HostRun.Screen(ao, 2));
             Assert.Equal(Account(ao) + "邀请你加入队伍?", HostRun.Item(HostRun.Screen(bo, 0), "Label_InviteContent"));
-        }
-    }
-
-    // 4. 回应邀请: 拒绝后好友回到 "在线", 再邀请时接受, 两边的组队界面都是两个成员
-    [Fact]
-    public async Task RefuseThenAcceptInvite()
-    {
-        using (HostRun run = new HostRun())
-        {
-            Task<string> b = run.Start("p2", "wait 9", "screen", "click Button_Cancel", "wait 5", "click Button_Ok", "wait 1", "screen", "wait 3");
-            Task<string> a = run.Start("p1", Lead(Invite.Concat(new[] { "wait 0.5", "click Button_Invited", "wait 1", "screen", "click Sprite_FuzzyBG",
-                "wait 3", "click Button_Invited", "wait 1", "screen" }).Concat(Invite).Concat(new[] { "wait 3", "screen" }).ToArray()));
-            Friends(run, 2);
-            string ao = await a, bo = await b;
-            Assert.Equal("已被邀请", HostRun.Item(HostRun.Screen(ao, 0), "Label_State"));
-            Assert.Equal("在线", HostRun.Item(HostRun.Screen(ao, 1), "Label_State"));
-            Assert.Contains("邀请你加入队伍?", HostRun.Screen(bo, 0));
+            Assert.Equal("已被邀请", HostRun.Item(HostRun.Screen(ao, 3), "Label_State"));
+            Assert.Equal("在线", HostRun.Item(HostRun.Screen(ao, 4), "Label_State"));
             string team = Account(ao) + "的队伍(2/5)";
-            foreach (string s in new[] { HostRun.Screen(ao, 2), HostRun.Screen(bo, 1) })
+            foreach (string s in new[] { HostRun.Screen(ao, 5), HostRun.Screen(bo, 1) })
             {
                 Assert.Equal(team, HostRun.Item(s, "Label_TeamName"));
                 Assert.Equal(new[] { Account(ao), Account(bo) }, HostRun.Items(s, "Label_name"));
@@ -118,7 +105,7 @@ public class TeamTests
         }
     }
 
-    // 5. 队长开始: 全队进同一个组队房间; 队友名字条为队伍色, 队友箭头, 队伍排行
+    // 4. 队长开始: 全队进同一个组队房间; 队友名字条为队伍色, 队友箭头, 队伍排行
     [Fact]
     public async Task StartTeamGame()
     {
@@ -139,7 +126,7 @@ public class TeamTests
         }
     }
 
-    // 6. 离开与解散: 队员离开, 队长的列表少一人; 队长解散, 其余队员的组队界面关闭
+    // 5. 离开与解散: 队员离开, 队长的列表少一人; 队长解散, 其余队员的组队界面关闭
     [Fact]
     public async Task MemberLeavesThenLeaderDissolves()
     {

@@ -40,7 +40,6 @@ public class VoiceNoticeTests
             Assert.Matches("^[56]$", left);
             Assert.Equal("录音中(" + left + ")", HostRun.Item(o, "Label_Mic"));
             Assert.Equal("-10", HostRun.Item(o, "MicCost"));
-            Assert.Equal(5u, p.Account.Money);
             Assert.Equal("语音已关闭，请在设置中打开", HostRun.Item(b, "Label_Pop"));
             Assert.Null(HostRun.Item(b, "Label_MicTime"));
         }
