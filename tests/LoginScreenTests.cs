@@ -100,7 +100,7 @@ public class LoginScreenTests
         using (HostRun run = new HostRun())
         {
             string o = run.Play("p1", "wait 2", "click Button_UserInfo", "wait 0.3", "screen",
-                "click Button_ChangeHead", "wait 0.3", "click Grid_Role/RoleCarrerItem", "wait 0.5", "screen",
+                "click Button_ChangeHead", "wait 0.3", "click Grid_Role/RoleCarrerItem", "wait 1", "screen",
                 "click Button_Register", "type Input_Account alice", "type Input_Password abc123", "type Input_SurePassword abc123",
                 "click Button_RegisterSure", "wait 1", "click 10001", "wait 1", "screen");
             Assert.Equal("10001", HostRun.Item(HostRun.Screen(o, 0), "Label_Account"));

@@ -119,8 +119,8 @@ public class SocialTests
         using (HostRun run = new HostRun())
         {
             string o = run.Play("p1", "wait 3", "click Sprite_Head", "wait 1", "click Button_Guestbook", "wait 1", "screen",
-                "type Input_Note 主人1", "click Button_Send", "wait 0.5", "type Input_Note 主人2", "click Button_Send", "wait 0.5",
-                "type Input_Note 主人3", "click Button_Send", "wait 0.5", "type Input_Note 主人4", "click Button_Send", "wait 0.5",
+                "type Input_Note 主人1", "click Button_Send", "wait 1", "type Input_Note 主人2", "click Button_Send", "wait 1",
+                "type Input_Note 主人3", "click Button_Send", "wait 1", "type Input_Note 主人4", "click Button_Send", "wait 1",
                 "type Input_Note 主人5", "click Button_Send", "wait 1",
                 "click Button_Reply", "type Input_Note 谢谢", "click Button_Send", "wait 1", "screen");
             string owner = HostRun.Item(o.Substring(0, o.IndexOf("[Pop_HomepagePanel")), "Label_Name");

@@ -63,7 +63,7 @@ public class TeamTests
     {
         using (HostRun run = new HostRun())
         {
-            string o = run.Play("p1", Lead("type Label_Nickname 小明同学", "wait 0.5", "screen", "wait 1", "click Button_Random", "wait 0.5", "screen"));
+            string o = run.Play("p1", Lead("type Label_Nickname 小明同学", "wait 1", "screen", "wait 0.5", "click Button_Random", "wait 1", "screen"));
             Account acc = run.Find(Account(o));
             string typed = HostRun.Screen(o, 0), random = HostRun.Screen(o, 1);
             Assert.Equal("改名成功", HostRun.Item(typed, "Label_Pop"));

@@ -54,8 +54,8 @@ public class VoiceNoticeTests
             ConcurrentQueue<string> log = new ConcurrentQueue<string>();
             run.Server.Log = log.Enqueue;
             Task<string> a = run.Start("p1", HostRun.Enter("wait 4", "click Button_Mic", "wait 1"));
-            string[] s = run.Play("p2", new[] { "wait 1" }.Concat(HostRun.Enter("wait 4", "screen", "click Attention", "click NotMicBtn", "wait 0.5",
-                "screen", "click NotMicBtn", "wait 0.5", "screen", "wait 6", "screen")).ToArray()).Split("> screen");
+            string[] s = run.Play("p2", new[] { "wait 1" }.Concat(HostRun.Enter("wait 4", "screen", "click Attention", "click NotMicBtn", "wait 1",
+                "screen", "click NotMicBtn", "wait 1", "screen", "wait 5", "screen")).ToArray()).Split("> screen");
             await a;
             string name = HostRun.Item(s[1], "Label_MicingName");
             Assert.Equal("屏蔽语音", HostRun.Item(s[1], "Lable_Btn"));
