@@ -19,11 +19,6 @@ public class BombTests
         }
     }
 
-    static string[] Units(string output, string root)
-    {
-        return output.Split("> units " + root + "\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-    }
-
     // 1. 空格放炸弹: 炸弹出现, 炸弹数减一; 没炸弹时再按不放; 躲开爆炸后炸弹数回来
     [Fact]
     public void BombUsesOneAndComesBackAfterExplosion()
@@ -51,10 +46,10 @@ public class BombTests
             lock (run.Server.Lock)
                 hero.PowerNum = 2;
             string o = await a;
-            string[] others = Units(o, "OtherRoot");
+            string[] others = HostRun.Units(o, "OtherRoot");
             Assert.Contains(others, u => new[] { "2.0, 12.0", "3.0, 12.0", "4.0, 12.0", "5.0, 12.0", "4.0, 11.0" }.All(u.Contains));
             Assert.DoesNotContain(others, u => u.Contains("4.0, 13.0") || u.Contains("6.0, 12.0") || u.Contains("4.0, 10.0"));
-            string boxes = Units(o, "NpcRoot")[0];
+            string boxes = HostRun.Units(o, "NpcRoot")[0];
             Assert.DoesNotContain("  19: ", boxes);
             Assert.DoesNotContain("  33: ", boxes);
             Assert.Contains("  21: 7.0, 12.0", boxes);
@@ -77,7 +72,7 @@ public class BombTests
             string o = run.Play("p1", HostRun.Enter("wait 3", "key W 40", "wait 0.3", "screen", "key S 80", "wait 0.3", "units OtherRoot"));
             Assert.Equal("bomb_number_2", HostRun.Item(o, "Sprite_Number (sprite)"));
             Assert.Equal("bomb1_number_2", HostRun.Item(o, "Number (sprite)"));
-            Assert.Equal("", Units(o, "OtherRoot")[0].Trim('\n').Replace("[OtherRoot]", ""));
+            Assert.Equal("", HostRun.Units(o, "OtherRoot")[0].Trim('\n').Replace("[OtherRoot]", ""));
         }
     }
 
@@ -91,11 +86,11 @@ public class BombTests
             await run.Loaded(1);
             Task<string> b = run.Start("p2", HostRun.Enter("wait 6", "units NpcRoot"));
             string a = await p1;
-            string[] pushed = Units(a, "NpcRoot");
+            string[] pushed = HostRun.Units(a, "NpcRoot");
             Assert.Contains("  19: 6.0, 12.0", pushed[0]);
             Assert.Contains("  19: 6.0, 12.0", pushed[1]);
             Assert.Contains("  21: 7.0, 12.0", pushed[1]);
-            Assert.Contains("  19: 6.0, 12.0", Units(await b, "NpcRoot")[0]);
+            Assert.Contains("  19: 6.0, 12.0", HostRun.Units(await b, "NpcRoot")[0]);
         }
     }
 
@@ -131,13 +126,13 @@ public class BombTests
             RoomPlayer hero = (await run.Loaded(1))[0];
             string o = await a;
             string[] screens = o.Split("> screen");
-            Assert.Contains(string.Format("  {0}: {1:0.0}, {2:0.0}", hero.Name, hero.X / 100.0, hero.Z / 100.0), Units(o, "PlayerRoot")[0]);
+            Assert.Contains(string.Format("  {0}: {1:0.0}, {2:0.0}", hero.Name, hero.X / 100.0, hero.Z / 100.0), HostRun.Units(o, "PlayerRoot")[0]);
             Assert.Equal("bomb_number_0", HostRun.Item(screens[1], "Sprite_Number (sprite)"));
             Assert.DoesNotContain("Pop_HeroDeadPanel", screens[1]);
             Assert.Contains("[Pop_LoginPanel(Clone)]", screens[2]);
             Assert.DoesNotContain("Pop_BattlePanel", screens[2]);
-            Assert.Equal("[OtherRoot]", Units(o, "OtherRoot")[0].Trim('\n'));
-            Assert.Contains("  " + hero.Name + ": ", Units(o, "PlayerRoot")[1]);
+            Assert.Equal("[OtherRoot]", HostRun.Units(o, "OtherRoot")[0].Trim('\n'));
+            Assert.Contains("  " + hero.Name + ": ", HostRun.Units(o, "PlayerRoot")[1]);
         }
     }
 }

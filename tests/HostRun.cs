@@ -116,8 +116,25 @@ public sealed class HostRun : IDisposable
     // 输出里第 n 次 (从 0 起) screen 打印的内容
     public static string Screen(string output, int n)
     {
-        string[] parts = output.Split("> screen\n");
-        return parts[n + 1].Split("\n> ")[0];
+        return Printed(output, "screen")[n];
+    }
+
+    // 每次 screen 打印的内容, 按顺序
+    public static string[] Screens(string output)
+    {
+        return Printed(output, "screen");
+    }
+
+    // 每次 "units root" 列出的单位, 按顺序
+    public static string[] Units(string output, string root)
+    {
+        return Printed(output, "units " + root);
+    }
+
+    // 每次执行 command 后打印的内容 (到下一条命令为止)
+    static string[] Printed(string output, string command)
+    {
+        return output.Split("> " + command + "\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
     }
 
     public void Dispose()

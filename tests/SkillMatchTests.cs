@@ -17,11 +17,6 @@ public class SkillMatchTests
         return new[] { "wait 2", "click Pop_LoginPanel/Button_Land" }.Concat(pick).Concat(new[] { "click Button_Land" }).Concat(more).ToArray();
     }
 
-    static string[] Screens(string output)
-    {
-        return output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-    }
-
     static float Fill(string value)
     {
         return float.Parse(value, CultureInfo.InvariantCulture);
@@ -36,7 +31,7 @@ public class SkillMatchTests
             var log = new System.Collections.Concurrent.ConcurrentQueue<string>();
             run.Server.Log = log.Enqueue;
             string o = run.Play("p1", Enter(1005, 1001, "wait 3", "key J", "wait 1", "screen", "click Button_skill1", "click Button_skill2", "wait 1", "screen"));
-            string[] s = Screens(o);
+            string[] s = HostRun.Screens(o);
             Assert.DoesNotContain(log, l => l.StartsWith("技能不能放"));
             string[] cd1 = HostRun.Items(s[0], "SpriteCD (fill)"), cd2 = HostRun.Items(s[1], "SpriteCD (fill)");
             Assert.Single(cd1);
@@ -58,7 +53,7 @@ public class SkillMatchTests
                 run.Server.RoomServer.OpenRoom().Map.Spawns.Insert(1, new[] { 3, 1 });
             Task<string> a = run.Start("p1", Enter(1002, 1001, new[] { "wait 9" }.Concat(Enumerable.Repeat(new[] { "key J", "wait 0.5" }, 8).SelectMany(c => c)).Concat(new[] { "wait 8" }).ToArray()));
             RoomPlayer p1 = (await run.Loaded(1))[0];
-            string[] s = Screens(run.Play("p2", Enter(1003, 1004, "wait 3", "key A 3", "key K", "wait 1", "key J", "wait 0.3", "screen", "wait 5", "screen", "wait 6", "screen")));
+            string[] s = HostRun.Screens(run.Play("p2", Enter(1003, 1004, "wait 3", "key A 3", "key K", "wait 1", "key J", "wait 0.3", "screen", "wait 5", "screen", "wait 6", "screen")));
             await a;
             Assert.DoesNotContain(log, l => l.StartsWith("技能不能放"));
             Assert.Equal(new[] { "bomb_number_2", "bomb_number_2", "bomb_number_1" }, s.Select(x => HostRun.Item(x, "Sprite_Number (sprite)")));
@@ -74,7 +69,7 @@ public class SkillMatchTests
         {
             string o = run.Play("p1", Enter(1002, 1006, new[] { "wait 3", "key S 3", "key Space", "key K" }
                 .Concat(Enumerable.Repeat(new[] { "units OtherRoot", "wait 0.05" }, 20).SelectMany(c => c)).ToArray()));
-            string[] units = o.Split("> units OtherRoot\n").Skip(1).Select(x => x.Split("\n> ")[0]).ToArray();
+            string[] units = HostRun.Units(o, "OtherRoot");
             int flying = Array.FindIndex(units, u => Regex.IsMatch(u, "New Game Object: 2.0, 1[01].[1-9]"));
             Assert.InRange(flying, 0, units.Length - 2);
             Assert.Contains(units.Skip(flying + 1), u => u.Contains("New Game Object: 2.0, 10.0"));
@@ -93,7 +88,7 @@ public class SkillMatchTests
             RoomPlayer[] ps = await run.Loaded(2);
             lock (run.Server.Lock)
                 ps[1].KillNum = 2;
-            string[] s = Screens(await a);
+            string[] s = HostRun.Screens(await a);
             await b;
             Assert.Equal(new[] { ps[1].Name, "[u]" + ps[0].Name + "[/u]" }, HostRun.Items(s[0], "Label_RankingList"));
             Assert.Equal(new[] { "2", "0" }, HostRun.Items(s[0], "Label_KillCount"));
@@ -126,17 +121,17 @@ public class SkillMatchTests
                 p2.Account.Follows.Add(p1.Account.Id);
             }
             string[] phase = (await a).Split(new[] { "> click Button_guanzhu", "> click Button_OneMore" }, StringSplitOptions.None);
-            string over = Screens(phase[0]).First(x => x.Contains("[Pop_GameOverPanel"));
+            string over = HostRun.Screens(phase[0]).First(x => x.Contains("[Pop_GameOverPanel"));
             over = over.Substring(over.IndexOf("[Pop_GameOverPanel"));
             Assert.Equal(new[] { "1", "2" }, HostRun.Items(over, "Label_Ranking"));
             Assert.Equal(new[] { p1.Name, p2.Name }, HostRun.Items(over, "Label_Name"));
             Assert.Equal(new[] { "2", "0", "0", "2", "20", "--" }, new[] { "Label_Kill", "Label_Died", "Label_Token" }.SelectMany(n => HostRun.Items(over, n)).ToArray());
-            Assert.Contains(Screens(phase[1]), x => HostRun.Item(x, "Label_Pop") == "关注成功");
+            Assert.Contains(HostRun.Screens(phase[1]), x => HostRun.Item(x, "Label_Pop") == "关注成功");
             Assert.Contains(log, l => l.StartsWith("http /msg?c=19&u=" + p2.Account.Id));
-            Assert.Contains("[Pop_LoginPanel(Clone)]", Screens(phase[2]).Last());
-            Assert.DoesNotContain("Pop_GameOverPanel", Screens(phase[2]).Last());
+            Assert.Contains("[Pop_LoginPanel(Clone)]", HostRun.Screens(phase[2]).Last());
+            Assert.DoesNotContain("Pop_GameOverPanel", HostRun.Screens(phase[2]).Last());
             string other = await b;
-            Assert.Contains(Screens(other), x => x.Contains("[Pop_GameOverPanel"));
+            Assert.Contains(HostRun.Screens(other), x => x.Contains("[Pop_GameOverPanel"));
             Assert.Contains("not found: Button_guanzhu", other);
         }
     }
@@ -168,7 +163,7 @@ public class SkillMatchTests
             await Task.Delay(3000);
             lock (run.Server.Lock)
                 p1.Conn.Close();
-            string[] bs = Screens(await b), cs = Screens(await c);
+            string[] bs = HostRun.Screens(await b), cs = HostRun.Screens(await c);
             await a;
             Assert.DoesNotContain("Texture_skill", bs[0]);
             Assert.Matches("^观看人数：[12]\\([12]\\)$", HostRun.Item(bs[0], "Watch_NumLabel"));
