@@ -125,6 +125,7 @@ public class MicPhoneCenterPlugins : MonoBehaviour
             SoundManager.instance.setAllVol(1);
         }
         isRecord = false;
+        isBeginDelay = false;
         StopMicRecoder();
     }
 
@@ -144,6 +145,8 @@ public class MicPhoneCenterPlugins : MonoBehaviour
     private bool isNetStartReciveSpeak;
 
     private float waitTime = 5f;
+
+    private float fadeLeftTime;
 
     /// <summary>
     /// 测试一点大小 如果说太小的话 等服务器减去静音 尴尬
@@ -183,18 +186,19 @@ public class MicPhoneCenterPlugins : MonoBehaviour
         }
         if (isFadeMusic)
         {
-            // This shares leftTime with the recording countdown, so receiving speech and recording
-            // at once makes both tick it down, twice per frame.
-            if (leftTime < 0)  
+            if (fadeLeftTime < 0)  
             {
                 isFadeMusic = false;
-                SoundManager.instance.setAllVol(1);
+                if (!isRecord)
+                {
+                    SoundManager.instance.setAllVol(1);
+                }
                 NoticeStopSpeak();
                 return;
             }
             else
             {
-                leftTime -= Time.deltaTime;
+                fadeLeftTime -= Time.deltaTime;
             }
         }
         if(isBeginDelay)
@@ -481,9 +485,9 @@ public class MicPhoneCenterPlugins : MonoBehaviour
         isNetStartReciveSpeak = true;
         waitTime = 5f;
         isReciveSoundBuffer = false;
-        // Game sound stays muted for this many seconds; Update then restores volume and sends the
+        // Game sound stays muted for this many seconds; Update then restores volume (unless recording) and sends the
         // stop notice.
-        leftTime = _leftTime;
+        fadeLeftTime = _leftTime;
         isFadeMusic = true;
         SoundManager.instance.setAllVol(0);
         NoticeStartSpeak();
