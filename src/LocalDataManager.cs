@@ -142,7 +142,7 @@ public class LocalDataManager
 		string accountData = accountBuild(id, account,pass);
         string judge = id + ',';
         string data = Uri.UnescapeDataString(PlayerPrefs.GetString(PlayerAccountListKey, string.Empty));
-        if (!data.Contains(judge))
+        if (!(':' + data).Contains(':' + judge))
         {
             if (data.Length > 0)
             {
@@ -158,10 +158,10 @@ public class LocalDataManager
             string[] accountList = data.Split(':');
             foreach (var item in accountList)
             {
-                if (item.Contains(judge))
+                if (item.StartsWith(judge))
                 {
-					data = data.Replace(item, accountData);
-					PlayerPrefs.SetString(PlayerAccountListKey, Uri.EscapeDataString(data));
+					accountList[Array.IndexOf(accountList, item)] = accountData;
+					PlayerPrefs.SetString(PlayerAccountListKey, Uri.EscapeDataString(string.Join(":", accountList)));
 					break;
                 }
             }
@@ -187,7 +187,7 @@ public class LocalDataManager
             if (data.Contains(":" + accountData))
                 data = data.Replace(":" + accountData, string.Empty);
             else
-                data = data.Replace(accountData, string.Empty);
+                data = data.Replace(accountData, string.Empty).TrimStart(':');
             PlayerPrefs.SetString(PlayerAccountListKey, Uri.EscapeDataString(data));
         }
     }

@@ -188,4 +188,20 @@ public class LoginScreenTests
             Assert.Equal(Md5("pw2"), acc.Password);
         }
     }
+
+    // 10. 账号名恰是之后注册的账号的 id: 那个账号存入账号列表时不顶掉它
+    [Fact]
+    public void AccountNamedLikeALaterIdStaysInTheList()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string[] o = { "wait 2", "click Button_UserInfo" };
+            foreach (string name in new[] { "10003", "carol" })
+                o = o.Concat(new[] { "click Button_Register", "wait 0.3", "type Input_Account " + name, "type Input_Password abc123",
+                    "type Input_SurePassword abc123", "click Button_RegisterSure", "wait 1" }).ToArray();
+            string screen = run.Play("p1", o.Append("screen").ToArray());
+            Assert.Equal(10003ul, run.Find("carol").Id);
+            Assert.Equal(new[] { "10001", "10003", "carol（当前）" }, HostRun.Items(screen, "Label_Name").Skip(1));
+        }
+    }
 }
