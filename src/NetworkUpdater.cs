@@ -131,6 +131,7 @@ public class NetworkUpdater : MonoBehaviour {
             Singleton<LoadingMgr>.Instance.ShowLoadingContent("正在登录服务器");
         }
         this.curPlayerName = playername;
+        CheckCount = 3;
         Debuger.LogWarning(":::::::::PlayerName:::::::::" + curPlayerName);
         this.curModel = model;
         this.curDev = GetDeviceInfo();
@@ -144,7 +145,7 @@ public class NetworkUpdater : MonoBehaviour {
         mform.AddField("dev", Uri.EscapeDataString(this.curDev));
         mform.AddField( "device", Uri.EscapeDataString( platform.platformString ) );
         mform.AddField("model", this.curModel);
-        mform.AddField("oid", (float)oid);
+        mform.AddField("oid", oid.ToString());
         if (model == 5)
         {
             mform.AddField("ticket", tickets);
@@ -168,12 +169,14 @@ public class NetworkUpdater : MonoBehaviour {
                 HttpWebResponse response = NetworkUpdater.CreateGetHttpResponse( url );
                 if (curLoginKey != key)
                 {
+                    if (response != null)
+                        response.Close();
                     return;
                 }
                 Action action = () =>
                     {
                         StopAllCoroutines();
-                        if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                        if (response != null && response.StatusCode == System.Net.HttpStatusCode.OK)
                         {
                             CheckCount = 3;
                             if (onOk != null)
@@ -189,7 +192,7 @@ public class NetworkUpdater : MonoBehaviour {
                         }
                         else
                         {
-                            Singleton<PopMessageItemMgr>.Instance.ShowMsg( "StatusCode：" + response.StatusCode.ToString() );
+                            Singleton<PopMessageItemMgr>.Instance.ShowMsg( response != null ? "StatusCode：" + response.StatusCode.ToString() : "无法连接登录服务器" );
                             Singleton<LoadingMgr>.Instance.CloseLoading();
                         }
                         if (response != null)
@@ -212,7 +215,15 @@ public class NetworkUpdater : MonoBehaviour {
         }
         HttpWebRequest request = WebRequest.Create( url ) as HttpWebRequest;
         request.CookieContainer = new CookieContainer();
-        return request.GetResponse() as HttpWebResponse;
+        try
+        {
+            return request.GetResponse() as HttpWebResponse;
+        }
+        catch (WebException e)
+        {
+            //错误状态码的回复也交给调用方; 连不上时为 null
+            return e.Response as HttpWebResponse;
+        }
     }
 
     private IEnumerator CheckHttpRequestLogining(string url, Action<string> onOk, int key = 0){

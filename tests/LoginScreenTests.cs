@@ -204,4 +204,15 @@ public class LoginScreenTests
             Assert.Equal(new[] { "10001", "10003", "carol（当前）" }, HostRun.Items(screen, "Label_Name").Skip(1));
         }
     }
+
+    // 11. 登录服务器连不上: 进入游戏时提示出来
+    [Fact]
+    public void UnreachableLoginServerIsShownOnEnter()
+    {
+        using (HostRun run = new HostRun())
+        {
+            run.Server.Stop();
+            Assert.Equal("无法连接登录服务器", HostRun.Item(run.Play("p1", HostRun.Enter("wait 1", "screen")), "Label_Pop"));
+        }
+    }
 }
