@@ -123,19 +123,19 @@ public class NoticeDataMgr : Singleton<NoticeDataMgr>
             if (www.error == null && !string.IsNullOrEmpty(www.text))
                 version = www.text;
 
-            // An empty version (failed fetch) always forces a download and stores the empty value,
-            // so the next call downloads again.
+            // An empty version (failed fetch) always forces a download, and stores the empty value
+            // with it, so the next call downloads again.
             if (version.Length == 0 || !version.Equals(PlayerPrefs.GetString("NoticeVersion", string.Empty)))
             {
-                // The version is saved before the XML download. If that download fails, later
-                // calls see a matching version and read an older or empty cache.
-                PlayerPrefs.SetString("NoticeVersion", version);
+                // The version is saved only with the XML it belongs to. If that download fails, the
+                // next call still sees a new version and downloads again.
                 www = new WWW(Singleton<NoticeDataMgr>.Instance.NoticeUrl);
                 yield return www;
                 if (www.error == null && !string.IsNullOrEmpty(www.text))
                 {
                     text = www.text;
                     PlayerPrefs.SetString("NoticeXml", SecretInfo.ToBase64(text));
+                    PlayerPrefs.SetString("NoticeVersion", version);
 
                 }
             }

@@ -148,4 +148,20 @@ public class VoiceNoticeTests
             Assert.Equal("-", HostRun.Item(s[5], "SourceBackGround"));
         }
     }
+
+    // 7. 公告文件一时取不到: 版本号不记下, 下次启动取到它并弹出
+    [Fact]
+    public void NoticeMissedOnceIsFetchedNextStart()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "notice-" + Guid.NewGuid().ToString("N")), from = Path.Combine(AppContext.BaseDirectory, "Resources", "Notice");
+        Directory.CreateDirectory(dir);
+        File.Copy(Path.Combine(from, "Version.txt"), Path.Combine(dir, "Version.txt"));
+        using (HostRun run = new HostRun(new ServerOptions { NoticeDir = dir }, true))
+        {
+            Assert.DoesNotContain("Pop_NoticePanel", run.Play("p1", "wait 1.5", "screen"));
+            File.Copy(Path.Combine(from, "Chinese.xml"), Path.Combine(dir, "Chinese.xml"));
+            Assert.Equal(NoticeText(1), HostRun.Item(run.Play("p1", "wait 1.5", "screen"), "Label_NoticeContent"));
+        }
+        Directory.Delete(dir, true);
+    }
 }
