@@ -76,7 +76,7 @@ public class RelationDataModel : Singleton<RelationDataModel>
                 callBack();
             }
         };
-        NetworkUpdater.instance.HttpReRelationStat(HttpReRelationStatCallBack, true);
+        NetworkUpdater.instance.HttpReRelationStat(HttpReRelationStatCallBack, showLoading);
     }
 
     /// <summary>
