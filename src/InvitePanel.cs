@@ -146,17 +146,18 @@ public class InvitePanel : UIbase
     private void OnRefreshOnlineFriendData(BaseEvent evt)
     {
         List<RetOnlineFriendList.FriendData> lstOnlineFriendData = Singleton<TeamDataModel>.Instance.m_lstOnlineFriendData;
+        // Rows from an earlier change event are cleared first, so each friend is listed once.
+        ClearAllMemberItem();
         if (lstOnlineFriendData == null || lstOnlineFriendData.Count == 0)
         {
             _noDataObj.SetActive(true);
             _titleObj.SetActive(false);
             return;
         }
+        _noDataObj.SetActive(false);
         _titleObj.SetActive(true);
         InviteMemberItem inviteMemberItem;
         GameObject go;
-        // Rows are added without clearing, so a second change event while open appends a second
-        // copy of every friend.
         for (int i = 0; i < lstOnlineFriendData.Count; i++)
         {
             go = NGUITools.AddChild(_inviteItemContainer.gameObject, _memberItemPrefab);
