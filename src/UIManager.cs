@@ -73,9 +73,9 @@ public class UIManager : Singleton<UIManager>
         {
             CloseFilmUI();            
             m_uIbaseDic[uibaseName].ShowUI(uibaseName, arg);
-            // The panel is added without a duplicate check. Showing it twice lists it twice, and
-            // one Remove in CloseUI leaves one entry behind.
-            m_openUIbaseList.Add(m_uIbaseDic[uibaseName]);
+            // A film panel shown again while open is listed once, so one Remove in CloseUI clears it.
+            if (!m_openUIbaseList.Contains(m_uIbaseDic[uibaseName]))
+                m_openUIbaseList.Add(m_uIbaseDic[uibaseName]);
             if (m_dictShowPanelName.ContainsKey(uibaseName))
             {
                 m_dictShowPanelName[uibaseName] = true;
@@ -157,12 +157,13 @@ public class UIManager : Singleton<UIManager>
     {
         PersionalInfoPanel.close_Show_PanelArg = null;
         PersionalInfoPanel.Close_Show_PanelName = string.Empty;
-        // Closes the panels but leaves them in the open list and their flags true. ShowUI's film
-        // sweep then closes them again.
+        // Closes every open panel, film panels too, and empties the open list with their flags.
         foreach (UIbase item in m_openUIbaseList)
         {
             item.CloseUI();
+            m_dictShowPanelName[item.m_strUIName] = false;
         }
+        m_openUIbaseList.Clear();
         ShowUI(GamePanelResName.BattleUI);
         Singleton<AddFollowTipsMgr>.Instance.RemoveAddTips();
     }
@@ -176,7 +177,9 @@ public class UIManager : Singleton<UIManager>
         foreach (UIbase item in m_openUIbaseList)
         {
             item.CloseUI();
+            m_dictShowPanelName[item.m_strUIName] = false;
         }
+        m_openUIbaseList.Clear();
         ShowUI(GamePanelResName.Login);
     }
 
