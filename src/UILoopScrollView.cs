@@ -53,11 +53,9 @@ public class UILoopScrollView : MonoBehaviour
 	///<summary>添加置顶公告消息（该消息便于统一管理）</summary>
     public void AddTopMsg(List<usercmd.RecentMessage> lst)
 	{
-		// Pinned messages stack up across calls, but _lstAllMsg is reset to just this batch until
-		// the next normal add or insert rebuilds it.
+		// Pinned messages stack up across calls; _lstAllMsg is rebuilt from all pinned and normal ones.
 		_lstTopMsg.AddRange(lst);
-		_lstAllMsg.Clear();
-		_lstAllMsg.AddRange(lst);
+		AllMsgChange();
 	}
 	///<summary>添加正常的公告消息（显示出来）</summary>
     public void AddNormalMsg(List<usercmd.RecentMessage> value)
@@ -78,14 +76,19 @@ public class UILoopScrollView : MonoBehaviour
 		_lstAllMsg.AddRange(_lstNormalMsg);
 		
 		//避免公告高度变化导致滑动位置错误
-		if (_firstNoteItem != null && _firstNoteItem.m_curMsgData != null)
+		if (_lstNoteItem != null)
 		{
-			// Re-point the first visible row at its message's new index, so rows added above it in
-			// Update continue from the right place.
-			int index1	= _firstNoteItem.m_dataIndex;
-			int index2	= _lstAllMsg.IndexOf(_firstNoteItem.m_curMsgData);
-			if (index1 != index2)
-				_firstNoteItem.m_dataIndex	= index2;
+			foreach (NoteItem noteItem in _lstNoteItem)
+			{
+				if (noteItem.m_curMsgData == null)
+					continue;
+				// Re-point each shown row at its message's new index, so rows added above or below it
+				// in Update continue from the right place.
+				int index1	= noteItem.m_dataIndex;
+				int index2	= _lstAllMsg.IndexOf(noteItem.m_curMsgData);
+				if (index1 != index2)
+					noteItem.m_dataIndex	= index2;
+			}
 		}
 	}
 	/// <summary>
