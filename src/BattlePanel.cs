@@ -572,11 +572,11 @@ public class BombAndPowerView : UIBaseView
         {
 
             // Each item rewinds its rotation tween when it finishes, so the next power gain can
-            // play it again.
+            // play it again. The rewind is added for one finish only, so the list does not grow.
             System.Action call = () => powerItemRotation.ResetToBeginning();
             powerItemRotation.enabled = true;
 
-            powerItemRotation.AddOnFinished(call.Invoke);
+            EventDelegate.Add(powerItemRotation.onFinished, call.Invoke, true);
             powerItemRotation.PlayForward();
         }
 
@@ -590,7 +590,7 @@ public class BombAndPowerView : UIBaseView
             powerItemBGRotation.ResetToBeginning();
             powerItemBGRotation.enabled = true;
 
-            powerItemBGRotation.AddOnFinished(call.Invoke);
+            EventDelegate.Add(powerItemBGRotation.onFinished, call.Invoke, true);
             powerItemBGRotation.PlayForward();
         }
     }

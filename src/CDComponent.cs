@@ -30,6 +30,8 @@ public class CDComponent : MonoBehaviour
         this._cdProgressBar.gameObject.SetActive(true);
         this._cdTotalTime = totalTime;
         _cdCurrentTime = currTime;
+        // The bar starts at the part of the total still to run; a total of 0 starts it empty.
+        this._cdProgressBar.fillAmount = totalTime > 0 ? (float)currTime / totalTime : 0;
         _isStartCD = true;
         _cdStartTime = 0;
         // The seconds timer runs alongside the fill, but only Update's fill amount ends the

@@ -27,25 +27,25 @@ public class PowerAndBombView
         for (i = 1; i <= 3; i++)
         {
             string name = "PowerItem/Sprite_Power" + i;
-            GameObject fd = _figureTransform.Find(name).gameObject;
+            Transform fd = _figureTransform.Find(name);
             if (fd == null)
             {
                 Debuger.LogWarning("[PowerAndBombView.SetTransform() => 找不到PowerItem]");
                 continue;
             }
-            _lstPower.Add(fd);
+            _lstPower.Add(fd.gameObject);
         }
 
         for (i = 1; i <= 10; i++)
         {
             string name2 = "NumberItem/Sprite_Bomb" + i;
-            GameObject fd2 = _figureTransform.Find(name2).gameObject;
+            Transform fd2 = _figureTransform.Find(name2);
             if (fd2 == null)
             {
                 Debuger.LogWarning("[PowerAndBombView.SetTransform() => 找不到BombItem]");
                 continue;
             }
-            _lstBomb.Add(fd2);
+            _lstBomb.Add(fd2.gameObject);
         }
 
         EventDispatcher.Instance.AddEventListener(BattleEvent.Hero_BombNum_Change, OnHeroBombChange);

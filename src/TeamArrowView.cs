@@ -59,6 +59,11 @@ public class TeamArrowView : MonoBehaviour
 
         foreach (ulong id in _teamMemIDLst)
         {
+            // A teammate whose player is not created yet gets no arrow until it is.
+            if (Singleton<PlayerMgr>.Instance.GetPlayer(id) == null)
+            {
+                continue;
+            }
             // The flag is reset for each teammate, because GetUIPos only writes it through the ref
             // argument.
             _blIsArrowShow = true;
