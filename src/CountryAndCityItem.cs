@@ -77,14 +77,16 @@ public class CountryAndCityItem
 
         cityLabel.text = LanguageManager.GetLanguage(str);
 
-        // With the flag visible, the flag is moved so the pair stays centred. With no flag, the
-        // label alone is centred on the midpoint.
+        // With the flag visible, the flag is moved so the pair stays centred and the label keeps its
+        // prefab offset from the flag's left edge. With no flag, the label alone is centred on the
+        // midpoint.
         if (countrySpr.gameObject.activeInHierarchy)
         {
             float width = countrySpr.width + cityLabel.width;
             
             startPos = midPos - Vector3.right * width * 0.5f;
             countrySpr.transform.localPosition = startPos + Vector3.right * (float)countrySpr.width * 0.5f;
+            cityLabel.transform.localPosition = new Vector3(startPos.x + offset, cityPos.y, cityPos.z);
         }
         else
         {

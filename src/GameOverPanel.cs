@@ -92,6 +92,11 @@ public class GameOverPanel : Pop_GameOverPanel
 
     private void OnCheckFollowBack()
     {
+        // The panel may have closed before the answer came, and its rows with it.
+        if (_lstOtherRank == null)
+        {
+            return;
+        }
         for (int i = 0; i < _lstOtherRank.Count; i++)
         {
             _lstOtherRank[i].CheckFollowStatu();

@@ -19,12 +19,11 @@ public class UIComInputPanelMgr : Singleton<UIComInputPanelMgr>
     }
 
     /// <summary>
-    /// The callBack argument is not passed on. Only the title is set, and the confirm action stays
-    /// as the last caller left it.
+    /// The callBack gets true on confirm and false on a background close, like the confirm dialogs.
     /// </summary>
     public void Show(string title, Action<bool> callBack)
     {
-        _inputPanel.Show(title);       
+        _inputPanel.Show(title, value => callBack(true), null, () => callBack(false));       
     }
 
     public void ShowRemarkInput(ulong playerID,string oldRemarkName = null)
