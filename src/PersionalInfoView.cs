@@ -212,7 +212,7 @@ class OtherPersionalView : UIBaseView
                 NetworkUpdater.instance.HttpUnFollow(OnUnFollowBack, _detailInfo.Id);
             };
 
-            Singleton<UIAlertMgr>.Instance.ShowNoTitleConfirm("确定要取消关注吗？", ConfirmType.SingleBtn, true, cb, "确定", "取消");
+            Singleton<UIAlertMgr>.Instance.ShowNoTitleConfirm("确定要取消关注吗？", ConfirmType.DoubleBtn, true, cb, "确定", "取消");
         }
         else
         {

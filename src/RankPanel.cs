@@ -85,9 +85,7 @@ public class RankPanel : UIbase
             _fansTabObj.GetComponent<BoxCollider>().enabled = true;
             _fansTabObj.transform.localPosition = new Vector3(-258, 306, 0);
             fansBt.normalSprite = "slide_03";
-            // Both UIButtons end up disabled when Killer is active; only the Fans-active branch
-            // enables one.
-            fansBt.enabled = false;
+            fansBt.enabled = true;
         }
         else
         {

@@ -130,9 +130,9 @@ public class RankView : UIBaseView
             _lstRankItem.Add(item);
         }
 
-        // Scroll reset runs before the grid is laid out again.
-        _scrollView.ResetPosition();
+        // The grid is laid out before the scroll reset, so the reset sees the new rows.
         _rankItemGrid.Reposition();
+        _scrollView.ResetPosition();
     }
 
     private void FansRankDataBack(List<RetFansNumRankList.FansUser> value)
@@ -160,8 +160,8 @@ public class RankView : UIBaseView
             _lstRankItem.Add(item);
         }
 
-        _scrollView.ResetPosition();
         _rankItemGrid.Reposition();
+        _scrollView.ResetPosition();
     }
 
     /// <summary>
