@@ -119,12 +119,12 @@ public class Bomb : UnitBase
 
         if (m_circle != null)
         {
-            // The box is rebuilt only when the bomb has moved, before the centre is updated.
+            // The box is rebuilt only when the bomb has moved, after the centre is updated.
             if (!m_circle.m_vec3Center.Equals(position))
             {
+                m_circle.m_vec3Center = position;
                 CreateBox();
             }
-            m_circle.m_vec3Center = position;
         }
     }
 }

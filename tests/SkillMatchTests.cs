@@ -179,4 +179,15 @@ public class SkillMatchTests
             Assert.Empty(run.Exceptions);
         }
     }
+
+    // 7. 抛出的炸弹落在(1,3) = 世界(2, 10) 后在那里挡住: 爆炸前往下走, 主角 (半径 0.4) 停在它上面 z 10.9
+    [Fact]
+    public void ThrownBombBlocksWhereItLands()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string o = run.Play("p1", Enter(1002, 1006, "wait 3", "key S 3", "key Space", "key K", "wait 0.8", "key S 20", "units PlayerRoot"));
+            Assert.Contains(": 2.0, 10.9", HostRun.Units(o, "PlayerRoot")[0]);
+        }
+    }
 }
