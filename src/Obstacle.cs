@@ -90,9 +90,8 @@ public class Obstacle
     //获取右线法线距离
     public float GetRightLineDst(CircleRanger circle, int index)
     {
-        // The segment is looked up by position in the list, while callers pass the 1-based segment
-        // index.
-        Segment segment = m_lstSegment[index];
+        // Callers pass the 1-based segment index, so the list position is one less.
+        Segment segment = m_lstSegment[index - 1];
 
         // The distance is always 0, so every segment counts as inside any positive radius.
         float dst = 0;
