@@ -57,6 +57,8 @@ public class Npc:FixedNpc
     {
         _warnFrameTick.Dispose();
         _warnFrameTick = null;
+        Singleton<GameUnitResPool>.Instance.ReturnUnitRes(EffectName.Npc_Tips, _warnResModel);
+        _warnResModel = null;
         LoadModel();
     }
 
