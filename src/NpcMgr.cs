@@ -82,11 +82,11 @@ public class NpcMgr : Singleton<NpcMgr>
         NpcDataModel initData = new NpcDataModel();
         initData.InitData(value, needWarnning);
         Npc npc = UnitFactory.Instance.CreateUnit<Npc, NpcDataModel>(UnitType.Npc, initData);
-        // The unit is created before the duplicate check, so a duplicate uid leaves a unit that is
-        // never stored or disposed.
+        // The unit is created before the duplicate check, so a duplicate uid disposes the new unit.
         if (_dictSvrNpc.ContainsKey(npc.Uid))
         {
             Debuger.LogWarning("[NpcMgr.CreateNpc() => 创建相同uid的NPC对象,uid:" + npc.Uid + "]");
+            npc.Dispose();
             return;
         }
         _dictSvrNpc.Add(npc.Uid, npc);
@@ -106,8 +106,9 @@ public class NpcMgr : Singleton<NpcMgr>
         // cell and config.
         BombMgr.Instance.CreateNpcExplode(npc);
 
+        // Only this NPC's own entry is removed; a cell held by another NPC keeps blocking.
         int index = npc.m_astarNode.m_intGridIndex;
-        if (_dictCollideNpc.ContainsKey(index))
+        if (GetCollideNpc(index) == npc)
         {
             _dictCollideNpc.Remove(index);
         }
@@ -127,10 +128,6 @@ public class NpcMgr : Singleton<NpcMgr>
         Vector3 pos = npc.position;
         int cellX = npc.m_astarNode.m_cellX;
         int cellZ = npc.m_astarNode.m_cellZ;
-        // The old cell is freed before the target is checked; if the target is taken the NPC stays
-        // put but no longer blocks its old cell.
-        _dictCollideNpc.Remove(npc.m_astarNode.m_intGridIndex);
-
         // Way 1 and 2 move along x; way 3 raises z but lowers cellZ, and way 4 the reverse, so
         // cell z runs opposite world z.
         if (value.Way == 2)
@@ -161,6 +158,10 @@ public class NpcMgr : Singleton<NpcMgr>
             return;
         }
 
+        // The old cell is freed only once the target is free; if the target is taken the NPC stays
+        // put and keeps blocking its old cell. A cell held by another NPC is left to it.
+        if (GetCollideNpc(npc.m_astarNode.m_intGridIndex) == npc)
+            _dictCollideNpc.Remove(npc.m_astarNode.m_intGridIndex);
         _dictCollideNpc.Add(index, npc);
         npc.MoveTo(pos, cellX, cellZ);
 
