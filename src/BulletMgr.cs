@@ -92,11 +92,11 @@ public class BulletMgr
             if(bullet.m_bDead)
             {
                 bullet.Destroy();
-                // Removing inside the forward loop skips the next bullet for one frame, so it is
-                // updated on the following frame.
+                // The index steps back after the removal, so the next bullet is not skipped.
                 _lstBullets.Remove(bullet);
                 _dicBullets.Remove(bullet.m_strName);
                 bullet = null;
+                i--;
             }
             else
             {
@@ -109,7 +109,9 @@ public class BulletMgr
 
     public void Destroy()
     {
-        // The list and the lookup dictionary are cleared. The GameObjects are left as they are.
+        // The GameObjects are destroyed, then the list and the lookup dictionary are cleared.
+        foreach (Bullet bullet in _lstBullets)
+            bullet.Destroy();
         _lstBullets.Clear();
         _dicBullets.Clear();
     }
@@ -118,6 +120,8 @@ public class BulletMgr
     private void _updateTest()
     {
         Hero hero = Singleton<PlayerMgr>.Instance.m_hero;
+        if (hero == null)
+            return;
         // Keys B and N throw the hero or a dart 5 units forward on every frame the key is held. A
         // duplicate key is ignored while one is still in flight.
         if (Input.GetKey(KeyCode.B))
