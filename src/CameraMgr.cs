@@ -33,7 +33,7 @@ public class CameraMgr : Singleton<CameraMgr>
         {
             return;
         }
-        Vector3 tarPos = new Vector3(0, _flCamY, -2.7f) + _follower.position;
+        Vector3 tarPos = new Vector3(_follower.position.x, _flCamY, _follower.position.z - 2.7f);
         // Moving 75% of the gap each frame, a 1 unit lag shrinks to 0.25 next frame, tied to frame
         // rate rather than time.
         Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, tarPos, 0.75f);

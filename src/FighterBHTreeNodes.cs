@@ -53,11 +53,20 @@ public class BHTreeCtrlSelector : BHTreeSelectorBase
         {
             _childList[0].Update();
         }
+        // A move that stops under control is ended, so its last position is reported.
+        else if (_childList[0].IsRunning)
+        {
+            _childList[0].OnEnd();
+        }
         base.Update();
     }
 
     public override void OnEnd()
     {
+        if (_childList[0].IsRunning)
+        {
+            _childList[0].OnEnd();
+        }
         base.OnEnd();
     }
 }

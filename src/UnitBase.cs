@@ -159,9 +159,9 @@ public class UnitBase:IDisposable
     }
 
     /// <summary>
-    /// rotAngle is degrees about Y, so the default of 1 gives a 1-degree turn, not none.
+    /// rotAngle is degrees about Y; the default of 0 keeps the model's facing.
     /// </summary>
-    protected void AddResModelToContainer(float scale = 1, float rotAngle = 1)
+    protected void AddResModelToContainer(float scale = 1, float rotAngle = 0)
     {
         if (_resModel == null)
             return;
