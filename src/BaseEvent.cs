@@ -6,18 +6,18 @@ using UnityEngine;
 public class BaseEvent
 {
     protected string _type;
-    private object _ovetObj;
+    private object _evtObj;
     public BaseEvent(string type, object evtObj = null)
     {
         _type = type;
-        _ovetObj = evtObj;
+        _evtObj = evtObj;
     }
 
     public static string BASE_EVENT = "baseEvent";
     public object Target 
     {
-        get { return _ovetObj; }
-        set { _ovetObj = value; }
+        get { return _evtObj; }
+        set { _evtObj = value; }
     }
     public string Type
     {
