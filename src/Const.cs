@@ -7,9 +7,6 @@ public class Const
 
     public const bool IsDeveLoper = false;
 
-    /// <summary>
-    /// These have no reader in the code shown here.
-    /// </summary>
     public const float RightAngleOffset1 = 10f;
     public const float RightAngleOffset2 = 10f;
 }
