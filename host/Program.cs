@@ -121,9 +121,9 @@ public static class Program
         if (root == null)
             return "(no " + rootName + ")";
         System.Text.StringBuilder sb = new System.Text.StringBuilder("[" + rootName + "]");
-        for (int i = 0; i < root.transform.childCount; i++)
+        for (int i = 0; i < root.childCount; i++)
         {
-            Transform unit = root.transform.GetChild(i);
+            Transform unit = root.GetChild(i);
             if (unit.gameObject.activeSelf)
                 sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "\n  {0}: {1:0.0}, {2:0.0}", unit.name, unit.position.x, unit.position.z);
         }
