@@ -44,18 +44,17 @@ public static class TimerHeap
     public static void Tick()
     {
         double now = NowMs;
-        List<TimerData> lstDue = _lstDue;
-        lstDue.Clear();
+        _lstDue.Clear();
         foreach (TimerData timer in _dictTimer.Values)
         {
             if (timer.m_nextMs <= now)
-                lstDue.Add(timer);
+                _lstDue.Add(timer);
         }
         //先到期的先执行
-        lstDue.Sort((a, b) => a.m_nextMs != b.m_nextMs ? a.m_nextMs.CompareTo(b.m_nextMs) : a.m_id.CompareTo(b.m_id));
-        for (int i = 0; i < lstDue.Count; i++)
+        _lstDue.Sort((a, b) => a.m_nextMs != b.m_nextMs ? a.m_nextMs.CompareTo(b.m_nextMs) : a.m_id.CompareTo(b.m_id));
+        for (int i = 0; i < _lstDue.Count; i++)
         {
-            TimerData timer = lstDue[i];
+            TimerData timer = _lstDue[i];
             //前面的回调可能已删除它
             if (!_dictTimer.ContainsKey(timer.m_id))
                 continue;
