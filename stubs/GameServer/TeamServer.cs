@@ -65,7 +65,7 @@ namespace GameServer
             SendNotice(conn);
         }
 
-        // ---- 组队 (issue 12): 队伍, 好友, 邀请, 开始游戏 ----
+        // ---- 组队: 队伍, 好友, 邀请, 开始游戏 ----
         public readonly List<List<Account>> Teams = new List<List<Account>>();          // 每个队伍的成员, 队长在前
         private readonly Dictionary<ulong, ulong> invites = new Dictionary<ulong, ulong>();  // 未回应的邀请: 被邀请人 -> 队长
 
@@ -272,7 +272,7 @@ namespace GameServer
             }
         }
 
-        // ---- 滚动公告 (issue 14): 启动后 ScrollNotice 秒内登录的人收到公告与剩余秒数 ----
+        // ---- 滚动公告: 启动后 ScrollNotice 秒内登录的人收到公告与剩余秒数 ----
         private readonly DateTime started = DateTime.Now;
 
         private void SendNotice(TcpConn conn)
