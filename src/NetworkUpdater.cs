@@ -23,7 +23,6 @@ public class NetworkUpdater : MonoBehaviour {
     public static string VERSION = "2.9.0";
     private string curDev;
     private int curLoginKey;
-    private static Action<bool> fj;
     private int CheckCount = 3;
     private string curLoginUrl = string.Empty;
     private float lastRequestTime = -100f;
