@@ -243,8 +243,8 @@ public class NetworkUpdater : MonoBehaviour {
         {
             Debuger.LogWarning("------Http-----");
             JsonData jsonData = JsonMapper.ToObject(text);
-            int num = int.Parse(jsonData["Err"].ToString());
-            if (num != 0)
+            int errCode = int.Parse(jsonData["Err"].ToString());
+            if (errCode != 0)
             {
                 ErrCodeTips( uint.Parse(jsonData["Err"].ToString()) );
 
@@ -261,14 +261,8 @@ public class NetworkUpdater : MonoBehaviour {
                 return;
             }
             Singleton<LoadingMgr>.Instance.ShowLoadingContent("正在连接房间");
-            this.ServerPort = int.Parse(this.ServerIP.Split(new char[]
-			{
-				':'
-			})[1]);
-            this.ServerIP = this.ServerIP.Split(new char[]
-			{
-				':'
-			})[0];
+            this.ServerPort = int.Parse(this.ServerIP.Split(':')[1]);
+            this.ServerIP = this.ServerIP.Split(':')[0];
             Debuger.LogWarning("RoomIP: " + this.ServerIP + ":" + this.ServerPort);
             base.StartCoroutine(CheckConnectedNet(NetManager.instance, this.ServerIP, this.ServerPort, delegate
             {
@@ -921,17 +915,14 @@ public class NetworkUpdater : MonoBehaviour {
 		{
             Singleton<BallCmdModel>.Instance.OnLoginResult( result );
 			NetManager.instance.LoginOk = true;
-			string[] array = result.Address.Split(new char[]
-			{
-				':'
-			});
+			string[] address = result.Address.Split(':');
 			int port = 0;
             Singleton<BattleDataModel>.Instance.m_intBattleMode = NetworkUpdater.instance.curModel;
-			if (array.Length == 2 && int.TryParse(array[1], out port))
+			if (address.Length == 2 && int.TryParse(address[1], out port))
 			{
-                CheckConnectedUDP(NetManager.instance, array[0], port, result.conv);
+                CheckConnectedUDP(NetManager.instance, address[0], port, result.conv);
 
-                Debuger.Log("[NetWorkupdater.OnMsgLoginResult() => ip:" + array[0] + " port:" + port + " conv:" + result.conv + "]");
+                Debuger.Log("[NetWorkupdater.OnMsgLoginResult() => ip:" + address[0] + " port:" + port + " conv:" + result.conv + "]");
 			}
 		}
 		else
