@@ -145,7 +145,7 @@ public class NetworkUpdater : MonoBehaviour {
         mform.AddField( "device", Uri.EscapeDataString( platform.platformString ) );
         mform.AddField("model", this.curModel);
         mform.AddField("oid", oid.ToString());
-        if (model == 5)
+        if (model == BattleType.BLITZ)
         {
             mform.AddField("ticket", tickets);
         }
@@ -580,12 +580,12 @@ public class NetworkUpdater : MonoBehaviour {
     }
 
     public static void OnRetStartGame(usercmd.RetStartGame msg) {
-        if (instance.curModel == 4 ) {
+        if (instance.curModel == BattleType.TEAM ) {
             return;
         }
 
         Singleton<LoadingMgr>.Instance.ShowLoadingContent( "正在连接房间" );
-        instance.curModel = 4;
+        instance.curModel = BattleType.TEAM;
         Debuger.Log( "TeamRoomIP: " + msg.Address );
         var temp = msg.Address.Split( new char[] { ':' } );
         instance.ServerIP = temp[0];
