@@ -154,7 +154,7 @@ public class NetworkUpdater : MonoBehaviour {
 
         StopAllCoroutines();
         curLoginKey = UnityEngine.Random.Range(0, 99999);
-        HttpRequestLogining(mform.ToUString(), new Action<string>(this.OnLoginOK), curLoginKey);
+        HttpRequestLogining(mform.ToUString(), this.OnLoginOK, curLoginKey);
     }
 
     private void HttpRequestLogining(string url, Action<string> onOk, int key = 0)
@@ -270,7 +270,7 @@ public class NetworkUpdater : MonoBehaviour {
             }, delegate
             {
                 curLoginKey = UnityEngine.Random.Range( 0, 99999 );
-                this.HttpRequestLogining( curLoginUrl, new Action<string>( this.OnLoginOK ), curLoginKey );
+                this.HttpRequestLogining( curLoginUrl, this.OnLoginOK, curLoginKey );
             }));
         }
     }
@@ -352,7 +352,7 @@ public class NetworkUpdater : MonoBehaviour {
 			break;
 		case 7u:
             Singleton<PopMessageItemMgr>.Instance.ShowMsg("session错误");
-			NetworkUpdater.instance.HttpReqLogo(new Action<usercmd.RetLoginMsg, usercmd.RetErrorMsg>(Singleton<PlayerHandle>.Instance.OnRecordIDAndAccountLogo), null, null, 0);
+			NetworkUpdater.instance.HttpReqLogo(Singleton<PlayerHandle>.Instance.OnRecordIDAndAccountLogo, null, null, 0);
 			break;
 		case 8u:
 			Singleton<PopMessageItemMgr>.Instance.ShowMsg("解码错误");
