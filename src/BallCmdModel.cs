@@ -83,8 +83,6 @@ public class BallCmdModel : Singleton<BallCmdModel>
             }
         }
         Vector3 nextPos = new Vector3(x, 0, z);
-        Vector3 dir1 = nextPos - player.position;
-        dir1.Normalize();
         player.BHTreeData.SetMoveData(nextPos, true, TargetPosSetState.Server);
         //设置服务器强制位置
         if (player is Hero && player.m_moveForceByServer)
