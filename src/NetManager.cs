@@ -18,7 +18,7 @@ public class NetManager
 
     private const float HeartInterval = 2f;          // 心跳间隔(秒), 乘 HaertTimeScale
     private const long NetCheckTimeOut = 10000;      // StartTimeNetCheck 后多久收不到消息算断线(毫秒)
-    private const uint HttpFailCode = 79995;         // 本地 HTTP 失败码, ErrCodeTips 对它不提示
+    public const uint HttpFailCode = 79995;          // 本地 HTTP 失败码, ErrCodeTips 对它不提示
     private const int CloseMark = -1;
     private static readonly HttpClient s_http = new HttpClient();
 

@@ -447,7 +447,7 @@ public class NetworkUpdater : MonoBehaviour {
 		case 35u:
 			Singleton<PopMessageItemMgr>.Instance.ShowMsg("验证码错误");
 			break;
-		case 79995u:
+		case NetManager.HttpFailCode:
 			break;
 		default:
 			Singleton<PopMessageItemMgr>.Instance.ShowMsg("未知错误(" + err + ")");
