@@ -72,7 +72,7 @@ public class BattleStage : GameStage
     //设置场景灯光的剔除层
     void SetLightLayer()
     {
-        GameObject objRealLight = GameObject.Find("RealLight");
+        GameObject objRealLight = GameObject.Find(Const.Real_Light);
         if (objRealLight != null)
         {
             Light lightReal = objRealLight.GetComponent<Light>();

@@ -52,7 +52,7 @@ public class MaterialCacheMgr : Singleton<MaterialCacheMgr>
             if (mat == null)
             {
                 Debuger.LogError("[MaterialCacheMgr.GetCacheMaterial() => 材质:" + name + "未找到!!!]");
-                mat = new Material(Shader.Find("Toon/Basic"));
+                mat = new Material(Shader.Find(SceneInterface.ToonShader));
                 mat.name = name;
             }
             _dictMats[name] = mat;

@@ -21,7 +21,7 @@ public class Player : Fighter
         m_bornPosition = new Vector3(x, 0, y);
         _modelContainer.name = m_playerModelData.m_playerData.name;
         // Layer 8 matches the culling mask 256 that BattleStage sets on the real light.
-        _modelContainer.layer = 8;
+        _modelContainer.layer = Const.Layer_Unit;
         m_circle = new Circle();
         m_circle.m_vec3Center = m_bornPosition;
         // Collision circle with a radius of 0.4 units.
@@ -61,7 +61,7 @@ public class Player : Fighter
         // Parenting also sets m_blIsLoadFinished, so deaths and revivals from now on apply at once
         // instead of being stored.
         AddResModelToContainer(m_playerModelData.m_roleCfg.Scale, 1);
-        Singleton<SceneInterface>.Instance.ChangeShader(_resModel.transform, "Toon/Basic", m_playerModelData.m_roleCfg.Color);
+        Singleton<SceneInterface>.Instance.ChangeShader(_resModel.transform, SceneInterface.ToonShader, m_playerModelData.m_roleCfg.Color);
 
         _animator = _resModel.GetComponent<Animator>();
 

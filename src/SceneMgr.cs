@@ -71,11 +71,11 @@ public class SceneMgr : Singleton<SceneMgr>
                 bool blNeedMarkup = true;
                 // Effect type 1 adds a bomb, 2 adds power; any other type gives no buff and no
                 // sound.
-                if (effectType == 1)
+                if (effectType == PropEffectType.ADD_BOMB_NUM)
                 {
                     Singleton<BattleDataModel>.Instance.AddHeroBombNum(true, 0u);
                 }
-                else if (effectType == 2)
+                else if (effectType == PropEffectType.ADD_BOMB_POWER)
                 {
                     Singleton<BattleDataModel>.Instance.AddPowerNum();
                 }
