@@ -24,7 +24,7 @@ public class BuffMgr : System.IDisposable
             return false;
         }
 
-        System.Collections.Generic.Dictionary<uint, BuffExec>.ValueCollection buffDatas = _dictBuffs.Values;
+        Dictionary<uint, BuffExec>.ValueCollection buffDatas = _dictBuffs.Values;
         foreach (BuffExec buffEeec in buffDatas)
         {
             if (buffEeec.m_buffCfg.BuffType == BuffFactory.Buff_PropChange)
@@ -75,7 +75,7 @@ public class BuffMgr : System.IDisposable
     {
         if (_dictBuffs.Count > 0)
         {
-            System.Collections.Generic.Dictionary<uint, BuffExec>.ValueCollection buffDatas = _dictBuffs.Values;
+            Dictionary<uint, BuffExec>.ValueCollection buffDatas = _dictBuffs.Values;
             foreach (BuffExec buffEeec in buffDatas)
             {
                 buffEeec.Update();
@@ -88,7 +88,7 @@ public class BuffMgr : System.IDisposable
     {
         if (_dictBuffs != null && _dictBuffs.Count > 0)
         {
-            System.Collections.Generic.Dictionary<uint, BuffExec>.KeyCollection buffKeyDatas = _dictBuffs.Keys;
+            Dictionary<uint, BuffExec>.KeyCollection buffKeyDatas = _dictBuffs.Keys;
             // Clearing only disposes the buffs without calling OnEnd, so materials, control data
             // and effects are not reverted.
             foreach (uint buffId in buffKeyDatas)

@@ -67,19 +67,19 @@ public class Explode : UnitBase
     /// </summary>
     private void ChangeCell(Vector3 pos, uint way)
     {
-        if ((int)way == 1)
+        if (way == 1)
         {
             pos.x--;
         }
-        else if ((int)way == 4)
+        else if (way == 4)
         {
             pos.z--;
         }
-        else if ((int)way == 2)
+        else if (way == 2)
         {
             pos.x++;
         }
-        else if ((int)way == 3)
+        else if (way == 3)
         {
             pos.z++;
         }

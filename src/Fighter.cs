@@ -292,12 +292,12 @@ public class Fighter : UnitBase, ICollider
         }
     }
 
-    private UnityEngine.Vector3 _lastForcePos = UnityEngine.Vector3.zero;
+    private Vector3 _lastForcePos = Vector3.zero;
     /// <summary>
     /// 强制设置位置
     /// </summary>
     /// <param name="pos"></param>
-    public void ForceSetPosition(UnityEngine.Vector3 pos)
+    public void ForceSetPosition(Vector3 pos)
     { 
         // A jump under 0.3 units within 0.5 s of the last forced move is ignored to avoid jitter
         // from repeated server corrections.

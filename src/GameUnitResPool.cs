@@ -192,7 +192,7 @@ public class GameUnitResPool :  Singleton<GameUnitResPool>
             {
                 // Looked up once and cached. The path must exist when first used, because Find
                 // returns null otherwise.
-                GameObject obj = GameObject.Find("UI Root/ExplodePoolParent").gameObject;
+                GameObject obj = GameObject.Find("UI Root/ExplodePoolParent");
                 _fixedUnitObjParent = obj.transform;
             }
             return _fixedUnitObjParent;

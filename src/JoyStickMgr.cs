@@ -72,7 +72,7 @@ public class JoyStickMgr : MonoBehaviour
             return;
         }
         m_blIsDraging = true;
-        _vStartPos = (Vector2)Input.mousePosition;
+        _vStartPos = Input.mousePosition;
         _vCurrPos = _vStartPos;
         mUIPanel.alpha = 1;
     }
@@ -169,10 +169,10 @@ public class JoyStickMgr : MonoBehaviour
         // Every 0.5 s the drag start point is reset to the current pointer; only _vCurrPos math
         // uses it, while the knob itself comes from StickTF.
         _fCurrDragTime -= Time.deltaTime;
-        if (_fCurrDragTime < 0f - 0)
+        if (_fCurrDragTime < 0f)
         {
             _fCurrDragTime = 0.5f;
-            _vStartPos = (Vector2)Input.mousePosition;
+            _vStartPos = Input.mousePosition;
         }
     }
     /// <summary>
@@ -324,7 +324,7 @@ public class JoyStickMgr : MonoBehaviour
         if (m_blIsDraging)
         {
             // The knob offset is normalised, so drag distance never affects speed, only direction.
-            m_vectDirection = (Vector2)StickTF.localPosition;
+            m_vectDirection = StickTF.localPosition;
             m_vectDirection.Normalize();
             vectDir.x = m_vectDirection.x;
             vectDir.z = m_vectDirection.y;

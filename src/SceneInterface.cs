@@ -40,17 +40,17 @@ public class SceneInterface : Singleton<SceneInterface>
     /// </summary>
     public float MoveWayToAngle(uint way)
     {
-        if ((int)way == 2)
+        if (way == 2)
         {
             return 90.0f;
         }
 
-        if ((int)way == 4)
+        if (way == 4)
         {
             return 180.0f;
         }
 
-        if ((int)way == 1)
+        if (way == 1)
         {
             return -90f;
         }

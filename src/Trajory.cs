@@ -36,14 +36,14 @@ public class Trajory : MonoBehaviour
         //calc direction vect;
         Vector3 dirVect = m_kTarPos - m_kStartPos;
         float dis = Vector3.Distance(m_kTarPos, m_kStartPos);
-        float stepDis = dis / (float)m_nStep;
+        float stepDis = dis / m_nStep;
 
         _nCurStep = 0;
 
         dirVect.Normalize();
         for (int i = 0; i < m_nStep; ++i)
         {
-            Vector3 pos = m_kStartPos + (float)i * stepDis * dirVect;
+            Vector3 pos = m_kStartPos + i * stepDis * dirVect;
 
             Vector3 up = Vector3.Cross(dirVect, new Vector3(1.0f, 0, 0));
             // This is horizontal and perpendicular to the path, and it is zero when the path is
