@@ -218,10 +218,10 @@ public class BombMgr : Singleton<BombMgr>
         }
 
         //选择最近炸弹
-        Bomb  dred = OnSelectBombInPush(fAngle, fRange, useAngle);
-        if (dred != null)
+        Bomb bomb = OnSelectBombInPush(fAngle, fRange, useAngle);
+        if (bomb != null)
         {
-            uReturn = dred.Uid;
+            uReturn = bomb.Uid;
         }
 
         return uReturn;
@@ -237,7 +237,7 @@ public class BombMgr : Singleton<BombMgr>
         Hero hero = PlayerMgr.Instance.m_hero;
 
         //第一步
-        List<Bomb> NpcList = new List<Bomb>();
+        List<Bomb> bombList = new List<Bomb>();
 
         foreach (Bomb one in _DicBombs.Values)
         {
@@ -247,38 +247,37 @@ public class BombMgr : Singleton<BombMgr>
                 {
                     if (MathInterface.Instance.IsInAngleForward(angle, hero.forward, hero.position, one.m_circle))
                     {
-                        NpcList.Add(one);
+                        bombList.Add(one);
                     }
                 }
                 else
                 {
-                    NpcList.Add(one);
+                    bombList.Add(one);
                 }
             }
         }
 
         //第二步，距离最近
         Dictionary<float, Bomb> dictDis = new Dictionary<float, Bomb>();
-        List<float> _listfloat = new List<float>();
+        List<float> listDis = new List<float>();
 
-        foreach (Bomb npc in NpcList)
+        foreach (Bomb bomb in bombList)
         {
-            float dis = Vector3.Distance(hero.m_circle.m_vec3Center, npc.m_circle.m_vec3Center);
+            float dis = Vector3.Distance(hero.m_circle.m_vec3Center, bomb.m_circle.m_vec3Center);
             // Distances are keys, so of two bombs at exactly the same distance only the first one
             // met is kept.
             if (!dictDis.ContainsKey(dis))
             {
-                dictDis.Add(dis, npc);
-                _listfloat.Add(dis);
+                dictDis.Add(dis, bomb);
+                listDis.Add(dis);
             }
         }
 
         // After sorting, the first entry is the nearest bomb.
-        _listfloat.Sort();
-        if (_listfloat.Count > 0 && dictDis.ContainsKey(_listfloat[0]))
+        listDis.Sort();
+        if (listDis.Count > 0 && dictDis.ContainsKey(listDis[0]))
         {
-            Bomb index = dictDis[_listfloat[0]];
-            return index;
+            return dictDis[listDis[0]];
         }
 
         return null;

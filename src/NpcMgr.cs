@@ -33,21 +33,19 @@ public class NpcMgr : Singleton<NpcMgr>
 
     public void CreateFixedNpc(MapGridData value)
     {
+        int cellCount = value.m_gridCellList.Count;
+        GridCellData gridCellData;
+        for (int i = 0; i < cellCount; i++)
         {
-            int num = value.m_gridCellList.Count;
-            GridCellData gridCellData;
-            for (int i = 0; i < num; i++)
+            gridCellData = value.m_gridCellList[i];
+            // Only undestroyable cells become fixed blocks.
+            if (gridCellData.m_cellType == GridCellData.GridCellType.UnDestroy)
             {
-                gridCellData = value.m_gridCellList[i];
-                // Only undestroyable cells become fixed blocks.
-                if (gridCellData.m_cellType == GridCellData.GridCellType.UnDestroy)
-                {
-                    FixedNpcDataModel initData = new FixedNpcDataModel();
-                    initData.InitData(gridCellData.m_cellObj, gridCellData.m_cellX, gridCellData.m_cellZ);
-                    FixedNpc fixedNpc = UnitFactory.Instance.CreateUnit<FixedNpc, FixedNpcDataModel>(UnitType.FixedNpc, initData);
-                    this._dictFixedNpc.Add(fixedNpc.Uid, fixedNpc);
-                    AddCollideNpc(fixedNpc);
-                }
+                FixedNpcDataModel initData = new FixedNpcDataModel();
+                initData.InitData(gridCellData.m_cellObj, gridCellData.m_cellX, gridCellData.m_cellZ);
+                FixedNpc fixedNpc = UnitFactory.Instance.CreateUnit<FixedNpc, FixedNpcDataModel>(UnitType.FixedNpc, initData);
+                this._dictFixedNpc.Add(fixedNpc.Uid, fixedNpc);
+                AddCollideNpc(fixedNpc);
             }
         }
     }
@@ -177,12 +175,12 @@ public class NpcMgr : Singleton<NpcMgr>
     public void SelectNpcAndPush()
     {
         //选择最近NPC
-        Npc dred = OnSelectNpcInPush(90, 0.8f);
+        Npc npc = OnSelectNpcInPush(90, 0.8f);
 
-        if (dred != null)
+        if (npc != null)
         {
             //建筑物检测方向作更改才可以发推送
-            uint way = MathInterface.Instance.GetPointDirection(PlayerMgr.Instance.m_hero.position, dred.position);
+            uint way = MathInterface.Instance.GetPointDirection(PlayerMgr.Instance.m_hero.position, npc.position);
             // A direction of 0 means no usable push direction, so nothing is sent.
             if (way == 0)
             {
@@ -192,7 +190,7 @@ public class NpcMgr : Singleton<NpcMgr>
             //0.5秒发一次请求            
             if (SceneInterface.Instance.CheckTimeout(_fltWaitTime))
             {
-                _reqPushNpcID = (uint)dred.Uid;
+                _reqPushNpcID = (uint)npc.Uid;
                 NetworkUpdater.instance.ReqPushNpc(_reqPushNpcID, way);
 
                 // Real time is used, so the 0.5 second gap still holds when time scale changes.
@@ -209,37 +207,36 @@ public class NpcMgr : Singleton<NpcMgr>
             return null;
         }
         Hero hero = PlayerMgr.Instance.m_hero;
-        List<Npc> NpcList = new List<Npc>();
+        List<Npc> npcList = new List<Npc>();
         foreach (Npc one in this._dictSvrNpc.Values)
         {
             if (MathInterface.Instance.IsInRangeCircle(hero.m_circle, one.m_circle, radius))
             {
                 if (MathInterface.Instance.IsInAngleForward(angle, hero.forward, hero.position, one.m_circle))
                 {
-                    NpcList.Add(one);
+                    npcList.Add(one);
                 }
             }
         }
 
         Dictionary<float, Npc> dictDis = new Dictionary<float, Npc>();
-        List<float> _listfloat = new List<float>();
+        List<float> listDis = new List<float>();
 
-        foreach (Npc npc in NpcList)
+        foreach (Npc npc in npcList)
         {
             float dis = Vector3.Distance(hero.m_circle.m_vec3Center, npc.m_circle.m_vec3Center);
             // NPCs at exactly equal distances collapse to the first one met.
             if (!dictDis.ContainsKey(dis))
             {
                 dictDis.Add(dis, npc);
-                _listfloat.Add(dis);
+                listDis.Add(dis);
             }
         }
 
-        _listfloat.Sort();
-        if (_listfloat.Count > 0 && dictDis.ContainsKey(_listfloat[0]))
+        listDis.Sort();
+        if (listDis.Count > 0 && dictDis.ContainsKey(listDis[0]))
         {
-            Npc index = dictDis[_listfloat[0]];
-            return index;
+            return dictDis[listDis[0]];
         }
 
         return null;
