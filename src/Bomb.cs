@@ -82,9 +82,9 @@ public class Bomb : UnitBase
         m_bornPosition = new Vector3(m_bombDataModel.m_msgBombData.Realposx / 100.0f, 0.05f, m_bombDataModel.m_msgBombData.Realposz / 100.0f);
 
         int cellx = 0; 
-        int celly = 0;
-        Singleton<SceneInterface>.Instance.GetCell(m_bornPosition, ref cellx, ref celly);
-        m_astarNode = Singleton<SceneInterface>.Instance.GetAStarNode(cellx, celly);
+        int cellz = 0;
+        Singleton<SceneInterface>.Instance.GetCell(m_bornPosition, ref cellx, ref cellz);
+        m_astarNode = Singleton<SceneInterface>.Instance.GetAStarNode(cellx, cellz);
     }
 
     protected override void LoadModel()

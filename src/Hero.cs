@@ -42,8 +42,8 @@ public class Hero:Player
         // Server positions are integer hundredths of a unit, so a position of 3.257 is sent as
         // 325.
         int x = (int)(this.position.x * 100.0f);
-        int y = (int)(this.position.z * 100.0f);
-        NetworkUpdater.instance.ReqMsgBombAdd(x, y);
+        int z = (int)(this.position.z * 100.0f);
+        NetworkUpdater.instance.ReqMsgBombAdd(x, z);
     }
 
     //玩家释放技能

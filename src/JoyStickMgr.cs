@@ -226,8 +226,8 @@ public class JoyStickMgr : MonoBehaviour
                 if (MainEntry.MoveByServer)
                 {
                     int posX = (int)(hero.position.x * 100);
-                    int posY = (int)(hero.position.z * 100);
-                    Singleton<BallCmdModel>.Instance.ReqFighterMove(_vectJoyStickDir, posX, posY);
+                    int posZ = (int)(hero.position.z * 100);
+                    Singleton<BallCmdModel>.Instance.ReqFighterMove(_vectJoyStickDir, posX, posZ);
                     _lastJoystickDir = _vectJoyStickDir;
                     SetHeroDirection();
                 }

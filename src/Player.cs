@@ -17,8 +17,8 @@ public class Player : Fighter
     {
         base.InitBase();
         float x = m_playerModelData.m_playerData.Realposx / 100.0f;
-        float y = m_playerModelData.m_playerData.Realposz / 100.0f;
-        m_bornPosition = new Vector3(x, 0, y);
+        float z = m_playerModelData.m_playerData.Realposz / 100.0f;
+        m_bornPosition = new Vector3(x, 0, z);
         _modelContainer.name = m_playerModelData.m_playerData.name;
         // Layer 8 matches the culling mask 256 that BattleStage sets on the real light.
         _modelContainer.layer = Const.Layer_Unit;
@@ -189,8 +189,8 @@ public class Player : Fighter
         }
         // Hundredths to units, as in InitBase.
         float x = value.Realposx / 100.0f;
-        float y = value.Realposz / 100.0f;
-        Vector3 pos = new Vector3(x, 0.0f, y);
+        float z = value.Realposz / 100.0f;
+        Vector3 pos = new Vector3(x, 0.0f, z);
 
         BHTreeData.ReLife();
 

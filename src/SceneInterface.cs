@@ -142,9 +142,9 @@ public class SceneInterface : Singleton<SceneInterface>
     public int GetIndex(Vector3 pos)
     {
         int cellx = 0; 
-        int celly = 0;
-        GetCell(pos, ref cellx, ref celly);
-        return GetIndex(cellx, celly);
+        int cellz = 0;
+        GetCell(pos, ref cellx, ref cellz);
+        return GetIndex(cellx, cellz);
     }
 
     public AStarNode GetAStarNode(int x, int z)
@@ -190,15 +190,15 @@ public class SceneInterface : Singleton<SceneInterface>
     /// Shifting by half a cell rounds to the nearest centre; with startX 2, x 2.6 gives cell 1. The
     /// result is clamped to 0..cols and 0..rows, so the upper bound can be one past the last cell.
     /// </summary>
-    public void GetCell(Vector3 pos, ref int cellx, ref int celly)
+    public void GetCell(Vector3 pos, ref int cellx, ref int cellz)
     {
         cellx = (int)(pos.x - (_gridData.m_startX - 0.5f));
         cellx = Mathf.Max(0, cellx);
         cellx = Mathf.Min(cellx, _gridData.m_cols);
 
-        celly = (int)(_gridData.m_startZ + 0.5f - pos.z);
-        celly = Mathf.Max(0, celly);
-        celly = Mathf.Min(celly, _gridData.m_rows);
+        cellz = (int)(_gridData.m_startZ + 0.5f - pos.z);
+        cellz = Mathf.Max(0, cellz);
+        cellz = Mathf.Min(cellz, _gridData.m_rows);
     }
 
     public void ChangeShader(Transform trans, string shaderName, string color)
