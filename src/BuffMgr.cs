@@ -25,9 +25,9 @@ public class BuffMgr : System.IDisposable
         }
 
         Dictionary<uint, BuffExec>.ValueCollection buffDatas = _dictBuffs.Values;
-        foreach (BuffExec buffEeec in buffDatas)
+        foreach (BuffExec buffExec in buffDatas)
         {
-            if (buffEeec.m_buffCfg.BuffType == BuffFactory.Buff_PropChange)
+            if (buffExec.m_buffCfg.BuffType == BuffFactory.Buff_PropChange)
             {
                 return true;
             }
@@ -76,9 +76,9 @@ public class BuffMgr : System.IDisposable
         if (_dictBuffs.Count > 0)
         {
             Dictionary<uint, BuffExec>.ValueCollection buffDatas = _dictBuffs.Values;
-            foreach (BuffExec buffEeec in buffDatas)
+            foreach (BuffExec buffExec in buffDatas)
             {
-                buffEeec.Update();
+                buffExec.Update();
             }
         }
     }

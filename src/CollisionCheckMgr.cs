@@ -94,7 +94,7 @@ public class CollisionCheckMgr
         }
 
         //主角碰撞检测
-        bool ishita = m_ColliderUnit.CheckCollider(checkList, hero, recList, ishit);
+        m_ColliderUnit.CheckCollider(checkList, hero, recList, ishit);
 
         // Each bomb is tested against the same list, which also holds that bomb's own box.
         foreach (var item in BombMgr.Instance._DicBombs)

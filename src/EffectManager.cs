@@ -187,23 +187,23 @@ public class EffectManager: Singleton<EffectManager>
     }
 
     /// <summary>
-    /// Spawns the "linghun_" prefab for f1's role at f1 and flies it toward f2. With a null f2 the
-    /// target stays at its default, so the caller sets m_kTarPos and calls Init again, as
-    /// OnTestEmitSoul does.
+    /// Spawns the "linghun_" prefab for fromPlayer's role at fromPlayer and flies it toward
+    /// toPlayer. With a null toPlayer the target stays at its default, so the caller sets m_kTarPos
+    /// and calls Init again, as OnTestEmitSoul does.
     /// </summary>
-    public GameObject OnCreateFlySoul(Player f1, Player f2)
+    public GameObject OnCreateFlySoul(Player fromPlayer, Player toPlayer)
     {
-        GameObject obj = GameResMgr.Instance.GetNpcPrefabByName("linghun_" + f1.m_playerModelData.m_roleCfg.Id);
+        GameObject obj = GameResMgr.Instance.GetNpcPrefabByName("linghun_" + fromPlayer.m_playerModelData.m_roleCfg.Id);
         if (obj != null)
         {
             Trajory traj = obj.AddComponent<Trajory>();
             if (traj != null)
             {
-                traj.m_kStartPos = f1.position;
-                if (f2 != null)
+                traj.m_kStartPos = fromPlayer.position;
+                if (toPlayer != null)
                 {
-                    traj.m_kTarPos = f2.position;
-                    traj.m_tarFighter = f2;
+                    traj.m_kTarPos = toPlayer.position;
+                    traj.m_tarFighter = toPlayer;
                 }
                 // Trajory moves from the transform's own position, so it is placed at the start
                 // point.

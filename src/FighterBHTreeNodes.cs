@@ -347,7 +347,7 @@ public class BHTreeMoveSequence : BHTreeSquenceBase
 
     private Vector3 _vectNetPos;
     private Vector3 _vectCurPos;
-    private float _flSqrDistance;
+    private float _flDistance;
 
     private Vector3 _lastMoveDir = Vector3.zero;
     private Vector3 _veloce = Vector3.zero;
@@ -380,8 +380,7 @@ public class BHTreeMoveSequence : BHTreeSquenceBase
     {
         _vectNetPos = _fighter.BHTreeData.m_vectSvrTargetPos;
         _vectCurPos = _fighter.position;
-        // Despite the field name, this is the real distance, not its square.
-        _flSqrDistance = Vector3.Distance(_vectCurPos, _vectNetPos);
+        _flDistance = Vector3.Distance(_vectCurPos, _vectNetPos);
 
         Vector3 dir = _vectNetPos - _vectCurPos;
         dir.Normalize();
@@ -391,17 +390,17 @@ public class BHTreeMoveSequence : BHTreeSquenceBase
 
         // From 5 units up the lerp factor is 8 × dt, so it catches up quickly (about 0.13 of the
         // gap per frame at 60 fps). Nearer, it uses m_fMoveSpeed × dt (6/60 = 0.1).
-        if (_flSqrDistance >= 5f)
+        if (_flDistance >= 5f)
         {
             _fighter.position = Vector3.Lerp(_vectCurPos, _vectNetPos, 8 * Time.deltaTime);
         }
 
 
-        else if (_flSqrDistance > 0.15f)
+        else if (_flDistance > 0.15f)
         {
             _fighter.position = Vector3.Lerp(_vectCurPos, _vectNetPos, moveOffset);
         }
-        else if (_flSqrDistance > 0.02f)
+        else if (_flDistance > 0.02f)
         {
             _fighter.position = Vector3.Lerp(_vectCurPos, _vectNetPos, moveOffset);
         }

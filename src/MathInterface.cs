@@ -134,32 +134,30 @@ public class MathInterface
     /// </summary>
     public Vector3 OnGetAdjustDir(Vector3 inDir, float angle)
     {
-        Hero hero = PlayerMgr.Instance.m_hero;
-
         Vector3 outDir = inDir;
-        float dot = CalcVectorAngle(inDir, _vectUpDir);
-        if (dot <= angle)
+        float angleUp = CalcVectorAngle(inDir, _vectUpDir);
+        if (angleUp <= angle)
         {
             outDir = _vectUpDir;
         }
         else
         {
-            float dot2 = CalcVectorAngle(inDir, _vectDownDir);
-            if (dot2 <= angle)
+            float angleDown = CalcVectorAngle(inDir, _vectDownDir);
+            if (angleDown <= angle)
             {
                 outDir = _vectDownDir;
             }
             else
             {
-                float dot3 = CalcVectorAngle(inDir, _vectRightDir);
-                if (dot3 <= angle)
+                float angleRight = CalcVectorAngle(inDir, _vectRightDir);
+                if (angleRight <= angle)
                 {
                     outDir = _vectRightDir;
                 }
                 else
                 {
-                    float dot4 = CalcVectorAngle(inDir, _vectLeftDir);
-                    if (dot4 <= angle)
+                    float angleLeft = CalcVectorAngle(inDir, _vectLeftDir);
+                    if (angleLeft <= angle)
                     {
                         outDir = _vectLeftDir;
                     }

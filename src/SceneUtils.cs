@@ -80,10 +80,10 @@ public class SceneUtils : Singleton<SceneUtils>
 
     private void InitRootTransform()
     {
-        // Requires a "GameOnly" object in the scene; without it obj is null and this throws.
-        GameObject obj = GameObject.Find("GameOnly");
+        // Requires a "GameOnly" object in the scene; without it gameOnly is null and this throws.
+        GameObject gameOnly = GameObject.Find("GameOnly");
         var sceneParent = new GameObject("SceneParent");
-        sceneParent.transform.parent = obj.transform;
+        sceneParent.transform.parent = gameOnly.transform;
         Transform root = sceneParent.transform;
 
         m_fixedNpcRootTransform = CreateUnitRoot("FixedNpcRoot", root);
