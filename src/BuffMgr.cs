@@ -15,9 +15,9 @@ public class BuffMgr : System.IDisposable
     private Dictionary<uint, BuffExec> _dictBuffs;
 
     /// <summary>
-    /// Despite the name, this returns true for any prop-change buff.
+    /// True for any prop-change buff.
     /// </summary>
-    public bool HasChangeSpeedBuff()
+    public bool HasPropChangeBuff()
     {
         if (_dictBuffs.Count == 0)
         {
