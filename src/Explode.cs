@@ -10,7 +10,7 @@ public class Explode : UnitBase
     private float _flAliveTime = 0;
     private float _flCurSplitTime = 0;
 
-    private uint _driection;
+    private uint _direction;
     private bool _bIsContinue = true;
     #endregion
 
@@ -51,7 +51,7 @@ public class Explode : UnitBase
         _continueNum = m_explodeDataModel.m_intLastCount;
         _flAliveTime = m_explodeDataModel.m_bombCfg.DelayTime;
         _flCurSplitTime = m_explodeDataModel.m_flSplitTime;
-        _driection = m_explodeDataModel.m_uintDirection;
+        _direction = m_explodeDataModel.m_uintDirection;
 
         // Both timers are absolute times on the real clock, so they keep running while the game is
         // paused or slowed.
@@ -172,7 +172,7 @@ public class Explode : UnitBase
         {
             // A centre explosion spreads in all four directions; an edge keeps going only in its
             // own direction.
-            if (_driection == 13)
+            if (_direction == 13)
             {
                 ChangeCell(position, 3);
                 ChangeCell(position, 2);
@@ -181,7 +181,7 @@ public class Explode : UnitBase
             }
             else
             {
-                ChangeCell(position, _driection);
+                ChangeCell(position, _direction);
             }
 
             _bIsContinue = false;
