@@ -23,7 +23,7 @@ public class UIManager : Singleton<UIManager>
         {
             if (_uiParent == null)
             {
-                GameObject uiRoot = GameObject.Find("UI Root") as GameObject;
+                GameObject uiRoot = GameObject.Find("UI Root");
                 _uiParent = uiRoot.transform.FindChild("Camera").transform;
             }
             return _uiParent;
@@ -187,21 +187,21 @@ public class UIManager : Singleton<UIManager>
     /// Always activates the object. The object is parented under the UI camera only the first time,
     /// and later calls keep its existing transform.
     /// </summary>
-    public void AddChild(GameObject displayOjbect)
+    public void AddChild(GameObject displayObject)
     {
-        if (!displayOjbect.activeSelf)
+        if (!displayObject.activeSelf)
         {
-            displayOjbect.SetActive(true);
+            displayObject.SetActive(true);
         }
 
-        if (displayOjbect.transform.parent != null)
+        if (displayObject.transform.parent != null)
         {
             return;
         }
 
-        displayOjbect.transform.parent = UIParent;
-        displayOjbect.transform.localPosition = Vector3.zero;
-        displayOjbect.transform.localScale = Vector3.one;
+        displayObject.transform.parent = UIParent;
+        displayObject.transform.localPosition = Vector3.zero;
+        displayObject.transform.localScale = Vector3.one;
     }
 
     /// <summary>
