@@ -46,7 +46,7 @@ public class TeamArrowView : MonoBehaviour
         }
       // The clamped viewport point is mapped through the UI camera, so the arrow sits on the NGUI
       // layer.
-      return  UICamera.currentCamera.ViewportToWorldPoint(view); ;
+      return UICamera.currentCamera.ViewportToWorldPoint(view);
     }
 
     void Update()
@@ -55,9 +55,9 @@ public class TeamArrowView : MonoBehaviour
         {
             return;
         }
-        List<ulong> _teamMemIDLst = Singleton<PlayerMgr>.Instance.m_teamMemID;
+        List<ulong> teamMemIDLst = Singleton<PlayerMgr>.Instance.m_teamMemID;
 
-        foreach (ulong id in _teamMemIDLst)
+        foreach (ulong id in teamMemIDLst)
         {
             // A teammate whose player is not created yet gets no arrow until it is.
             if (Singleton<PlayerMgr>.Instance.GetPlayer(id) == null)
@@ -69,7 +69,7 @@ public class TeamArrowView : MonoBehaviour
             _blIsArrowShow = true;
             if (!this._dictTeamMem.ContainsKey(id))
             {
-                GameObject ar = GameObject.Instantiate(_arrowObjPrefab) as GameObject;
+                GameObject ar = GameObject.Instantiate(_arrowObjPrefab);
                 ar.transform.parent = this.transform;
                 ar.transform.localScale = Vector3.one;
                 _dictTeamMem.Add(id, ar.transform);
@@ -107,12 +107,12 @@ public class TeamArrowView : MonoBehaviour
 
         // At most one stale arrow is removed per frame. The break is needed because removing an
         // entry while enumerating the dictionary would throw.
-        if (_dictTeamMem.Count != _teamMemIDLst.Count)
+        if (_dictTeamMem.Count != teamMemIDLst.Count)
         {
 
             foreach (ulong id in _dictTeamMem.Keys)
             {
-                if (!_teamMemIDLst.Contains(id))
+                if (!teamMemIDLst.Contains(id))
                 {
                     GameObject.Destroy(_dictTeamMem[id].gameObject);
                     _dictTeamMem.Remove(id);
