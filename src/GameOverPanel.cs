@@ -52,12 +52,12 @@ public class GameOverPanel : Pop_GameOverPanel
 
         _lstOtherRank = new List<PlayerRankItem>();
 
-        PlayerRankItem _playerRankItem;
+        PlayerRankItem playerRankItem;
         EndPlayer ep;
         // The list holds the UIDs of everyone but yourself, joined by commas, like "12,34". It is
         // used to ask for follow status.
         string uidList = string.Empty;
-        ulong selfID = LocalDataManager.ID; ;
+        ulong selfID = LocalDataManager.ID;
         for (int i = 0; i < room.players.Count; i++)
         {
             ep = room.players[i];
@@ -76,14 +76,12 @@ public class GameOverPanel : Pop_GameOverPanel
                     uidList += ep.Uid.ToString();
                 }
             }
-            {
-                _playerRankItem = new PlayerRankItem();
-                GameObject go = NGUITools.AddChild(this.Grid_RankList.gameObject, UI_RankItem);
-                go.name = room.players[i].Rank.ToString();
-                _playerRankItem.setObj(go);
-                _playerRankItem.SetData(room.players[i]);
-                _lstOtherRank.Add(_playerRankItem);
-            }
+            playerRankItem = new PlayerRankItem();
+            GameObject go = NGUITools.AddChild(this.Grid_RankList.gameObject, UI_RankItem);
+            go.name = room.players[i].Rank.ToString();
+            playerRankItem.setObj(go);
+            playerRankItem.SetData(room.players[i]);
+            _lstOtherRank.Add(playerRankItem);
         }
         Grid_RankList.Reposition();
         // The follow icons are updated only when the follow-status check calls back.
