@@ -49,8 +49,6 @@ public class CDComponent : MonoBehaviour
         {
             _cdCurrentTime = 0;
         }
-        int seconds = _cdCurrentTime % 60;
-
     }
 
     /// <summary>
@@ -76,7 +74,7 @@ public class CDComponent : MonoBehaviour
         }
         // The fill drains at 1/total per second. With a total of 4 it drops 0.25 each second. A
         // total of 0 makes the step infinite, which ends the cooldown on the first frame.
-        this._cdProgressBar.fillAmount -= (float)(1.0f / (float)(this._cdTotalTime) * Time.deltaTime);
+        this._cdProgressBar.fillAmount -= 1.0f / this._cdTotalTime * Time.deltaTime;
 
         // The cooldown ends once the fill reaches 0.01 or below, then the fill snaps to 0.
         if (this._cdProgressBar.fillAmount <= 0.01f)
