@@ -28,7 +28,7 @@ public class CountryAndCityItem
         float width = country.width + city.width;
         
         countrySpr = country;
-        startPos = countrySpr.transform.localPosition - Vector3.right * (float)country.width * 0.5f;
+        startPos = countrySpr.transform.localPosition - Vector3.right * country.width * 0.5f;
 
         cityLabel = city;
         cityPos = cityLabel.transform.localPosition;
@@ -85,12 +85,12 @@ public class CountryAndCityItem
             float width = countrySpr.width + cityLabel.width;
             
             startPos = midPos - Vector3.right * width * 0.5f;
-            countrySpr.transform.localPosition = startPos + Vector3.right * (float)countrySpr.width * 0.5f;
+            countrySpr.transform.localPosition = startPos + Vector3.right * countrySpr.width * 0.5f;
             cityLabel.transform.localPosition = new Vector3(startPos.x + offset, cityPos.y, cityPos.z);
         }
         else
         {
-            cityLabel.transform.localPosition = midPos-Vector3.right*(float)cityLabel.width*0.5f;
+            cityLabel.transform.localPosition = midPos-Vector3.right*cityLabel.width*0.5f;
         }
     }
 }
