@@ -29,10 +29,10 @@ public class SkillReadyPanel : UIbase
     {
         isFilm = true; 
         base.Init();
-        GameObject btnObj = _OPLogicBase.GetGameObject("Button_Skill01");
-        GameObject btnObj2 = _OPLogicBase.GetGameObject("Button_Skill02");
-        _skill1Item = new SkillItem(btnObj, 1);
-        _skill2Item = new SkillItem(btnObj2, 2);
+        GameObject skill1BtnObj = _OPLogicBase.GetGameObject("Button_Skill01");
+        GameObject skill2BtnObj = _OPLogicBase.GetGameObject("Button_Skill02");
+        _skill1Item = new SkillItem(skill1BtnObj, 1);
+        _skill2Item = new SkillItem(skill2BtnObj, 2);
 
         GameObject roleBtn = _OPLogicBase.GetGameObject("Button_roles");
         _userHeadItem = new UserHeadItem(roleBtn);
@@ -130,7 +130,7 @@ public class SkillReadyPanel : UIbase
         {
             if (LocalDataManager.CarrerId != 0)
             {
-                RoleConfig roleCfg = Singleton<ConfigManager>.Instance.GetRoleConfig((int)LocalDataManager.CarrerId);
+                RoleConfig roleCfg = Singleton<ConfigManager>.Instance.GetRoleConfig(LocalDataManager.CarrerId);
                 if (roleCfg == null || String.IsNullOrEmpty(roleCfg.Skills))
                     return;
                 string[] skills = roleCfg.Skills.Split('|');
