@@ -23,8 +23,7 @@ public class PowerAndBombView
         _figureTransform = tf;
         _lstBomb = new List<GameObject>();
         _lstPower = new List<GameObject>();
-        int i = 1;
-        for (i = 1; i <= 3; i++)
+        for (int i = 1; i <= 3; i++)
         {
             string name = "PowerItem/Sprite_Power" + i;
             Transform fd = _figureTransform.Find(name);
@@ -36,16 +35,16 @@ public class PowerAndBombView
             _lstPower.Add(fd.gameObject);
         }
 
-        for (i = 1; i <= 10; i++)
+        for (int i = 1; i <= 10; i++)
         {
-            string name2 = "NumberItem/Sprite_Bomb" + i;
-            Transform fd2 = _figureTransform.Find(name2);
-            if (fd2 == null)
+            string name = "NumberItem/Sprite_Bomb" + i;
+            Transform fd = _figureTransform.Find(name);
+            if (fd == null)
             {
                 Debuger.LogWarning("[PowerAndBombView.SetTransform() => 找不到BombItem]");
                 continue;
             }
-            _lstBomb.Add(fd2.gameObject);
+            _lstBomb.Add(fd.gameObject);
         }
 
         EventDispatcher.Instance.AddEventListener(BattleEvent.Hero_BombNum_Change, OnHeroBombChange);
@@ -86,14 +85,13 @@ public class PowerAndBombView
     /// </summary>
     void OnResetHeroPowerAndBomb(BaseEvent evt)
     {
-        int i = 0;
         uint bombNum = Singleton<BattleDataModel>.Instance.m_HeroBombNum;
         uint powerNum = Singleton<BattleDataModel>.Instance.m_HeroPowerNum;
-        for (i = 0; i < _lstBomb.Count; i++)
+        for (int i = 0; i < _lstBomb.Count; i++)
         {
             _lstBomb[i].SetActive(i < bombNum);
         }
-        for (i = 0; i < _lstPower.Count; i++)
+        for (int i = 0; i < _lstPower.Count; i++)
         {
             _lstPower[i].SetActive(i < powerNum);
         }
