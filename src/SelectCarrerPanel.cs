@@ -51,8 +51,7 @@ public class SelectCarrerPanel : Pop_SelectRolePanel
         if (_intCurType == SelectCarrerType.Set_Carrer)
         {
             _carrerDict = RoleConfig.Get();
-            var enumerator = _carrerDict.Values;
-            foreach (RoleConfig cfg in enumerator)
+            foreach (RoleConfig cfg in _carrerDict.Values)
             {
                 item = new CarrerItem();
                 GameObject itemGo = NGUITools.AddChild(Grid_Role.gameObject, RoleCarrerItem);

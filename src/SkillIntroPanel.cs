@@ -26,10 +26,9 @@ public class SkillIntroPanel : UIbase
         _skillGrid = _OPLogicBase.GetGameObject("Grid_RankList").GetComponent<UIGrid>();
         var item = _OPLogicBase.GetGameObject("UI_SkillItem");
         _lstGridSkillItem = new List<SkillGridItem>();
-        var enumerator = SkillConfig.Get().Values;
         SkillGridItem gridItem;
         GameObject loadItem;
-        foreach (SkillConfig cfg in enumerator)
+        foreach (SkillConfig cfg in SkillConfig.Get().Values)
         {
             // Id 0 is treated as "no skill" elsewhere, so it is never offered.
             if (cfg == null || cfg.Id == 0 )
@@ -85,8 +84,7 @@ public class SkillIntroPanel : UIbase
     public override void ShowUI(string uiName, object arg = null)
     {
         base.ShowUI(uiName);
-        int index = int.Parse(arg.ToString());
-        _skillIndex = index;
+        _skillIndex = int.Parse(arg.ToString());
         if (_skillIndex == 1)
         {
             _currSkillID = LocalDataManager.Skill1;
