@@ -179,27 +179,27 @@ public class TeamPanel : UIbase
                 item.Hide();
             }
         }
-        List<RetTeamInviteList.MemberData> lsttemp = Singleton<TeamDataModel>.Instance.m_lstMemberData;
+        List<RetTeamInviteList.MemberData> lstMemberData = Singleton<TeamDataModel>.Instance.m_lstMemberData;
 
-        for (int i = 0; i < lsttemp.Count;i++ )
+        for (int i = 0; i < lstMemberData.Count;i++ )
         {
             if (i >= _lstMemberItem.Count)
             {
                 // An early return here skips the start-button update below.
                 return;
             }
-            _lstMemberItem[i].Show(lsttemp[i]);
-            if (lsttemp[i].IsLeader)
+            _lstMemberItem[i].Show(lstMemberData[i]);
+            if (lstMemberData[i].IsLeader)
             {
                 // Example: a leader named "A" with 3 members shows the "713" text for A followed
                 // by "(3/5)".
-                _teamNameLabel.text = LanguageManager.GetLanguage("713", lsttemp[i].Account) + string.Format("({0}/{1})", lsttemp.Count, 5); 
-                if (lsttemp[i].Id == LocalDataManager.ID)
+                _teamNameLabel.text = LanguageManager.GetLanguage("713", lstMemberData[i].Account) + string.Format("({0}/{1})", lstMemberData.Count, 5); 
+                if (lstMemberData[i].Id == LocalDataManager.ID)
                 {
                     _blIsTeamLeader = true;
                 }
 
-                _ulongLeaderID = lsttemp[i].Id;
+                _ulongLeaderID = lstMemberData[i].Id;
                 
             }
         }
@@ -223,9 +223,9 @@ internal class TeamMemberItem : UIBaseView
     private UILabel _accountLabel;
     private UIInput _nickInputLabel;
     private UILabel _otherMemberNickLabel;
-    private UnityEngine.GameObject _inputNickNameObj;
+    private GameObject _inputNickNameObj;
     private UITexture _icon;
-    private UnityEngine.GameObject _randomNickObj;
+    private GameObject _randomNickObj;
     private RetTeamInviteList.MemberData _memberData;
 
     private float time;
@@ -295,7 +295,7 @@ internal class TeamMemberItem : UIBaseView
         {
             iconID = 1001;
         }
-		_icon.mainTexture = Singleton<GameResMgr>.Instance.GetTextureByName((iconID).ToString() + "_3", false);
+		_icon.mainTexture = Singleton<GameResMgr>.Instance.GetTextureByName(iconID.ToString() + "_3", false);
 
         if (_memberData.Id == LocalDataManager.ID)
         {
