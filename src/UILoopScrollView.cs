@@ -84,10 +84,10 @@ public class UILoopScrollView : MonoBehaviour
 					continue;
 				// Re-point each shown row at its message's new index, so rows added above or below it
 				// in Update continue from the right place.
-				int index1	= noteItem.m_dataIndex;
-				int index2	= _lstAllMsg.IndexOf(noteItem.m_curMsgData);
-				if (index1 != index2)
-					noteItem.m_dataIndex	= index2;
+				int oldIndex	= noteItem.m_dataIndex;
+				int newIndex	= _lstAllMsg.IndexOf(noteItem.m_curMsgData);
+				if (oldIndex != newIndex)
+					noteItem.m_dataIndex	= newIndex;
 			}
 		}
 	}
