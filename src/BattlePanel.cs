@@ -13,7 +13,7 @@ public class BattlePanel : UIbase
     private BattleOperateView _operateView;
     private WatchPlayerExitLogicView _exitView;
     private UILabel _pingLabel;
-    private UISprite _pingTexture;
+    private UISprite _pingSprite;
     private MicView _micView;
     private TeamArrowView _teamArrowView;
 
@@ -39,7 +39,7 @@ public class BattlePanel : UIbase
 		_operateView.SetDisplayObject(_OPLogicBase.GetGameObject("OperateLogic"));
 		
 		_pingLabel = _OPLogicBase.GetComponent<UILabel>("Label_Ping");
-		_pingTexture = _OPLogicBase.GetComponent<UISprite>("Sprite_Ping");
+		_pingSprite = _OPLogicBase.GetComponent<UISprite>("Sprite_Ping");
 		
 		// Colours the ping display from the current value at once, without waiting for the first
 		// Ping_Change event.
@@ -76,17 +76,17 @@ public class BattlePanel : UIbase
             // or more in the third.
             if (pingTime < 100)
             {
-                _pingTexture.color = NetStatColor0;
+                _pingSprite.color = NetStatColor0;
                 _pingLabel.color = NetStatColor0;
             }
             else if (pingTime < 200)
             {
-                _pingTexture.color = NetStatColor1;
+                _pingSprite.color = NetStatColor1;
                 _pingLabel.color = NetStatColor1;
             }
             else
             {
-                _pingTexture.color = NetStatColor2;
+                _pingSprite.color = NetStatColor2;
                 _pingLabel.color = NetStatColor2;
             }
 
@@ -235,8 +235,8 @@ class WatchPlayerExitLogicView : UIBaseView
             return;
         }
 
-        // _lastNum and _exitTime are unsigned. The check above returns at 0, so this never
-        // decrements below zero.
+        // _exitTime is unsigned. The check above returns at 0, so this never decrements below
+        // zero.
         _exitTime--;
     }
 
@@ -544,10 +544,10 @@ public class BombAndPowerView : UIBaseView
         BattleEvent heroPowerChangeEvent = evt as BattleEvent;
         if (heroPowerChangeEvent.m_blShowPowerFlyEffect)
         {
-            int postNum = (int)Singleton<BattleDataModel>.Instance.m_HeroPowerNum;
+            int powerNum = (int)Singleton<BattleDataModel>.Instance.m_HeroPowerNum;
             // Each power slot is 45 units to the right of the previous one. With 3 powers the
             // effect flies to start.x + 90, 10 units below the first slot.
-            Vector3 position = new Vector3(_uiPowerStartPos.x + (postNum - 1) * 45, _uiPowerStartPos.y - 10, 0);
+            Vector3 position = new Vector3(_uiPowerStartPos.x + (powerNum - 1) * 45, _uiPowerStartPos.y - 10, 0);
             Singleton<PowerAndBombEffectMgr>.Instance.ShowPowerAndEffect(PowerAddEffectFinished, position);
         }
         else
@@ -611,37 +611,35 @@ public class BombAndPowerView : UIBaseView
 
     void ShowBombNum(uint num)
     {
-        { 
-            _sprBombNum.spriteName = "bomb_number_" + num;
-            int width;
-            int height;
-            Vector3 pos;
-            // A single digit uses a narrow sprite (28 by 42). Ten or more uses a wider one (44 by
-            // 40) that is moved 11 units further right.
-            if (num < 10)
-            {
-                width = 28;
-                height = 42;
-                pos = new Vector3(78, -4, 0);
-            }else
-            {
-                width = 44;
-                height = 40;
-                pos = new Vector3(89, -4, 0);
-            }
-            _sprBombNum.width = width;
-            _sprBombNum.height = height;
-            _sprBombNum.transform.localPosition = pos;
-            // The scale tween and the pop effect play only when the count goes up. A drop or an
-            // unchanged count just redraws the digit.
-            if (_lastNum < num)
-            {
-                _tweenScale.PlayForward();
-
-                Singleton<EffectManager>.Instance.Add(_ballGameObj.transform, "pop_boll_plus2", EffectType.Time, 0.5f);
-            }
-            _lastNum = num;
+        _sprBombNum.spriteName = "bomb_number_" + num;
+        int width;
+        int height;
+        Vector3 pos;
+        // A single digit uses a narrow sprite (28 by 42). Ten or more uses a wider one (44 by
+        // 40) that is moved 11 units further right.
+        if (num < 10)
+        {
+            width = 28;
+            height = 42;
+            pos = new Vector3(78, -4, 0);
+        }else
+        {
+            width = 44;
+            height = 40;
+            pos = new Vector3(89, -4, 0);
         }
+        _sprBombNum.width = width;
+        _sprBombNum.height = height;
+        _sprBombNum.transform.localPosition = pos;
+        // The scale tween and the pop effect play only when the count goes up. A drop or an
+        // unchanged count just redraws the digit.
+        if (_lastNum < num)
+        {
+            _tweenScale.PlayForward();
+
+            Singleton<EffectManager>.Instance.Add(_ballGameObj.transform, "pop_boll_plus2", EffectType.Time, 0.5f);
+        }
+        _lastNum = num;
     }
 
     void OnPlayEnd()
