@@ -92,45 +92,45 @@ class InviteMemberItem : UIBaseView
             case PlayerGameState.Offline://离线
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("143");
-                    _inviteObj.gameObject.SetActive(false);
+                    _inviteObj.SetActive(false);
                     _blCanInvited = false;
                     break;
                 }
             case PlayerGameState.Online://在线
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("263");
-                    _inviteObj.gameObject.SetActive(true);
+                    _inviteObj.SetActive(true);
                     break;
                 }
             case PlayerGameState.Playing://游戏中
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("142");
-                    _inviteObj.gameObject.SetActive(true);
+                    _inviteObj.SetActive(true);
                     break;
                 }
             case PlayerGameState.TeamInv://在队伍中且被邀请
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("750");
-                    _inviteObj.gameObject.SetActive(false);
+                    _inviteObj.SetActive(false);
                     _blCanInvited = false;
                     break;
                 }
             case PlayerGameState.Watching://观战
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("111");
-                    _inviteObj.gameObject.SetActive(true);
+                    _inviteObj.SetActive(true);
                     break;
                 }
             case PlayerGameState.Team://队伍中
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("751");
-                    _inviteObj.gameObject.SetActive(true);
+                    _inviteObj.SetActive(true);
                     break;
                 }
             case PlayerGameState.CreateRoom://在房间中且被邀请
                 {
                     _statuLabel.text = LanguageManager.GetLanguage("4200");
-                    _inviteObj.gameObject.SetActive(false);
+                    _inviteObj.SetActive(false);
                     _blCanInvited = false;
                     break;
                 }
