@@ -36,25 +36,25 @@ public class SoundData
     /// </summary>
     public void Init()
     {
-        List<string> bkList = new List<string>();
-        bkList.Add("BG");
-        resDic.Add(SoundType.Bk, bkList);
+        List<string> nameList = new List<string>();
+        nameList.Add("BG");
+        resDic.Add(SoundType.Bk, nameList);
 
-        bkList = new List<string>();
-        bkList.Add("death");
-        resDic.Add(SoundType.Death, bkList);
+        nameList = new List<string>();
+        nameList.Add("death");
+        resDic.Add(SoundType.Death, nameList);
 
-        bkList = new List<string>();
-        bkList.Add("blast");
-        resDic.Add(SoundType.Explode, bkList);
+        nameList = new List<string>();
+        nameList.Add("blast");
+        resDic.Add(SoundType.Explode, nameList);
 
-        bkList = new List<string>();
-        bkList.Add("put");
-        resDic.Add(SoundType.Put, bkList);
+        nameList = new List<string>();
+        nameList.Add("put");
+        resDic.Add(SoundType.Put, nameList);
 
-        bkList = new List<string>();
-        bkList.Add("buff");
-        resDic.Add(SoundType.Buff, bkList);
+        nameList = new List<string>();
+        nameList.Add("buff");
+        resDic.Add(SoundType.Buff, nameList);
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public class SoundData
     /// </summary>
     public AudioClip GetClip(string soundName)
     {
-        AudioClip clip = new AudioClip();
+        AudioClip clip;
         if (audioClipDic.ContainsKey(soundName))
         {
             clip = audioClipDic[soundName];
@@ -97,7 +97,7 @@ public class SoundData
     {
         // Each type maps to one name, so Range over the count with an exclusive upper bound always
         // gives 0.
-        if (resDic.ContainsKey(type) && resDic.ContainsKey(type))
+        if (resDic.ContainsKey(type))
         {
             return GetClip(type, UnityEngine.Random.Range(0, resDic[type].Count));
         }
