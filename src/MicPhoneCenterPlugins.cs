@@ -29,7 +29,7 @@ public class MicPhoneCenterPlugins : MonoBehaviour
         {
             // Only the config value "1" turns the flag on; any other number turns it off, and a
             // non-numeric value throws from int.Parse.
-            isUseNoMicNew = (int.Parse(Singleton<ConfigManager>.Instance.GetGameConfig("isUseNoMicNew").Config) == 1) ? true : false;
+            isUseNoMicNew = int.Parse(Singleton<ConfigManager>.Instance.GetGameConfig("isUseNoMicNew").Config) == 1;
         }
         // SetRecordModel has an empty body, so this call currently changes nothing.
         RefreshIOSMicModel();
@@ -99,7 +99,7 @@ public class MicPhoneCenterPlugins : MonoBehaviour
         if (!isRecording && time > 0)
         {
             isRecording = true;
-            leftTime = (float)time;
+            leftTime = time;
             // Ends any live session first; StopLive calls EndRecordMic, which clears isRecord, so
             // the block below runs again and mutes sound.
             StopLive();
@@ -180,7 +180,7 @@ public class MicPhoneCenterPlugins : MonoBehaviour
             if (duatTime < 0)
             {
                 duatTime = 0.1f;
-                RecordVolume = UnityEngine.Random.RandomRange(0.3f, 1f) * 1f;
+                RecordVolume = UnityEngine.Random.RandomRange(0.3f, 1f);
             }
             duatTime -= Time.deltaTime;
         }
