@@ -20,7 +20,7 @@ public class NoticMsgScrollMgr : MonoBehaviour
             if (minstance == null)
             {
                 GameObject ps = Singleton<GameResMgr>.Instance.GetUIPrefabByName(GamePanelResName.ScrollMsg, false);
-                GameObject go = (GameObject)GameObject.Instantiate(ps);
+                GameObject go = GameObject.Instantiate(ps);
                 minstance = go.GetComponent<NoticMsgScrollMgr>();
                 if (minstance == null)
                 {
