@@ -45,7 +45,6 @@ public class NoticeDataMgr : Singleton<NoticeDataMgr>
         {
             // int.Parse throws if the config value is not a plain integer.
             NoticeLevel = int.Parse(GameConfig.Get("NoticeLevel").Config);
-            string ts = (DateTime.Now - DateTime.Parse("1970-1-1")).TotalMilliseconds.ToString();
             if (GameConfig.Get("NoticeUrl_ANDROID") != null)
             {
                 _noticeVersionUrl = GameConfig.Get("NoticeUrl_ANDROID").Config + "/Version.txt";
