@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class NoticePanel : Pop_NoticePanel
 {
-    private UILabel _nameLabel;
+    private UILabel _titleLabel;
 
     public override void Init()
     {
         base.Init();
-        _nameLabel = _OPLogicBase.GetGameObject("NoticeTitle").GetComponent<UILabel>();
+        _titleLabel = _OPLogicBase.GetGameObject("NoticeTitle").GetComponent<UILabel>();
 
         UIEventListener.Get(Button_Land).onClick = OnClickClosed;
     }
@@ -22,12 +22,12 @@ public class NoticePanel : Pop_NoticePanel
         switch (Singleton<NoticeDataMgr>.Instance.m_curStep)
         {
             case 1:
-                _nameLabel.text = "游戏通知";
+                _titleLabel.text = "游戏通知";
                 Label_NoticeContent.text = Singleton<NoticeDataMgr>.Instance.FirstNoticText;
                 break;
 
             case 2:
-                _nameLabel.text = "游戏公告";
+                _titleLabel.text = "游戏公告";
                 Label_NoticeContent.text = Singleton<NoticeDataMgr>.Instance.NoticText;
                 break;
         }
