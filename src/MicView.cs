@@ -28,7 +28,7 @@ public class MicView : MonoBehaviour
     private GameObject _speakInfoObj;
     private GameObject _speakNotObj;
 
-    private bool _blIsTalking;
+    private bool _blIsRecording;
 
     /// <summary>
     /// Maps a speaker ID to whether the follow button should show; a missing ID means show it.
@@ -150,7 +150,7 @@ public class MicView : MonoBehaviour
     private void Mic(GameObject go)
     {
         // This flag is set in Update while recording, which blocks a second start.
-        if (_blIsTalking)
+        if (_blIsRecording)
         {
             return;
         }
@@ -252,7 +252,7 @@ public class MicView : MonoBehaviour
 
             _sliderLabel.text = LanguageManager.GetLanguage("731") + string.Format("({0})", _speakTimeLabel.text);
             HideRecordCost();
-            _blIsTalking = true;
+            _blIsRecording = true;
             if (_micSprite.gameObject.activeInHierarchy)
             {
                 _micSprite.gameObject.SetActive(false);
@@ -290,7 +290,7 @@ public class MicView : MonoBehaviour
             {
                 _sliderLabel.gameObject.SetActive(false);
             }
-            _blIsTalking = false;
+            _blIsRecording = false;
             if (Singleton<PlayerMgr>.Instance.m_hero != null)
             {
                 Singleton<PlayerMgr>.Instance.m_hero.ShowSpeakStatu(false);
