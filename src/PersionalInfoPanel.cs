@@ -18,10 +18,6 @@ public class PersionalInfoPanel : UIbase
 
     public static string Close_Show_PanelName = string.Empty;
     public static object close_Show_PanelArg;
-    /// <summary>
-    /// Not used anywhere in this class.
-    /// </summary>
-    static Action dx;
     public override void Init()
     {
         isFilm = true;
