@@ -84,10 +84,7 @@ public class UILoopScrollView : MonoBehaviour
 					continue;
 				// Re-point each shown row at its message's new index, so rows added above or below it
 				// in Update continue from the right place.
-				int oldIndex	= noteItem.m_dataIndex;
-				int newIndex	= _lstAllMsg.IndexOf(noteItem.m_curMsgData);
-				if (oldIndex != newIndex)
-					noteItem.m_dataIndex	= newIndex;
+				noteItem.m_dataIndex	= _lstAllMsg.IndexOf(noteItem.m_curMsgData);
 			}
 		}
 	}
