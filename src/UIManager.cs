@@ -157,13 +157,7 @@ public class UIManager : Singleton<UIManager>
     {
         PersionalInfoPanel.close_Show_PanelArg = null;
         PersionalInfoPanel.Close_Show_PanelName = string.Empty;
-        // Closes every open panel, film panels too, and empties the open list with their flags.
-        foreach (UIbase item in m_openUIbaseList)
-        {
-            item.CloseUI();
-            m_dictShowPanelName[item.m_strUIName] = false;
-        }
-        m_openUIbaseList.Clear();
+        CloseAllOpenUI();
         ShowUI(GamePanelResName.BattleUI);
         Singleton<AddFollowTipsMgr>.Instance.RemoveAddTips();
     }
@@ -173,14 +167,22 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void OnExitBattle()
     {
-        // Same pattern as entering battle. The login panel is reopened after everything is closed.
+        // The login panel is reopened after everything is closed.
+        CloseAllOpenUI();
+        ShowUI(GamePanelResName.Login);
+    }
+
+    /// <summary>
+    /// Closes every open panel, film panels too, and empties the open list with their flags.
+    /// </summary>
+    private void CloseAllOpenUI()
+    {
         foreach (UIbase item in m_openUIbaseList)
         {
             item.CloseUI();
             m_dictShowPanelName[item.m_strUIName] = false;
         }
         m_openUIbaseList.Clear();
-        ShowUI(GamePanelResName.Login);
     }
 
     /// <summary>
